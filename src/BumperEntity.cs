@@ -1,0 +1,14 @@
+using UnityEngine;
+
+/// <summary>
+/// Fires the bump event when the player tag enters the trigger.
+/// </summary>
+public class BumperEntity : MonoBehaviour
+{
+    private void OnTriggerEnter(Collider other)
+    {
+        // Raising the event with no subscribers throws, since the dispatcher calls the delegate
+        // directly.
+        if (other.gameObject.tag == "Player") GameEventManager.Bump(this);
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Base type for entities the player can steer.
+/// </summary>
+public class ControllableEntity : Entity
+{
+}

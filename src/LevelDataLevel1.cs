@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class LevelDataLevel1 : LevelData
+{
+	protected override void Build ()
+	{
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class LevelDataLevel2 : LevelData
+{
+	protected override void Build ()
+	{
+	}
+}

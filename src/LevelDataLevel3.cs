@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class LevelDataLevel3 : LevelData
+{
+	protected override void Build ()
+	{
+	}
+}

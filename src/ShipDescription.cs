@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class ShipDescription : MonoBehaviour
+{
+	public void ShowShip(ShipWheel.ShipEntry ship)
+	{
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class SplashScreen : MonoBehaviour
+{
+	public SplashPlane startPlane;
+	public SplashPlane endPlane;
+	
+	private void Awake()
+	{
+	}
+}
