@@ -102,6 +102,28 @@ public partial class About3D : Menu3DState {
     public override void Show() {
     }
 
+    // A text line per line of creditText, each 0.5 below the last.
+    void BuildTextAsset() {
+        string[] lines = creditText.text.Split('\n');
+        for (int i = 0; i < lines.Length; ++i) {
+            GameObject line = new GameObject("credit" + (i + 1));
+            line.transform.parent = transform;
+            line.transform.localPosition = new Vector3(0, -_windowHeight, 0);
+            line.AddComponent<SpriteText>().Text = lines[i].TrimEnd('\r');
+            _windowHeight += 0.5f;
+        }
+    }
+
+    // The Facebook and Twitter buttons side by side on one row.
+    void BuildSGN() {
+        float height = BuildButton("btnFacebook", "FACEBOOK", OnSGNFacebook);
+        BuildButton("btnTwitter", "TWITTER", OnSGNTwitter);
+        _windowHeight += height / 2;
+        transform.FindChild("btnFacebook").localPosition = new Vector3(-3.45f, -_windowHeight, 0);
+        transform.FindChild("btnTwitter").localPosition = new Vector3(3.45f, -_windowHeight, 0);
+        _windowHeight += height / 2;
+    }
+
     void OnReturn() {
         _manager.GotoState("3", false);
     }

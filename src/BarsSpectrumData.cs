@@ -66,8 +66,8 @@ public class BarsSpectrumData : MonoBehaviour
             // MoveTowards caps each frame's change at 0.12, smoothing jumps.
             iTween.ScaleUpdate(thebarsleft[i], new Vector3(1, Mathf.MoveTowards(oldleft, numberleft[i] * maxScale, 0.12f), 1),
                 0.1f);
-            // This vector keeps X at 1 and leaves Z at zero, so right bars scale flat in depth.
-            iTween.ScaleUpdate(thebarsright[i], new Vector3(1, Mathf.MoveTowards(oldright, numberright[i] * maxScale, 0.12f)),
+            // Right bars keep X and Z at 1, as the left ones do.
+            iTween.ScaleUpdate(thebarsright[i], new Vector3(1, Mathf.MoveTowards(oldright, numberright[i] * maxScale, 0.12f), 1),
                 0.1f);
 
             var ot_colores_r_l = Mathf.Max(oldright, oldleft);

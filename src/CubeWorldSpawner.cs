@@ -141,6 +141,7 @@ public class CubeWorldSpawner : MonoBehaviour
 	public class MeshData
 	{
 		public int[] triangles;
+		public Vector2[] uvs;
 	}
 
 	public class Tile
@@ -167,6 +168,11 @@ public class CubeWorldSpawner : MonoBehaviour
 		
 		public void Setup(int pID, TYPE pType, int verticeStart, int triangleStart)
 		{
+			id = pID;
+			type = pType;
+			_verticeStart = verticeStart;
+			_triangleStart = triangleStart;
+			_faces = new Hashtable();
 		}
 		
 		public void SetupTriangles(MeshData meshData)
@@ -218,10 +224,16 @@ public class CubeWorldSpawner : MonoBehaviour
 		
 		private void CreateFace(Face.TYPE type)
 		{
+			// Each face type has its own 4 vertices and 6 triangle indices in the tile's block.
+			Face face = new Face();
+			face.Create(type, _verticeStart + (int)type * 4, _triangleStart + (int)type * 6);
+			_faces[type] = face;
 		}
 
 		public void Hide(MeshData meshData)
 		{
+			foreach (Face f in _faces.Values)
+				f.Hide(meshData);
 		}
 	}
 	
@@ -247,12 +259,26 @@ public class CubeWorldSpawner : MonoBehaviour
 		
 		public TYPE type;
 		
+		// Corners 0 and 1 are the low (or back) edge, 2 and 3 the high (or front) one; the two
+		// triangles share the 1-2 diagonal, or 0-3 when flipped.
+		private static readonly int[] _corners = { 0, 2, 1, 2, 3, 1 };
+		private static readonly int[] _flippedCorners = { 0, 2, 3, 0, 3, 1 };
+		
 		public void Create(TYPE pType, int verticeStart, int triangleStart)
 		{
+			type = pType;
+			vertices = new int[4];
+			for (int i = 0; i < 4; i++)
+				vertices[i] = verticeStart + i;
+			triangles = new int[6];
+			for (int i = 0; i < 6; i++)
+				triangles[i] = triangleStart + i;
 		}
 		
 		public void SetupTriangles(MeshData meshData)
 		{
+			for (int i = 0; i < 6; i++)
+				meshData.triangles[triangles[i]] = vertices[_corners[i]];
 		}
 		
 		/// <summary>
@@ -342,22 +368,38 @@ public class CubeWorldSpawner : MonoBehaviour
 		
 		private void FlipTriangle(MeshData meshData, bool flipped)
 		{
+			if (!flipped)
+			{
+				SetupTriangles(meshData);
+				return;
+			}
+			for (int i = 0; i < 6; i++)
+				meshData.triangles[triangles[i]] = vertices[_flippedCorners[i]];
 		}
 		
 		public void Hide(MeshData meshData)
 		{
+			// Collapsed triangles draw nothing.
+			for (int i = 0; i < 6; i++)
+				meshData.triangles[triangles[i]] = 0;
 		}
 		
+		// num is a corner (0 to 3) or, as the floor passes, that corner's vertex index; faces start
+		// on multiples of 4, so num % 4 is the corner either way. The height picks the texture row.
 		private void SetUV(MeshData meshData, int num, float height)
 		{
+			int corner = num % 4;
+			meshData.uvs[vertices[corner]] = new Vector2(corner % 2, height);
 		}
 		
 		private void SetUV(MeshData meshData, Vector2 uv, float height)
 		{
 		}
 		
+		// The texture runs up the side: the low corners at 0, the high ones at the height.
 		private void SetSideUV(MeshData meshData, int num, float height)
 		{
+			meshData.uvs[vertices[num]] = new Vector2(num % 2, num < 2 ? 0 : height);
 		}
 	}
 

@@ -33,7 +33,7 @@ public class ExplodeAndDestroy : MonoBehaviour
     {
         //create a explosion
         Transform explosion = (Transform)HelpfulFunctions.SpawnInstance(gameObject, explosionPrefab);
-        explosion.GetComponent<ExplosionFx>().SetSpeed(0.06f);
+        explosion.GetComponent<Explosion>().SetSpeed(0.06f);
         // Needs at least one sound set; an empty array makes the index out of range.
         HelpfulFunctions.PLAY_SOUND(_sounds[Random.Range(0, _sounds.Length)], 0.9f, Random.Range(3, 4.0f));
         // Removal waits 1.63 seconds so the explosion and sound can play.

@@ -33,4 +33,9 @@ public class Explosion : MonoBehaviour
     private void SetFrame(int frame)
     {
     }
+
+    public void SetSpeed(float newSpeed)
+    {
+        speed = newSpeed;
+    }
 }

@@ -180,6 +180,17 @@ public partial class FollowCam2D : MonoBehaviour
     }
 
 
+    // Stands _distance behind the target at the wanted height, lifted by the screen's offset and the
+    // boost, and looks _lookForward ahead of it.
+    private void UpdateCamera()
+    {
+        _wantedX = _target.position.x;
+        _wantedZ = _target.position.z + _distance;
+        transform.position = new Vector3(_wantedX, _wantedY + _baseYOffset + _boostOffset, _wantedZ);
+        transform.LookAt(_target.position + _target.forward * _lookForward);
+    }
+
+
     public void SetTarget(Transform t)
     {
         _target = t;

@@ -44,8 +44,6 @@ public class FullScreenNoise : MonoBehaviour
     public void Activate(float power, float time, float volume)
     {
         Activate();
-        // Cancels the fade-in just started by Activate, so alpha stays at its reset value of zero.
-        LeanTween.cancel(gameObject);
         _power = power;
         _time = time;
         _fadeTimer = _time;

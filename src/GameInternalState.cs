@@ -36,7 +36,8 @@ public class GameInternalState : InternalState
     private bool _isInJump;
 	
     private float _jumpAirTime;
-    private float _score;
+    // One score: the store's, shown as the "currentScore" stat.
+    private float _score { get { return _gameInternal.score; } set { _gameInternal.score = value; StatsManager.Instance.SetStat("currentScore", value, false); } }
     private int _orbs;
     private float _jumpExtraSpeed;
     private int _totalJumps;
@@ -148,6 +149,7 @@ public class GameInternalState : InternalState
 			var audio = SoundManager.Load(music[i].clip);
 			audio.audio.loop = true;
 			audio.audio.volume = 0;
+			audio.audio.Play();
 
 			music[i].source = audio.audio;
 		}
@@ -198,6 +200,14 @@ public class GameInternalState : InternalState
         _worldSpawner = ws;
         // Update does nothing until a world spawner is set.
         _init = true;
+    }
+
+    // A run starts with an empty store and no score, and scores from then on.
+    public void StartRun()
+    {
+        _values.Clear();
+        _score = 0;
+        _canGetScore = true;
     }
 
     void OnEnable()
@@ -261,6 +271,7 @@ public class GameInternalState : InternalState
     if (_gameTimer<3 || _isGameOver || (_gameTimer <= 5 && HelpfulFunctions.IsMobilePlatform)) return;
 
     // Example: speed 1.5 records 90.
+    _speed = _vehicle.velocity.z / 60;
     int spd = (int) (_speed * 60);
 
     Set("speedTotal", Get<int>("speedTotal") + spd);
@@ -271,9 +282,9 @@ public class GameInternalState : InternalState
         StatsManager.Instance.SetStat("speedMax", spd, false);
     }
 
-    // Adds running totals every frame, so these grow faster than one sample per frame.
-    _statSpeedTotal += Get<int>("speedTotal");
-    _statSpeedNum += Get<int>("speedNum");
+    // One sample per frame.
+    _statSpeedTotal += spd;
+    _statSpeedNum += 1;
 
     if (spd > _statSpeedMax)
     {
@@ -321,6 +332,7 @@ public class GameInternalState : InternalState
 	    // Sound index wraps with the chain; pitch rises by 0.4 per chain step up to 1.8.
 	    SoundManager.Play(pickupSounds[_bumpChain%pickupSounds.Length], "sfx", 0, new SoundProperties() { pitch = 1+Mathf.Min(0.8f, _bumpChain*0.4f),volume = 0.95f+(UnityEngine.Random.value-0.5f)*0.08f});
        _orbs += 1;
+       Inc("orbCollected");
        orb.Reset();
        AddScore(48, false);
 		deliveryFeedback.Start((orb.transform.position-Camera.main.transform.position)*-1,_bumpChain+1);
@@ -394,8 +406,8 @@ public class GameInternalState : InternalState
             // Recorded after timeScale is already zero, so it stores zero.
             _orgTimeScale = Time.timeScale;
             // Tweens timeScale down, waits one second, then unlocks achievements and publishes
-            // game over.
-            DOTween.Sequence().Append(DOTween.To(()=>Time.timeScale, (x)=>Time.timeScale = x, 0, 0.2f)).AppendInterval(1f).AppendCallback(()=>{           
+            // game over; in unscaled time, as the game time stands still.
+            DOTween.Sequence().SetUpdate(true).Append(DOTween.To(()=>Time.timeScale, (x)=>Time.timeScale = x, 0, 0.2f)).AppendInterval(1f).AppendCallback(()=>{           
             _canGetScore = false;
 
             AchievementManager.Instance.Unlock("achievement_runs",

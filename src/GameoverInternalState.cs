@@ -41,9 +41,10 @@ public class GameoverInternalState : InternalState
             bool showRecord = _recordBlinkTimer >= 0;
 
             if (showRecord)
-                _recordBlinkTimer -= Time.deltaTime;
+                _recordBlinkTimer -= Time.unscaledDeltaTime;
 
-            _blink = StarkUtils.BoolToggle(false, _blink, 0.4f, () => {recordLabel2.SetActive(showRecord); });
+            // Real time: the game time stands still after game over.
+            _blink = StarkUtils.BoolToggle(true, _blink, 0.4f, () => {recordLabel2.SetActive(showRecord); });
             recordLabel.SetActive(showRecord);
         }
         else
@@ -71,9 +72,11 @@ public class GameoverInternalState : InternalState
         }
 
 
+        // The highscore sound plays while the score counts up onto label_score.
+        Set("highscoreSound", HelpfulFunctions.PLAY_SOUND(highscoreSounds[0], 1, 1));
         StarkCoroutine.Init(HelpfulFunctions.COUNTER_TO_NUMBER_EFFECTER(0, (int)currentScore, TweenOptions.Get()
-            .EaseInOut().SetDelay(0.1f).OnComplete(() => { Get<AudioSource>("highscoreSound").Stop(); }))
-            .ToCoroutine());
+            .EaseInOut().SetDelay(0.1f).ForLifetime(time).OnComplete(() => { Get<AudioSource>("highscoreSound").Stop(); }))
+            .ToCoroutine(value => GUI.Find("label_score").SetText((int) (_lastValue = value))));
 
         GUI.Find("label_total_score").SetText((int) _lastValue+(int)hScore);
 

@@ -11,6 +11,19 @@ public partial class GlobalGameManager
     public string internalStateAfterTutorial;
     private static GlobalGameManager _instance;
 
+    public static GlobalGameManager Instance
+    {
+        get
+        {
+            if (_instance == null)
+            {
+                _instance = new GlobalGameManager();
+                _instance.Construct();
+            }
+            return _instance;
+        }
+    }
+
     private void Construct()
     {
     }

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Linq;
+using ShipEntry = ShipWheel.ShipEntry;
 
 public partial class Hangar3D : Menu3DState {
     bool _isEnabled;
@@ -70,6 +71,14 @@ public partial class Hangar3D : Menu3DState {
     public void OnDisable() {
         wheel.RemoveApp(typeof(OnApplicationFocusEvent), OnFocus);
         wheel.RemoveApp(typeof(OnApplicationPauseEvent), OnPause);
+    }
+
+    void OnFocus(bool focus) {
+        Debugger.Log("OnFocus " + focus);
+    }
+
+    void OnPause(bool pause) {
+        Debugger.Log("OnPause " + pause);
     }
 
     void OnListLoaded() {
@@ -249,5 +258,13 @@ public partial class Hangar3D : Menu3DState {
         UpdateTexts(wheel.FocusedShip);
         wheel.swipeMeter.localScale = Vector3.one;
         wheel.isEnabled = true;
+    }
+
+    void OnConsumeTransaction(string id) {
+        Debugger.Log("OnConsumeTransaction " + id);
+    }
+
+    void OnRestoreAllSucceeded() {
+        Debugger.Log("OnRestoreAllSucceeded");
     }
 }

@@ -40,6 +40,19 @@ public class IOSDragger : MonoBehaviour
 
 	private float _dragSpeed;
 	
+	// The container's range along the unlocked axis, and whether it may be dragged now.
+	private float _min;
+	private float _max;
+	public bool IsInBounds;
+	
+	private Vector3 _lastPointer;
+	
+	public void SetBounds(float min, float max)
+	{
+		_min = min;
+		_max = max;
+	}
+	
 	private void Awake()
 	{
 	}
@@ -54,20 +67,46 @@ public class IOSDragger : MonoBehaviour
 		Snap();
 	}
 	
+	/// <summary>
+	/// A press that hits this object starts a drag; the container follows the pointer at
+	/// Globals.HackPixelsPerUnit pixels a unit, and snaps back within the bounds on release.
+	/// </summary>
 	private void Update()
 	{
+		if (!isEnabled || !IsInBounds)
+			return;
+		
+		Vector3 pointer = Input.mousePosition;
+		if (Input.GetMouseButtonDown(0)) {
+			ray = (rayCam != null ? rayCam : Camera.main).ScreenPointToRay(pointer);
+			_isDragging = Physics.Raycast(ray, out hit, Mathf.Infinity, layerMask) && hit.transform == transform;
+		}
+		else if (_isDragging && Input.GetMouseButton(0))
+			UpdateDragVector((pointer - _lastPointer) / Globals.HackPixelsPerUnit);
+		else if (_isDragging)
+			OnRelease();
+		_lastPointer = pointer;
 	}
 	
 	private void UpdateDragVector(Vector3 updateVector)
 	{
+		dragContainer.localPosition += new Vector3(lockX ? 0 : updateVector.x, lockY ? 0 : updateVector.y, 0);
 	}
 	
 	private void OnRelease()
 	{
+		_isDragging = false;
+		Snap();
 	}
 	
 	private void Snap()
 	{
+		Vector3 position = dragContainer.localPosition;
+		if (!lockX)
+			position.x = Mathf.Clamp(position.x, _min, _max);
+		if (!lockY)
+			position.y = Mathf.Clamp(position.y, _min, _max);
+		dragContainer.localPosition = position;
 	}
 	
 	public void OnDotButton(int index)

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Linq;
+using ShipEntry = ShipWheel.ShipEntry;
 
 public class MainMenu3D : Menu3DState {
     public AudioClip menuMusic;
@@ -31,13 +32,13 @@ public class MainMenu3D : Menu3DState {
         ShopManager.DoInit();
 #endif
         if (StatsManager.Instance.GetUnlocked(ShipEntry.list.Last()))
-			_manager.GotoState("7", false);
+			_manager.GotoState("a", false);
 		else
-			_manager.GotoState("7", false);
+			_manager.GotoState("a", false);
     }
 
     void OnOptions() {
-        _manager.GotoState("3", false);
+        _manager.GotoState("c", false);
     }
 
     void OnExtras() {

@@ -235,7 +235,7 @@ public class Menu3D : MonoBehaviour {
     void InternalGotoExternalState(ArrayList stateList) {
         State returnState = _currentState;
 
-        while (!_isTweening) { // need to wait until current tweening is done
+        while (_isTweening) { // a running tween can't be interrupted: the call is dropped
             Debug.LogWarning("menu3d not ready");
             return;
         }

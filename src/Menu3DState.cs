@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Reflection;
 
 public partial class Menu3DState : MonoBehaviour {
     public GameObject line;
@@ -104,6 +105,71 @@ public partial class Menu3DState : MonoBehaviour {
             (int)Mathf.Ceil((btn.transform.localPosition.x * Globals.HackPixelsPerUnit) + Globals.Width * 0.5f - 0.5f),
             (int)Mathf.Ceil((btn.transform.localPosition.y * Globals.HackPixelsPerUnit) + Globals.Height * 0.5f - 0.5f)
         );
+    }
+
+    /// <summary>
+    /// Builds a window button named id, with text, as a child of this state; a tap on it calls the
+    /// handler. It goes into the subclass's field named id (where there is one) and its _buttons
+    /// list. Returns the button's height.
+    /// </summary>
+    public float BuildButton(string id, string text, System.Action handler) {
+        return BuildButton(id, text, handler.Method.Name);
+    }
+
+    public float BuildButton(string id, string text, System.Action<IUIObject> handler) {
+        return BuildButton(id, text, handler.Method.Name);
+    }
+
+    float BuildButton(string id, string text, string method) {
+        // A state that lays out again (Stats3D on every visit) keeps its button.
+        Transform built = transform.FindChild(id);
+        if (built != null) {
+            built.GetComponent<WindowButton>().SetText(text);
+            return ButtonHeight;
+        }
+
+        const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+        GameObject go = new GameObject(id);
+        go.transform.parent = transform;
+        go.transform.localPosition = Vector3.zero;
+        go.AddComponent<BoxCollider>().size = new Vector3(16, ButtonHeight, 1);
+        go.AddComponent<SpriteText>().Text = text;
+
+        GameObject icon = new GameObject("icon");
+        icon.transform.parent = go.transform;
+        icon.transform.localPosition = new Vector3(6, 0, 0);
+
+        WindowButton button = go.AddComponent<WindowButton>();
+        button.icon = icon.AddComponent<SpriteText>();
+        button.hasIcon = true;
+
+        BeanUIButtonHandler handler = go.AddComponent<BeanUIButtonHandler>();
+        handler.Init(method, this);
+        handler.Text = text;
+
+        FieldInfo field = GetType().GetField(id, flags);
+        if (field != null && field.FieldType == typeof(WindowButton))
+            field.SetValue(this, button);
+        FieldInfo buttons = GetType().GetField("_buttons", flags);
+        if (buttons != null)
+            ((ArrayList) buttons.GetValue(this)).Add(button);
+
+        return ButtonHeight;
+    }
+
+    const float ButtonHeight = 2.0f;
+
+    /// <summary>
+    /// Keeps the template that the window's lines are copied from among the state's original
+    /// objects.
+    /// </summary>
+    public void SetupLine(Transform template) {
+        foreach (OrgObjectValue kept in _orgObjs)
+            if (kept.obj == template)
+                return;
+        OrgObjectValue org = new OrgObjectValue();
+        org.obj = template;
+        _orgObjs.Add(org);
     }
 
     /// <summary>

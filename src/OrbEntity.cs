@@ -17,12 +17,15 @@ public class OrbEntity : Entity
     {
     }
 
+    // Despawned, so it is not collected twice.
     public override void Reset()
     {
+        gameObject.SetActive(false);
     }
 
     void OnTriggerEnter(Collider collider)
     {
+        if (collider.gameObject.tag == "Player") GameEventManager.CollectOrb(this);
     }
 
     void LateUpdate()

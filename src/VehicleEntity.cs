@@ -1,3 +1,4 @@
+using Stark.Foundation;
 using UnityEngine;
 
 public partial class VehicleEntity : ControllableEntity
@@ -97,9 +98,23 @@ public partial class VehicleEntity : ControllableEntity
     private float _jumpPitchAcceleration;
     private Quaternion _jumpPitchQuaternion;
     private bool _hasShadow;
+    /// <summary>
+    /// Set by the driving; read by the camera and the scoring.
+    /// </summary>
+    public Vector3 velocity;
+    public bool isDead;
+    /// <summary>
+    /// The text over the ship and the seconds it still shows.
+    /// </summary>
+    public string fxText;
+    public float fxTime;
+    // Seconds within which a second tap on the same side dashes.
+    private const float TAP_TIME = 0.3f;
 
+    // The ship starts on the ground.
     private void Awake()
     {
+        _onGround = true;
     }
 
     public void AddShadow()
@@ -108,6 +123,33 @@ public partial class VehicleEntity : ControllableEntity
 
     private void Update()
     {
+        if (isDead) return;
+        fxTime -= Time.deltaTime;
+        _tapTimeLeft -= Time.deltaTime;
+        _tapTimeRight -= Time.deltaTime;
+        if (!Input.GetMouseButtonDown(0)) return;
+        if (Input.mousePosition.x < Screen.width / 2)
+        {
+            if (_tapTimeLeft > 0) StartDash(-1);
+            _tapTimeLeft = _tapTimeLeft > 0 ? 0 : TAP_TIME;
+        }
+        else
+        {
+            if (_tapTimeRight > 0) StartDash(1);
+            _tapTimeRight = _tapTimeRight > 0 ? 0 : TAP_TIME;
+        }
+    }
+
+    public void TextFX(string text)
+    {
+        TextFX(text, 1.5f);
+    }
+
+    // The first line names the text's style.
+    public void TextFX(string text, float time)
+    {
+        fxText = text.Substring(text.IndexOf('\n') + 1);
+        fxTime = time;
     }
 
     public void TweenDashFill(float fill, float time)
@@ -120,14 +162,18 @@ public partial class VehicleEntity : ControllableEntity
 
     private void StartDash(int dir)
     {
+        GameEventManager.Dash();
     }
 
     private void EnterGround()
     {
+        _onGround = true;
+        OnLand();
     }
 
     private void LeaveGround()
     {
+        _onGround = false;
     }
 
     private void SparksBurst(bool isLocal)
@@ -140,10 +186,18 @@ public partial class VehicleEntity : ControllableEntity
 
     private void OnControllerColliderHit(ControllerColliderHit hit)
     {
+        if (isDead) return;
+        // How steeply the ship meets the surface: 0 grazing it, 90 head-on.
+        float angle = 90 - Vector3.Angle(hit.moveDirection, -hit.normal);
+        if (angle > crashAngle) VehicleDestruction(hit.point, hit.normal);
+        else if (!_onGround && hit.normal.y > 0.5f) EnterGround();
     }
 
     private void VehicleDestruction(Vector3 pos, Vector3 normal)
     {
+        isDead = true;
+        Singleton<FollowCam2D>.Instance.OnDestruction(pos);
+        GameEventManager.VehicleDestroyed(this, pos, normal, velocity);
     }
 
     public void SetMaxVelocity(float speed)
@@ -154,12 +208,15 @@ public partial class VehicleEntity : ControllableEntity
     {
     }
 
+    // Sent by a jump the ship enters.
     public void OnJump()
     {
+        LeaveGround();
     }
 
     public void OnLand()
     {
+        GameEventManager.ExitJump();
     }
 
     public void OnSetup()

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.IO;
 
 public partial class Wallpapers3D : Menu3DState {
     public Window3D window;
@@ -89,10 +90,16 @@ public partial class Wallpapers3D : Menu3DState {
         }
     }
 
+    /// <summary>
+    /// A wallpaper button shows that wallpaper and asks whether to save it; the popup's buttons come
+    /// back here through OnClick while it shows.
+    /// </summary>
     void OnButtonChanged(IUIObject obj) {
-        if (waitPopup is ConfirmPopup) {
+        if (!waitPopup.IsActive) {
             ((ConfirmPopup) waitPopup).OnClick = OnButtonChanged;
             ShowWallpaper(((BeanUIButtonHandler)obj).ExtraInt);
+            ((ConfirmPopup) waitPopup).Phase = ConfirmPopup.ConfirmPhase.SAVE;
+            waitPopup.Show("WALLPAPER", "Save this wallpaper?", "OK", "CANCEL");
         }
         else {
             ConfirmPopup confirm = (ConfirmPopup) waitPopup;
@@ -113,15 +120,18 @@ public partial class Wallpapers3D : Menu3DState {
         }
     }
 
+    /// <summary>
+    /// The WallpaperFlatN objects are children of this state, so they are found while hidden.
+    /// </summary>
     public void ShowWallpaper(int num) {
         PersistentDataManager.Instance.Game.CurrentWallpaper = num;
         for (int i = 0; i < wallpaperTextures.Length; ++i) {
-            GameObject wallpaperFlat = GameObject.Find("WallpaperFlat" + (i + 1));
+            GameObject wallpaperFlat = transform.FindChild("WallpaperFlat" + (i + 1)).gameObject;
             wallpaperFlat.SetActive(false);
             wallpaperFlat.GetComponent<SpriteRenderer>().material.SetTexture("_MainTex", null);
         }
 
-        GameObject wp = GameObject.Find("WallpaperFlat" + (num + 1));
+        GameObject wp = transform.FindChild("WallpaperFlat" + (num + 1)).gameObject;
         wp.GetComponent<SpriteRenderer>().material.SetTexture("_MainTex", wallpaperTextures[num]);
         wp.SetActive(true);
     }
@@ -137,6 +147,24 @@ public partial class Wallpapers3D : Menu3DState {
         } else {
             ShowWallpaper(_savingNumber);
         }
+    }
+
+    /// <summary>
+    /// Writes the shown wallpaper's texture as a PNG file in the persistent data folder and ends the
+    /// saving. That wallpaper becomes the saved one that NO shows again.
+    /// </summary>
+    IEnumerator GenerateFile() {
+        waitPopup.IsCooking = true;
+        yield return null;
+
+        int num = PersistentDataManager.Instance.Game.CurrentWallpaper;
+        string path = Path.Combine(Application.persistentDataPath, wallpaperTextures[num].name + ".png");
+        File.WriteAllBytes(path, wallpaperTextures[num].EncodeToPNG());
+        Debug.Log("Wallpaper saved to " + path);
+
+        _savingNumber = num;
+        _isSaving = false;
+        waitPopup.IsCooking = false;
     }
 
     void ShowConfirm() {

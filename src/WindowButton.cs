@@ -1,8 +1,13 @@
 using UnityEngine;
+using System.Collections;
 
 public class WindowButton : MonoBehaviour {
     public Transform triangle;
     public Transform clickGlow;
+
+    // Options show ON or OFF here.
+    public bool hasIcon;
+    public SpriteText icon;
 
     bool _isClicking;
     bool _isOver;
@@ -51,6 +56,8 @@ public class WindowButton : MonoBehaviour {
     }
 
     public void SetText(string txt) {
+        SpriteText text = (SpriteText)GetComponentInChildren(typeof(SpriteText));
+        text.Text = txt;
     }
 
     /// <summary>
@@ -58,6 +65,17 @@ public class WindowButton : MonoBehaviour {
     /// </summary>
     public void OnClick() {
         StartCoroutine("ClickAnimation");
+    }
+
+    // The glow shows for a fifth of a second.
+    IEnumerator ClickAnimation() {
+        _isClicking = true;
+        if (clickGlow != null)
+            clickGlow.gameObject.SetActive(true);
+        yield return new WaitForSeconds(0.2f);
+        if (clickGlow != null)
+            clickGlow.gameObject.SetActive(false);
+        _isClicking = false;
     }
 
     public void OnOver() {

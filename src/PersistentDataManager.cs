@@ -1,0 +1,21 @@
+using System.Collections.Generic;
+
+// The saved data. It lives in memory and survives scene loads within a process.
+public class PersistentDataManager
+{
+    public enum StateEnum { SPLASH, MAIN_MENU, CREW_SELECT, COCKPIT, PAUSE, WIPE_FLIGHT_DATA }
+
+    public enum ButtonPressEnum { STATS, ABOUT, HANGAR }
+
+    public static PersistentDataManager Instance { get { return FlyingSandboxPersistentDataManager.Instance; } }
+
+    // The screens the player has opened.
+    public static readonly HashSet<ButtonPressEnum> ButtonPresses = new HashSet<ButtonPressEnum>();
+
+    public GamePersistentData Game = new GamePersistentData();
+
+    public static void MarkButtonPress(ButtonPressEnum button)
+    {
+        ButtonPresses.Add(button);
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+// Sits on the menu's object while the tutorial flight runs.
+public class TutorialFlightState : MonoBehaviour
+{
+}

@@ -1,0 +1,4 @@
+public static class std
+{
+    public const string tab = "\t";
+}

@@ -1,0 +1,123 @@
+// Stand-in for the EZ GUI plug-in: UIButton with control states and screen placement, SpriteText, PackedSprite, IUIObject and POINTER_INFO, and EZInput.Tap, the host's tap that reaches a control as EZ GUI's raycast would.
+using UnityEngine;
+
+public struct POINTER_INFO
+{
+    public enum INPUT_EVENT { NO_CHANGE, TAP }
+
+    public INPUT_EVENT evt;
+}
+
+public interface IUIObject
+{
+    void OnInput(POINTER_INFO ptr);
+    GameObject gameObject { get; }
+}
+
+public class UIButton : MonoBehaviour
+{
+    public enum CONTROL_STATE { IDLE, OVER, ACTIVE, DISABLED }
+
+    public bool useScreenBounds;
+    public bool retainScreenPosition;
+    public bool IsSelectedByDefault;
+    public GameObject group;
+    public Vector2 screenPosition;
+    public int px, py;
+    public Camera renderCamera;
+    bool _controlIsEnabled = true;
+
+    public CONTROL_STATE controlState { get; private set; }
+
+    public bool controlIsEnabled {
+        get { return _controlIsEnabled; }
+        set {
+            _controlIsEnabled = value;
+            SetControlState(value ? CONTROL_STATE.IDLE : CONTROL_STATE.DISABLED);
+        }
+    }
+
+    public bool isEnabled {
+        get { return enabled && _controlIsEnabled; }
+    }
+
+    protected void Start()
+    {
+        SetControlState(_controlIsEnabled ? CONTROL_STATE.IDLE : CONTROL_STATE.DISABLED);
+    }
+
+    public virtual void SetControlState(CONTROL_STATE s)
+    {
+        controlState = s;
+    }
+
+    public void SetInfo(Camera camera, Transform anchor)
+    {
+        renderCamera = camera;
+    }
+
+    // Lays the button out at its pixel position (px, py).
+    public void SetLayout()
+    {
+        screenPosition = new Vector2(px, py);
+    }
+}
+
+public class SpriteText : MonoBehaviour
+{
+    public struct TextLayout
+    {
+        public bool dirty;
+    }
+
+    public string text = "";
+    public Vector2 screenPosition;
+    public TextLayout layout;
+
+    public string Text {
+        get { return text; }
+        set { SetText(value); }
+    }
+
+    public void SetText(string newText)
+    {
+        text = newText;
+        layout.dirty = true;
+    }
+}
+
+public class PackedSprite : MonoBehaviour
+{
+    public string SpriteName { get; private set; }
+
+    public void SetSprite(string spriteName)
+    {
+        SpriteName = spriteName;
+    }
+}
+
+public static class EZInput
+{
+    // Reaches an object active in hierarchy whose collider (if any) is enabled and whose UIButton (if any) is
+    // enabled and controlIsEnabled; every enabled IUIObject on it gets OnInput with a TAP.
+    public static bool Tap(GameObject go)
+    {
+        if (go == null || !go.activeInHierarchy)
+            return false;
+        Collider c = go.GetComponent<Collider>();
+        if (c != null && !c.enabled)
+            return false;
+        UIButton b = go.GetComponent<UIButton>();
+        if (b != null && !b.isEnabled)
+            return false;
+        bool reached = false;
+        foreach (MonoBehaviour m in go.GetComponents<MonoBehaviour>()) {
+            IUIObject o = m as IUIObject;
+            if (o != null && m.enabled) {
+                o.OnInput(new POINTER_INFO { evt = POINTER_INFO.INPUT_EVENT.TAP });
+                reached = true;
+            }
+        }
+        return reached;
+    }
+}
