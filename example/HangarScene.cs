@@ -89,8 +89,8 @@ public static class HangarScene
         Hangar3D hangar = Object.FindObjectOfType<Hangar3D>();
         ShipWheel.ShipEntry ship = hangar.wheel.FocusedShip;
         GamePersistentData game = PersistentDataManager.Instance.Game;
-        o.WriteLine("  ship " + ship.name + " (" + ship.entryID + "): " + ship.price + " merits, "
-            + (ship.productID.Length == 0 ? "no store product" : "store product " + ship.productID) + "; you have " + game.CurrencyCount + " merits");
+        o.WriteLine("  ship " + ship.name + " (" + ship.entryID + "), price " + ship.price + " merits, "
+            + (ship.productID.Length == 0 ? "no store product" : "store product " + ship.productID) + "; merits " + game.CurrencyCount);
         o.WriteLine("  DesiredShip " + Id(game.DesiredShip) + ", ActiveShip " + Id(game.ActiveShip));
         o.WriteLine("  speed meter " + hangar.speedMeter.localScale.x.ToString("0.00") + ", handling meter " + hangar.handlingMeter.localScale.x.ToString("0.00"));
         o.WriteLine("  league logo " + (hangar.leagueLogo.renderer.enabled ? hangar.leagueLogo.GetComponent<PackedSprite>().SpriteName : "hidden"));

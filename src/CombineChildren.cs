@@ -24,6 +24,12 @@ public class CombineChildren : MonoBehaviour {
 		Matrix4x4 myTransform = transform.worldToLocalMatrix;
 		Hashtable materialToMesh = new Hashtable();
 		
+		// Children are copied to a list first so the hierarchy is not changed while it is being
+		// enumerated, and before any combined child is made, so only the originals are destroyed.
+		ArrayList children = new ArrayList();
+		foreach (Transform child in transform)
+		    children.Add(child.gameObject);
+		    
 		for (int i=0;i<filters.Length;i++)
 		{			
 			MeshFilter filter = filters[i];		
@@ -97,12 +103,6 @@ public class CombineChildren : MonoBehaviour {
 			
 		 }
 		
-		// Children are copied to a list first so the hierarchy is not changed while it is being
-		// enumerated.
-		ArrayList children = new ArrayList();
-		foreach (Transform child in transform)
-		    children.Add(child.gameObject);
-		    
 		foreach (GameObject child in children)
 		    Destroy(child);
 	}

@@ -13,7 +13,6 @@ public static class HelpfulFunctions
 {
     public enum RELATIVE
     {
-        PIXELS,
         PERCENTAGE
     }
 
@@ -123,19 +122,14 @@ public static class HelpfulFunctions
         return LOCALIZATION.fields[key];
     }
 
-    // The phrases of a text split at '|'; a phrase that reads as a number goes to times instead.
+    // The phrases of a text split at '|', and the seconds each shows: one, and a twentieth a letter.
     public static string[] AllFullWord(string text, out float[] times)
     {
-        var words = new List<string>();
-        var numbers = new List<float>();
-        foreach (string part in text.Split('|'))
-        {
-            float number;
-            if (float.TryParse(part, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out number)) numbers.Add(number);
-            else if (part.Trim().Length > 0) words.Add(part.Trim());
-        }
-        times = numbers.ToArray();
-        return words.ToArray();
+        string[] phrases = text.Split('|');
+        times = new float[phrases.Length];
+        for (int i = 0; i < phrases.Length; i++)
+            times[i] = 1 + phrases[i].Length * 0.05f;
+        return phrases;
     }
 
     // Rounds to the given number of decimals.

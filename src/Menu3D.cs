@@ -192,9 +192,12 @@ public class Menu3D : MonoBehaviour {
 
     /// <summary>
     /// Every running value tween calls this, and each call pushes that tween's value to both the
-    /// current and the old state.
+    /// current and the old state, until the move arrives.
     /// </summary>
     void OnTweenUpdate(float value) {
+        if (!_isTweening) // the old state's tween outlasts the move; its values would disable the arrived state
+            return;
+
         if (_currentState != null) {
             Menu3DState s = (Menu3DState)_currentState.state.GetComponent("Menu3DState");
             s.SetPathPercent(value, _isReturning);

@@ -113,14 +113,14 @@ public partial class Menu3DState : MonoBehaviour {
     /// list. Returns the button's height.
     /// </summary>
     public float BuildButton(string id, string text, System.Action handler) {
-        return BuildButton(id, text, handler.Method.Name);
+        return BuildButton(id, text, (MonoBehaviour) handler.Target, handler.Method.Name);
     }
 
     public float BuildButton(string id, string text, System.Action<IUIObject> handler) {
-        return BuildButton(id, text, handler.Method.Name);
+        return BuildButton(id, text, (MonoBehaviour) handler.Target, handler.Method.Name);
     }
 
-    float BuildButton(string id, string text, string method) {
+    float BuildButton(string id, string text, MonoBehaviour script, string method) {
         // A state that lays out again (Stats3D on every visit) keeps its button.
         Transform built = transform.FindChild(id);
         if (built != null) {
@@ -128,7 +128,6 @@ public partial class Menu3DState : MonoBehaviour {
             return ButtonHeight;
         }
 
-        const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
         GameObject go = new GameObject(id);
         go.transform.parent = transform;
         go.transform.localPosition = Vector3.zero;
@@ -144,15 +143,14 @@ public partial class Menu3DState : MonoBehaviour {
         button.hasIcon = true;
 
         BeanUIButtonHandler handler = go.AddComponent<BeanUIButtonHandler>();
-        handler.Init(method, this);
+        handler.Init(method, script);
         handler.Text = text;
 
+        const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
         FieldInfo field = GetType().GetField(id, flags);
         if (field != null && field.FieldType == typeof(WindowButton))
             field.SetValue(this, button);
-        FieldInfo buttons = GetType().GetField("_buttons", flags);
-        if (buttons != null)
-            ((ArrayList) buttons.GetValue(this)).Add(button);
+        ((ArrayList) GetType().GetField("_buttons", flags).GetValue(this)).Add(button);
 
         return ButtonHeight;
     }

@@ -181,7 +181,7 @@ public class ShipWheel : MonoBehaviour
 				Click();
 			else if (Physics.Raycast(ray, out hit, 1000, dragLayerMask) && hit.transform == wheelDragger) {
 				_isDragging = true;
-				_lastClickAngle = Input.mousePosition.x;
+				_lastClickAngle = Input.mousePosition.x * _dragSpeed;
 				_startRotation = transform.localEulerAngles.y;
 				_deltaRotation = 0;
 			}
@@ -189,7 +189,7 @@ public class ShipWheel : MonoBehaviour
 
 		float rotation = -_selectedShip * _wheelStepSize;
 		if (_isDragging) {
-			_deltaRotation = (Input.mousePosition.x - _lastClickAngle) * _dragSpeed;
+			_deltaRotation = Input.mousePosition.x * _dragSpeed - _lastClickAngle;
 			rotation = _startRotation + _deltaRotation;
 			if (!Input.GetMouseButton(0))
 				OnRelease();

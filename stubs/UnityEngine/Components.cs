@@ -1,322 +1,258 @@
 // Stand-in for the Unity engine (UnityEngine): built-in components (Camera, colliders, Rigidbody, CharacterController, contacts, renderers, MeshFilter, particles, GUIText, AudioSource, AudioListener).
 using System;
 
-namespace UnityEngine
+namespace UnityEngine;
+
+public class Camera : Behaviour
 {
-    public class Camera : Behaviour
+    public float fieldOfView { get; set; } = 60;
+
+    public static Camera main
     {
-        public float fieldOfView { get; set; } = 60;
-        public float nearClipPlane { get; set; } = 0.3f;
-        public float farClipPlane { get; set; } = 1000;
-        public bool orthographic { get; set; }
-        public float orthographicSize { get; set; } = 5;
-        public float aspect { get { return (float)Screen.width / Screen.height; } }
-
-        public static Camera main
+        get
         {
-            get
-            {
-                foreach (GameObject go in Engine.objects)
-                    if (go.activeInHierarchy && go.tag == "MainCamera")
-                        foreach (Component c in go.comps)
-                            if (c is Camera && ((Camera)c).enabled && !c.destroyed) return (Camera)c;
-                return null;
-            }
-        }
-
-        Vector2 Half(float depth)
-        {
-            if (orthographic) return new Vector2(orthographicSize * aspect, orthographicSize);
-            float t = Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad) * depth;
-            return new Vector2(t * aspect, t);
-        }
-
-        public Vector3 WorldToScreenPoint(Vector3 position)
-        {
-            Vector3 l = Quaternion.Inverse(transform.rotation) * (position - transform.position);
-            Vector2 h = Half(l.z);
-            return new Vector3((l.x / h.x + 1) * 0.5f * Screen.width, (l.y / h.y + 1) * 0.5f * Screen.height, l.z);
-        }
-
-        public Vector3 ScreenToWorldPoint(Vector3 position)
-        {
-            Vector2 h = Half(position.z);
-            Vector3 l = new Vector3((position.x / Screen.width * 2 - 1) * h.x, (position.y / Screen.height * 2 - 1) * h.y, position.z);
-            return transform.position + transform.rotation * l;
-        }
-
-        public Ray ScreenPointToRay(Vector3 position)
-        {
-            Vector3 o = ScreenToWorldPoint(new Vector3(position.x, position.y, nearClipPlane));
-            return new Ray(o, orthographic ? transform.forward : o - transform.position);
+            foreach (GameObject go in Engine.objects)
+                if (go.activeInHierarchy && go.tag == "MainCamera")
+                    foreach (Camera c in go.GetComponents<Camera>())
+                        if (c.enabled) return c;
+            return null;
         }
     }
 
-    public class Collider : Component
+    Vector2 Half(float depth)
     {
-        public bool enabled { get; set; } = true;
-        public bool isTrigger { get; set; }
-        public Rigidbody attachedRigidbody { get { return GetComponent<Rigidbody>(); } }
+        float t = (float)Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad) * depth;
+        return new Vector2(t * Screen.width / Screen.height, t);
     }
 
-    public class BoxCollider : Collider
+    public Vector3 WorldToScreenPoint(Vector3 position)
     {
-        public Vector3 center { get; set; }
-        public Vector3 size { get; set; } = Vector3.one;
+        Vector3 l = Quaternion.Inverse(transform.rotation) * (position - transform.position);
+        Vector2 h = Half(l.z);
+        return new Vector3((l.x / h.x + 1) * 0.5f * Screen.width, (l.y / h.y + 1) * 0.5f * Screen.height, l.z);
     }
 
-    public class SphereCollider : Collider
+    public Vector3 ScreenToWorldPoint(Vector3 position)
     {
-        public Vector3 center { get; set; }
-        public float radius { get; set; } = 0.5f;
+        Vector2 h = Half(position.z);
+        return transform.position + transform.rotation * new Vector3((position.x / Screen.width * 2 - 1) * h.x, (position.y / Screen.height * 2 - 1) * h.y, position.z);
     }
 
-    public class CharacterController : Collider
+    public Ray ScreenPointToRay(Vector3 position)
     {
-        public bool isGrounded { get; internal set; }
-        public Vector3 velocity { get; private set; }
+        Vector3 o = ScreenToWorldPoint(new Vector3(position.x, position.y, 0.3f));
+        return new Ray(o, o - transform.position);
+    }
+}
 
-        public void Move(Vector3 motion)
+public class Collider : Component
+{
+    public bool enabled { get; set; } = true;
+    public bool isTrigger { get; set; }
+}
+
+public class BoxCollider : Collider
+{
+    public Vector3 size { get; set; } = Vector3.one;
+}
+public class SphereCollider : Collider { }
+public class CharacterController : Collider { }
+
+public class ControllerColliderHit
+{
+    public CharacterController controller { get; internal set; }
+    public Collider collider { get; internal set; }
+    public GameObject gameObject { get; internal set; }
+    public Transform transform => gameObject.transform;
+    public Vector3 point { get; internal set; }
+    public Vector3 normal { get; internal set; }
+    public Vector3 moveDirection { get; internal set; }
+}
+
+public struct ContactPoint
+{
+    public Vector3 point { get; internal set; }
+    public Vector3 normal { get; internal set; }
+}
+
+public class Collision
+{
+    internal Collision(GameObject other, Vector3 point, Vector3 normal, Vector3 relativeVelocity)
+    {
+        gameObject = other;
+        this.relativeVelocity = relativeVelocity;
+        contacts = new[] { new ContactPoint { point = point, normal = normal } };
+    }
+
+    public GameObject gameObject { get; }
+    public Transform transform => gameObject.transform;
+    public Collider collider => gameObject.GetComponent<Collider>();
+    public ContactPoint[] contacts { get; }
+    public Vector3 relativeVelocity { get; }
+}
+
+public class Rigidbody : Component
+{
+    public Vector3 velocity { get; set; }
+    public bool isKinematic { get; set; }
+}
+
+public class Renderer : Component
+{
+    Material _material;
+    [NonSerialized] bool _instanced;
+    public bool enabled { get; set; } = true;
+    public Material sharedMaterial { get => _material; set { _material = value; _instanced = false; } }
+
+    public Material material
+    {
+        get
         {
-            transform.position += motion;
-            velocity = Time.deltaTime > 0 ? motion / Time.deltaTime : Vector3.zero;
-            if (motion.y > 0) isGrounded = false;
+            if (!_instanced) _material = _material != null ? new Material(_material) { name = _material.name + " (Instance)" } : new Material((Shader)null) { name = "Default-Material (Instance)" };
+            _instanced = true;
+            return _material;
         }
+        set { _material = value; _instanced = true; }
     }
+}
 
-    public class ControllerColliderHit
-    {
-        public CharacterController controller { get; internal set; }
-        public Collider collider { get; internal set; }
-        public GameObject gameObject { get; internal set; }
-        public Transform transform { get { return gameObject.transform; } }
-        public Vector3 point { get; internal set; }
-        public Vector3 normal { get; internal set; }
-        public Vector3 moveDirection { get; internal set; }
-        public float moveLength { get; internal set; }
-    }
+public class MeshRenderer : Renderer { }
+public class SpriteRenderer : Renderer { }
+public class ParticleRenderer : Renderer { }
 
-    public struct ContactPoint
-    {
-        public Vector3 point { get; internal set; }
-        public Vector3 normal { get; internal set; }
-        public Collider thisCollider { get; internal set; }
-        public Collider otherCollider { get; internal set; }
-    }
+public class MeshFilter : Component
+{
+    Mesh _mesh;
+    [NonSerialized] bool _instanced;
+    public Mesh sharedMesh { get => _mesh; set { _mesh = value; _instanced = false; } }
 
-    public class Collision
+    public Mesh mesh
     {
-        internal Collision(GameObject other, Collider otherCollider, Collider own, Vector3 point, Vector3 normal, Vector3 relativeVelocity)
+        get
         {
-            gameObject = other;
-            collider = otherCollider;
-            this.relativeVelocity = relativeVelocity;
-            contacts = new[] { new ContactPoint { point = point, normal = normal, thisCollider = own, otherCollider = otherCollider } };
+            if (!_instanced) _mesh = _mesh != null ? _mesh.Copy(_mesh.name + " Instance") : new Mesh();
+            _instanced = true;
+            return _mesh;
         }
+        set { _mesh = value; _instanced = true; }
+    }
+}
 
-        public GameObject gameObject { get; private set; }
-        public Transform transform { get { return gameObject.transform; } }
-        public Collider collider { get; private set; }
-        public Rigidbody rigidbody { get { return gameObject.GetComponent<Rigidbody>(); } }
-        public ContactPoint[] contacts { get; private set; }
-        public Vector3 relativeVelocity { get; private set; }
+public class ParticleEmitter : Component
+{
+    public bool emit { get; set; } = true;
+    public float minSize { get; set; } = 0.1f;
+    public float maxEnergy { get; set; } = 3;
+    public Vector3 localVelocity { get; set; }
+    public void Simulate(float deltaTime) { }
+}
+
+public class GUIText : Behaviour
+{
+    Material _material;
+    public string text { get; set; } = "";
+    public Material material { get => _material ??= new Material((Shader)null) { name = "Font Material" }; set => _material = value; }
+}
+
+public class AudioListener : Behaviour { }
+
+public enum FFTWindow { Rectangular, Triangle, Hamming, Hanning, Blackman, BlackmanHarris }
+
+public class AudioSource : Behaviour
+{
+    [NonSerialized] float _oneShot;
+    [NonSerialized] bool _playing;
+    public AudioClip clip { get; set; }
+    public float volume { get; set; } = 1;
+    public float pitch { get; set; } = 1;
+    public bool loop { get; set; }
+    public bool mute { get; set; }
+    [field: NonSerialized] public float time { get; set; }
+    public bool isPlaying => _playing || _oneShot > 0;
+
+    public void Play()
+    {
+        _playing = clip != null;
+        time = 0;
     }
 
-    public class Rigidbody : Component
+    public void Stop()
     {
-        public Vector3 velocity { get; set; }
-        public bool isKinematic { get; set; }
+        _playing = false;
+        time = 0;
     }
 
-    public class Renderer : Component
+    public void PlayOneShot(AudioClip clip, float volumeScale = 1)
     {
-        Material _material;
-        [NonSerialized] bool _instanced;
-
-        public bool enabled { get; set; } = true;
-        public Material sharedMaterial { get { return _material; } set { _material = value; _instanced = false; } }
-
-        public Material material
-        {
-            get
-            {
-                if (!_instanced)
-                {
-                    _material = _material != null ? new Material(_material) { name = _material.name + " (Instance)" } : new Material((Shader)null) { name = "Default-Material (Instance)" };
-                    _instanced = true;
-                }
-                return _material;
-            }
-            set { _material = value; _instanced = true; }
-        }
+        if (clip != null) _oneShot = Math.Max(_oneShot, clip.length / Math.Max(0.01f, Math.Abs(pitch)));
     }
 
-    public class MeshRenderer : Renderer { }
-    public class SpriteRenderer : Renderer { }
-    public class ParticleRenderer : Renderer { }
-
-    public class MeshFilter : Component
+    public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume = 1)
     {
-        Mesh _mesh;
-        [NonSerialized] bool _instanced;
-
-        public Mesh sharedMesh { get { return _mesh; } set { _mesh = value; _instanced = false; } }
-
-        public Mesh mesh
-        {
-            get
-            {
-                if (!_instanced)
-                {
-                    Mesh m = _mesh != null ? _mesh.Copy() : new Mesh();
-                    if (_mesh != null) m.name = _mesh.name + " Instance";
-                    _mesh = m;
-                    _instanced = true;
-                }
-                return _mesh;
-            }
-            set { _mesh = value; _instanced = true; }
-        }
+        if (clip == null) return;
+        GameObject go = new GameObject("One shot audio");
+        go.transform.position = position;
+        AudioSource s = go.AddComponent<AudioSource>();
+        s.clip = clip;
+        s.volume = volume;
+        s.Play();
+        Object.Destroy(go, clip.length * Math.Max(0.01f, Time.timeScale));
     }
 
-    public class ParticleEmitter : Component
+    internal void Advance(float dt)
     {
-        public bool enabled { get; set; } = true;
-        public bool emit { get; set; } = true;
-        public float minSize { get; set; } = 0.1f;
-        public float maxSize { get; set; } = 0.1f;
-        public float minEnergy { get; set; } = 3;
-        public float maxEnergy { get; set; } = 3;
-        public Vector3 localVelocity { get; set; }
-        public void Simulate(float deltaTime) { }
+        _oneShot = Math.Max(0, _oneShot - dt);
+        if (!_playing) return;
+        time += dt * pitch;
+        if (time < clip.length) return;
+        if (loop && clip.length > 0) time %= clip.length;
+        else Stop();
     }
 
-    public class GUIText : Behaviour
+    public float[] GetSpectrumData(int numSamples, int channel, FFTWindow window)
     {
-        Material _material;
-        public string text { get; set; } = "";
-        public Material material { get { return _material ?? (_material = new Material((Shader)null) { name = "Font Material" }); } set { _material = value; } }
-    }
-
-    public class AudioListener : Behaviour { }
-
-    public enum FFTWindow { Rectangular, Triangle, Hamming, Hanning, Blackman, BlackmanHarris }
-
-    public class AudioSource : Behaviour
-    {
-        [NonSerialized] float _oneShot;
-
-        public AudioClip clip { get; set; }
-        public float volume { get; set; } = 1;
-        public float pitch { get; set; } = 1;
-        public bool loop { get; set; }
-        public bool mute { get; set; }
-        [field: NonSerialized] public float time { get; set; }
-        [NonSerialized] bool playing;
-        public bool isPlaying { get { return playing || _oneShot > 0; } }
-
-        public void Play()
+        float[] spectrum = new float[numSamples];
+        if (numSamples < 64 || numSamples > 8192 || (numSamples & (numSamples - 1)) != 0)
         {
-            if (clip == null) return;
-            playing = true;
-            time = 0;
-        }
-
-        public void Stop()
-        {
-            playing = false;
-            time = 0;
-        }
-
-        public void PlayOneShot(AudioClip clip, float volumeScale = 1)
-        {
-            if (clip != null) _oneShot = Math.Max(_oneShot, clip.length / Math.Max(0.01f, Math.Abs(pitch)));
-        }
-
-        public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume = 1)
-        {
-            if (clip == null) return;
-            GameObject go = new GameObject("One shot audio");
-            go.transform.position = position;
-            AudioSource s = go.AddComponent<AudioSource>();
-            s.clip = clip;
-            s.volume = volume;
-            s.Play();
-            Object.Destroy(go, clip.length * Math.Max(0.01f, Time.timeScale));
-        }
-
-        internal void Advance(float dt)
-        {
-            _oneShot = Math.Max(0, _oneShot - dt);
-            if (!playing) return;
-            if (clip == null || clip.length <= 0) { Stop(); return; }
-            time += dt * pitch;
-            if (time < clip.length) return;
-            if (loop) time %= clip.length;
-            else Stop();
-        }
-
-        public float[] GetSpectrumData(int numSamples, int channel, FFTWindow window)
-        {
-            float[] spectrum = new float[numSamples];
-            if (!Mathf.IsPowerOfTwo(numSamples) || numSamples < 64 || numSamples > 8192)
-            {
-                Debug.LogError("GetSpectrumData failed: numSamples must be a power of two between 64 and 8192");
-                return spectrum;
-            }
-            if (!isPlaying || clip == null || clip.samples == 0) return spectrum;
-            int n = numSamples * 2, ch = Math.Min(channel, clip.channels - 1);
-            double[] re = new double[n], im = new double[n];
-            int start = (int)(time * clip.frequency) - n / 2;
-            for (int i = 0; i < n; i++)
-            {
-                int s = start + i;
-                if (loop) s = ((s % clip.samples) + clip.samples) % clip.samples;
-                if (s < 0 || s >= clip.samples) continue;
-                double x = 2 * Math.PI * i / (n - 1), w;
-                switch (window)
-                {
-                    case FFTWindow.Triangle: w = 1 - Math.Abs(2.0 * i / (n - 1) - 1); break;
-                    case FFTWindow.Hamming: w = 0.54 - 0.46 * Math.Cos(x); break;
-                    case FFTWindow.Hanning: w = 0.5 - 0.5 * Math.Cos(x); break;
-                    case FFTWindow.Blackman: w = 0.42 - 0.5 * Math.Cos(x) + 0.08 * Math.Cos(2 * x); break;
-                    case FFTWindow.BlackmanHarris: w = 0.35875 - 0.48829 * Math.Cos(x) + 0.14128 * Math.Cos(2 * x) - 0.01168 * Math.Cos(3 * x); break;
-                    default: w = 1; break;
-                }
-                re[i] = clip.data[s * clip.channels + ch] * w;
-            }
-            Fft(re, im);
-            for (int k = 0; k < numSamples; k++) spectrum[k] = (float)(Math.Sqrt(re[k] * re[k] + im[k] * im[k]) / numSamples);
+            Debug.LogError("GetSpectrumData failed: numSamples must be a power of two between 64 and 8192");
             return spectrum;
         }
-
-        static void Fft(double[] re, double[] im)
+        if (!_playing || clip.samples == 0) return spectrum;
+        int n = numSamples * 2, ch = Math.Min(channel, clip.channels - 1), start = (int)(time * clip.frequency) - n / 2;
+        double[] re = new double[n], im = new double[n];
+        for (int i = 0; i < n; i++)
         {
-            int n = re.Length;
-            for (int i = 1, j = 0; i < n; i++)
+            int s = loop ? ((start + i) % clip.samples + clip.samples) % clip.samples : start + i;
+            if (s < 0 || s >= clip.samples) continue;
+            double x = 2 * Math.PI * i / (n - 1), w = window switch
             {
-                int bit = n >> 1;
-                for (; (j & bit) != 0; bit >>= 1) j ^= bit;
-                j ^= bit;
-                if (i < j)
-                {
-                    double t = re[i]; re[i] = re[j]; re[j] = t;
-                    t = im[i]; im[i] = im[j]; im[j] = t;
-                }
-            }
-            for (int len = 2; len <= n; len <<= 1)
-            {
-                double a = -2 * Math.PI / len;
-                for (int i = 0; i < n; i += len)
-                    for (int k = 0; k < len / 2; k++)
-                    {
-                        double wr = Math.Cos(a * k), wi = Math.Sin(a * k);
-                        int p = i + k, q = p + len / 2;
-                        double xr = re[q] * wr - im[q] * wi, xi = re[q] * wi + im[q] * wr;
-                        re[q] = re[p] - xr; im[q] = im[p] - xi;
-                        re[p] += xr; im[p] += xi;
-                    }
-            }
+                FFTWindow.Triangle => 1 - Math.Abs(2.0 * i / (n - 1) - 1),
+                FFTWindow.Hamming => 0.54 - 0.46 * Math.Cos(x),
+                FFTWindow.Hanning => 0.5 - 0.5 * Math.Cos(x),
+                FFTWindow.Blackman => 0.42 - 0.5 * Math.Cos(x) + 0.08 * Math.Cos(2 * x),
+                FFTWindow.BlackmanHarris => 0.35875 - 0.48829 * Math.Cos(x) + 0.14128 * Math.Cos(2 * x) - 0.01168 * Math.Cos(3 * x),
+                _ => 1
+            };
+            re[i] = clip.data[s * clip.channels + ch] * w;
         }
+        for (int i = 1, j = 0; i < n; i++)
+        {
+            int bit = n >> 1;
+            for (; (j & bit) != 0; bit >>= 1) j ^= bit;
+            j ^= bit;
+            if (i < j) (re[i], re[j], im[i], im[j]) = (re[j], re[i], im[j], im[i]);
+        }
+        for (int len = 2; len <= n; len <<= 1)
+            for (int i = 0; i < n; i += len)
+                for (int k = 0; k < len / 2; k++)
+                {
+                    double wr = Math.Cos(-2 * Math.PI * k / len), wi = Math.Sin(-2 * Math.PI * k / len);
+                    int p = i + k, q = p + len / 2;
+                    double xr = re[q] * wr - im[q] * wi, xi = re[q] * wi + im[q] * wr;
+                    re[q] = re[p] - xr; im[q] = im[p] - xi;
+                    re[p] += xr; im[p] += xi;
+                }
+        for (int k = 0; k < numSamples; k++) spectrum[k] = (float)(Math.Sqrt(re[k] * re[k] + im[k] * im[k]) / numSamples);
+        return spectrum;
     }
 }

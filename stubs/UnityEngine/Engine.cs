@@ -1,4 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine): the host loop (Engine), lifecycle, coroutines, Invoke, SendMessage, Instantiate, Destroy, Time, Input, Screen, Application, Debug, Physics, Resources.
+#pragma warning disable SYSLIB0050
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -6,669 +7,573 @@ using System.IO;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 
-#pragma warning disable SYSLIB0050
-namespace UnityEngine
+namespace UnityEngine;
+
+public static class Engine
 {
-    public static class Engine
+    internal class Pending { public MonoBehaviour owner; public string method; public Object target; public double at; }
+
+    internal static readonly List<GameObject> objects = new List<GameObject>();
+    internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
+    internal static readonly List<Pending> invokes = new List<Pending>();
+    static readonly List<Object> doomed = new List<Object>();
+    static readonly List<Pending> timedDestroys = new List<Pending>();
+    internal static double time, unscaledTime;
+    internal static float deltaTime, unscaledDeltaTime, timeScale = 1;
+    internal static int frameCount;
+    internal static GameObject under;
+
+    public static event Action Cleared;
+    public static event Action Ticks;
+    public static List<string> Logs = new List<string>();
+    public static List<string> OpenedUrls = new List<string>();
+
+    public static void Reset()
     {
-        internal class Pending { public MonoBehaviour owner; public string method; public Object target; public double at; }
+        for (int pass = 0; pass < 4 && objects.Count > 0; pass++)
+            foreach (GameObject go in objects.ToArray())
+                if (go.transform._parent == null) DestroyNow(go);
+        objects.ForEach(go => go.destroyed = true);
+        objects.Clear();
+        coroutines.Clear();
+        invokes.Clear();
+        doomed.Clear();
+        timedDestroys.Clear();
+        time = unscaledTime = deltaTime = unscaledDeltaTime = frameCount = 0;
+        timeScale = 1;
+        Input.mouse = Input.lastMouse = Input.accel = Vector3.zero;
+        Input.down = Input.downEdge = Input.upEdge = false;
+        under = null;
+        Logs.Clear();
+        OpenedUrls.Clear();
+        Cleared?.Invoke();
+    }
 
-        internal static readonly List<GameObject> objects = new List<GameObject>();
-        internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
-        internal static readonly List<Pending> invokes = new List<Pending>();
-        static readonly List<Object> doomed = new List<Object>();
-        static readonly List<Pending> timedDestroys = new List<Pending>();
-        internal static double time, unscaledTime;
-        internal static float deltaTime, unscaledDeltaTime, timeScale = 1;
-        internal static int frameCount;
-        internal static GameObject under;
+    public static void Run(float seconds)
+    {
+        for (int i = (int)Math.Ceiling(seconds * 60 - 1e-4); i > 0; i--) Frame(1 / 60f);
+    }
 
-        public static event Action Cleared;
-        public static event Action Ticks;
-        public static List<string> Logs = new List<string>();
-        public static List<string> OpenedUrls = new List<string>();
-
-        public static void Reset()
+    public static void Frame(float seconds)
+    {
+        frameCount++;
+        unscaledDeltaTime = seconds;
+        deltaTime = seconds * timeScale;
+        time += deltaTime;
+        unscaledTime += seconds;
+        Live().ForEach(m => Started(m));
+        Live().ForEach(m => { if (Started(m)) Call(m, "FixedUpdate"); });
+        Live().ForEach(m => { if (Started(m)) Call(m, "Update"); });
+        foreach (Coroutine c in coroutines.ToArray())
+            if (!c.done && c.stepped != frameCount && Ready(c)) Step(c);
+        coroutines.RemoveAll(c => c.done);
+        foreach (Pending p in invokes.ToArray())
         {
-            for (int pass = 0; pass < 4 && objects.Count > 0; pass++)
-                foreach (GameObject go in objects.ToArray())
-                    if (go.transform._parent == null) DestroyNow(go);
-            foreach (GameObject go in objects) go.destroyed = true;
-            objects.Clear();
-            coroutines.Clear();
-            invokes.Clear();
+            if (p.at > time + 1e-5 || !invokes.Remove(p) || Object.Dead(p.owner)) continue;
+            MethodInfo mi = Method(p.owner.GetType(), p.method, false);
+            if (mi != null) Invoke(p.owner, mi, null);
+            else Debug.LogError("Trying to Invoke method: " + p.owner.GetType().Name + "." + p.method + " couldn't be called.");
+        }
+        foreach (GameObject go in objects.ToArray())
+            if (go.activeInHierarchy)
+                foreach (AudioSource a in go.GetComponents<AudioSource>()) if (a.enabled) a.Advance(seconds);
+        foreach (Action tick in Ticks?.GetInvocationList() ?? new Delegate[0])
+            try { tick(); } catch (Exception e) { Debug.LogException(e); }
+        Live().ForEach(m => { if (Started(m)) Call(m, "LateUpdate"); });
+        foreach (Pending p in timedDestroys.ToArray())
+            if (p.at <= time + 1e-5) { timedDestroys.Remove(p); Destroy(p.target, 0); }
+        while (doomed.Count > 0)
+        {
+            Object[] d = doomed.ToArray();
             doomed.Clear();
-            timedDestroys.Clear();
-            time = unscaledTime = 0;
-            deltaTime = unscaledDeltaTime = 0;
-            timeScale = 1;
-            frameCount = 0;
-            Input.Reset();
-            under = null;
-            Logs.Clear();
-            OpenedUrls.Clear();
-            if (Cleared != null) Cleared();
+            Array.ForEach(d, DestroyNow);
         }
+        Input.downEdge = Input.upEdge = false;
+        Input.lastMouse = Input.mouse;
+    }
 
-        public static void Run(float seconds)
+    public static GameObject Prefab(GameObject go)
+    {
+        bool was = go.activeInHierarchy;
+        go.asset = true;
+        if (was) Deactivate(go);
+        return go;
+    }
+
+    public static void SetMouse(Vector3 position, bool down, GameObject under = null)
+    {
+        if (down != Input.down) { Input.downEdge |= down; Input.upEdge |= !down; }
+        Input.down = down;
+        Input.mouse = position;
+        Engine.under = under;
+    }
+
+    public static void SetScreen(int width, int height) { Screen.width = width; Screen.height = height; }
+    public static void SetAcceleration(Vector3 a) { Input.accel = a; }
+
+    static bool Touchable(GameObject go)
+    {
+        Collider c = go.GetComponent<Collider>();
+        return go.activeInHierarchy && (c == null || c.enabled);
+    }
+
+    public static void Trigger(GameObject mover, GameObject other)
+    {
+        if (!Touchable(mover) || !Touchable(other)) return;
+        Collider mc = mover.GetComponent<Collider>(), oc = other.GetComponent<Collider>();
+        Send(other, "OnTriggerEnter", mc, true, SendMessageOptions.DontRequireReceiver);
+        Send(mover, "OnTriggerEnter", oc, true, SendMessageOptions.DontRequireReceiver);
+    }
+
+    public static void Collide(GameObject a, GameObject b, Vector3 point, Vector3 normal, Vector3 relativeVelocity)
+    {
+        if (!Touchable(a) || !Touchable(b)) return;
+        Send(a, "OnCollisionEnter", new Collision(b, point, normal, relativeVelocity), true, SendMessageOptions.DontRequireReceiver);
+        Send(b, "OnCollisionEnter", new Collision(a, point, -normal, -relativeVelocity), true, SendMessageOptions.DontRequireReceiver);
+    }
+
+    public static void ControllerHit(GameObject controllerObject, GameObject hitObject, Vector3 point, Vector3 normal, Vector3 moveDirection)
+    {
+        if (!Touchable(controllerObject) || !Touchable(hitObject)) return;
+        Send(controllerObject, "OnControllerColliderHit", new ControllerColliderHit
         {
-            int frames = (int)Math.Ceiling(seconds * 60 - 1e-4);
-            for (int i = 0; i < frames; i++) Frame(1 / 60f);
+            controller = controllerObject.GetComponent<CharacterController>(), gameObject = hitObject,
+            collider = hitObject.GetComponent<Collider>(), point = point, normal = normal, moveDirection = moveDirection
+        }, true, SendMessageOptions.DontRequireReceiver);
+    }
+
+    // ---- object model ----
+
+    static List<MonoBehaviour> Live()
+    {
+        List<MonoBehaviour> l = new List<MonoBehaviour>();
+        foreach (GameObject go in objects.ToArray())
+            foreach (Component c in go.comps)
+                if (c is MonoBehaviour m) l.Add(m);
+        return l;
+    }
+
+    static bool Started(MonoBehaviour m)
+    {
+        if (m.destroyed || !m.onEnabled) return false;
+        if (!m.started)
+        {
+            m.started = true;
+            Call(m, "Start");
         }
+        return !m.destroyed && m.onEnabled;
+    }
 
-        public static void Frame(float seconds)
+    internal static void Wake(Component c)
+    {
+        if (c.destroyed || !c.go.activeInHierarchy) return;
+        if (!c.awoken)
         {
-            frameCount++;
-            unscaledDeltaTime = seconds;
-            deltaTime = seconds * timeScale;
-            time += deltaTime;
-            unscaledTime += seconds;
+            c.awoken = true;
+            Call(c, "Awake");
+        }
+        if (c is Behaviour b && b.enabled && !b.onEnabled && !b.destroyed && b.go.activeInHierarchy)
+        {
+            b.onEnabled = true;
+            Call(b, "OnEnable");
+        }
+    }
 
-            foreach (MonoBehaviour m in Live()) Started(m);
-            foreach (MonoBehaviour m in Live()) if (Started(m)) Call(m, "FixedUpdate");
-            foreach (MonoBehaviour m in Live()) if (Started(m)) Call(m, "Update");
+    internal static void Activate(GameObject go)
+    {
+        if (!go.activeInHierarchy) return;
+        foreach (Component c in go.comps.ToArray()) Wake(c);
+        foreach (Transform t in go.transform.children.ToArray()) Activate(t.go);
+    }
 
-            foreach (Coroutine c in coroutines.ToArray())
-                if (!c.done && c.stepped != frameCount && Ready(c)) Step(c);
-            coroutines.RemoveAll(c => c.done);
-
-            foreach (Pending p in invokes.ToArray())
+    internal static void Deactivate(GameObject go)
+    {
+        if (go.activeInHierarchy) return;
+        foreach (Component c in go.comps.ToArray())
+        {
+            if (c is Behaviour b && b.onEnabled)
             {
-                if (p.at > time + 1e-5 || !invokes.Contains(p)) continue;
-                invokes.Remove(p);
-                if (Object.Dead(p.owner)) continue;
-                MethodInfo mi = Method(p.owner.GetType(), p.method, false, true);
-                if (mi == null) Debug.LogError("Trying to Invoke method: " + p.owner.GetType().Name + "." + p.method + " couldn't be called.");
-                else Invoke(p.owner, mi, null);
+                b.onEnabled = false;
+                Call(b, "OnDisable");
             }
+            StopCoroutines(k => k.owner == c);
+        }
+        foreach (Transform t in go.transform.children.ToArray()) Deactivate(t.go);
+    }
 
-            foreach (GameObject go in objects.ToArray())
-                if (go.activeInHierarchy)
-                    foreach (Component c in go.comps.ToArray())
-                        if (c is AudioSource && ((AudioSource)c).enabled) ((AudioSource)c).Advance(seconds);
+    internal static List<Object> FindAll(Type type)
+    {
+        List<Object> l = new List<Object>();
+        foreach (GameObject go in objects)
+        {
+            if (!go.activeInHierarchy) continue;
+            if (type.IsInstanceOfType(go)) l.Add(go);
+            l.AddRange(go.GetComponents(type));
+        }
+        return l;
+    }
 
-            if (Ticks != null)
-                try { Ticks(); } catch (Exception e) { Debug.LogException(e); }
+    internal static void Destroy(Object o, float t)
+    {
+        if (Object.Dead(o)) return;
+        if (t > 0) timedDestroys.Add(new Pending { target = o, at = time + t });
+        else if (!doomed.Contains(o)) doomed.Add(o);
+    }
 
-            foreach (MonoBehaviour m in Live()) if (Started(m)) Call(m, "LateUpdate");
+    internal static void DestroyNow(Object o)
+    {
+        if (Object.Dead(o)) return;
+        if (o is GameObject go)
+        {
+            go.active = false;
+            Deactivate(go);
+            Kill(go);
+            go.transform._parent?.children.Remove(go.transform);
+        }
+        else if (o is Transform)
+            Debug.LogError("Can't destroy Transform component of '" + o.name + "'. If you want to destroy the game object, please call 'Destroy' on the game object instead.");
+        else if (o is Component c)
+        {
+            if (c is Behaviour b && b.onEnabled) { b.onEnabled = false; Call(b, "OnDisable"); }
+            KillComponent(c);
+            c.go.comps.Remove(c);
+        }
+        else o.destroyed = true;
+    }
 
-            foreach (Pending p in timedDestroys.ToArray())
-                if (p.at <= time + 1e-5) { timedDestroys.Remove(p); Destroy(p.target, 0); }
-            while (doomed.Count > 0)
+    static void Kill(GameObject go)
+    {
+        go.destroyed = true;
+        foreach (Component c in go.comps.ToArray()) KillComponent(c);
+        foreach (Transform t in go.transform.children.ToArray()) Kill(t.go);
+        objects.Remove(go);
+    }
+
+    static void KillComponent(Component c)
+    {
+        if (c.awoken) Call(c, "OnDestroy");
+        c.destroyed = true;
+        StopCoroutines(k => k.owner == c);
+        invokes.RemoveAll(i => i.owner == c);
+    }
+
+    // ---- reflection: lifecycle calls and messages ----
+
+    static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+
+    internal static MethodInfo Method(Type type, string name, bool withArg)
+    {
+        string key = type.AssemblyQualifiedName + ":" + name + ":" + withArg;
+        if (methods.TryGetValue(key, out MethodInfo found)) return found;
+        for (Type t = type; t != null && t != typeof(MonoBehaviour) && found == null; t = t.BaseType)
+        {
+            MethodInfo none = null;
+            foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
             {
-                Object[] d = doomed.ToArray();
-                doomed.Clear();
-                foreach (Object o in d) DestroyNow(o);
+                if (m.Name != name || m.IsGenericMethodDefinition) continue;
+                int n = m.GetParameters().Length;
+                if (n == 0) none = m;
+                else if (n == 1 && withArg) found = m;
             }
-            Input.EndFrame();
+            found ??= none;
         }
+        return methods[key] = found;
+    }
 
-        public static GameObject Prefab(GameObject go)
-        {
-            bool was = go.activeInHierarchy;
-            go.asset = true;
-            if (was) Deactivate(go);
-            return go;
-        }
+    internal static object Invoke(MonoBehaviour m, MethodInfo mi, object arg)
+    {
+        ParameterInfo[] ps = mi.GetParameters();
+        Type pt = ps.Length == 1 ? ps[0].ParameterType : null;
+        try { return mi.Invoke(m, pt == null ? null : new[] { arg ?? (pt.IsValueType ? Activator.CreateInstance(pt) : null) }); }
+        catch (TargetInvocationException e) { Debug.LogException(e.InnerException ?? e); }
+        catch (ArgumentException e) { Debug.LogError(e.Message); }
+        return null;
+    }
 
-        public static void SetMouse(Vector3 position, bool down, GameObject under = null)
-        {
-            if (down != Input.down)
-            {
-                if (down) Input.downEdge = true;
-                else Input.upEdge = true;
-            }
-            Input.down = down;
-            Input.mouse = position;
-            Engine.under = under;
-        }
+    internal static void Call(Component c, string name)
+    {
+        if (c is not MonoBehaviour m) return;
+        MethodInfo mi = Method(m.GetType(), name, false);
+        if (mi != null && Invoke(m, mi, null) is IEnumerator e) StartCoroutine(m, e, name);
+    }
 
-        public static void SetScreen(int width, int height) { Screen.width = width; Screen.height = height; }
-        public static void SetAcceleration(Vector3 a) { Input.accel = a; }
-
-        static bool Touchable(GameObject go)
-        {
-            Collider c = go.GetComponent<Collider>();
-            return go.activeInHierarchy && (c == null || c.enabled);
-        }
-
-        public static void Trigger(GameObject mover, GameObject other)
-        {
-            if (!Touchable(mover) || !Touchable(other)) return;
-            Collider mc = mover.GetComponent<Collider>(), oc = other.GetComponent<Collider>();
-            Send(other, "OnTriggerEnter", mc, true, SendMessageOptions.DontRequireReceiver);
-            Send(mover, "OnTriggerEnter", oc, true, SendMessageOptions.DontRequireReceiver);
-        }
-
-        public static void Collide(GameObject a, GameObject b, Vector3 point, Vector3 normal, Vector3 relativeVelocity)
-        {
-            if (!Touchable(a) || !Touchable(b)) return;
-            Collider ac = a.GetComponent<Collider>(), bc = b.GetComponent<Collider>();
-            Send(a, "OnCollisionEnter", new Collision(b, bc, ac, point, normal, relativeVelocity), true, SendMessageOptions.DontRequireReceiver);
-            Send(b, "OnCollisionEnter", new Collision(a, ac, bc, point, -normal, -relativeVelocity), true, SendMessageOptions.DontRequireReceiver);
-        }
-
-        public static void ControllerHit(GameObject controllerObject, GameObject hitObject, Vector3 point, Vector3 normal, Vector3 moveDirection)
-        {
-            if (!Touchable(controllerObject) || !Touchable(hitObject)) return;
-            CharacterController cc = controllerObject.GetComponent<CharacterController>();
-            if (cc != null) cc.isGrounded = normal.y > 0.7f;
-            ControllerColliderHit hit = new ControllerColliderHit
-            {
-                controller = cc, gameObject = hitObject, collider = hitObject.GetComponent<Collider>(),
-                point = point, normal = normal, moveDirection = moveDirection, moveLength = moveDirection.magnitude
-            };
-            Send(controllerObject, "OnControllerColliderHit", hit, true, SendMessageOptions.DontRequireReceiver);
-        }
-
-        // ---- object model ----
-
-        static List<MonoBehaviour> Live()
-        {
-            List<MonoBehaviour> l = new List<MonoBehaviour>();
-            foreach (GameObject go in objects.ToArray())
-                foreach (Component c in go.comps)
-                    if (c is MonoBehaviour) l.Add((MonoBehaviour)c);
-            return l;
-        }
-
-        static bool Started(MonoBehaviour m)
-        {
-            if (m.destroyed || !m.onEnabled) return false;
-            if (!m.started)
-            {
-                m.started = true;
-                Call(m, "Start");
-            }
-            return !m.destroyed && m.onEnabled;
-        }
-
-        internal static void Wake(Component c)
-        {
-            if (c.destroyed || !c.go.activeInHierarchy) return;
-            if (!c.awoken)
-            {
-                c.awoken = true;
-                Call(c, "Awake");
-            }
-            Behaviour b = c as Behaviour;
-            if (b != null && b.enabled && !b.onEnabled && !b.destroyed && b.go.activeInHierarchy)
-            {
-                b.onEnabled = true;
-                Call(b, "OnEnable");
-            }
-        }
-
-        internal static void Activate(GameObject go)
-        {
-            if (!go.activeInHierarchy) return;
-            foreach (Component c in go.comps.ToArray()) Wake(c);
-            foreach (Transform t in go.transform.children.ToArray()) Activate(t.go);
-        }
-
-        internal static void Deactivate(GameObject go)
-        {
+    internal static void Send(GameObject go, string name, object arg, bool hasArg, SendMessageOptions options)
+    {
+        bool found = false;
+        if (go.activeInHierarchy)
             foreach (Component c in go.comps.ToArray())
             {
-                Behaviour b = c as Behaviour;
-                if (b != null && b.onEnabled && !go.activeInHierarchy)
-                {
-                    b.onEnabled = false;
-                    Call(b, "OnDisable");
-                }
-                if (c is MonoBehaviour && !go.activeInHierarchy) StopCoroutines(k => k.owner == c);
+                MethodInfo mi = c is MonoBehaviour m && !m.destroyed ? Method(m.GetType(), name, hasArg) : null;
+                if (mi == null) continue;
+                found = true;
+                Invoke((MonoBehaviour)c, mi, arg);
             }
-            foreach (Transform t in go.transform.children.ToArray()) Deactivate(t.go);
-        }
+        if (!found && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + name + " has no receiver!");
+    }
 
-        internal static List<Object> FindAll(Type type)
+    // ---- coroutines ----
+
+    internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string method)
+    {
+        if (routine == null) return null;
+        if (!owner.go.activeInHierarchy)
         {
-            List<Object> l = new List<Object>();
-            foreach (GameObject go in objects)
-            {
-                if (!go.activeInHierarchy) continue;
-                if (type.IsInstanceOfType(go)) l.Add(go);
-                foreach (Component c in go.comps) if (!c.destroyed && type.IsInstanceOfType(c)) l.Add(c);
-            }
-            return l;
-        }
-
-        internal static void Destroy(Object o, float t)
-        {
-            if (Object.Dead(o)) return;
-            if (t > 0) timedDestroys.Add(new Pending { target = o, at = time + t });
-            else if (!doomed.Contains(o)) doomed.Add(o);
-        }
-
-        internal static void DestroyNow(Object o)
-        {
-            if (Object.Dead(o)) return;
-            GameObject go = o as GameObject;
-            Component c = o as Component;
-            if (go != null)
-            {
-                if (go.activeInHierarchy)
-                {
-                    go.active = false;
-                    Deactivate(go);
-                }
-                Kill(go);
-                Transform p = go.transform._parent;
-                if (p != null) p.children.Remove(go.transform);
-            }
-            else if (c is Transform)
-                Debug.LogError("Can't destroy Transform component of '" + c.name + "'. If you want to destroy the game object, please call 'Destroy' on the game object instead.");
-            else if (c != null)
-            {
-                Behaviour b = c as Behaviour;
-                if (b != null && b.onEnabled) { b.onEnabled = false; Call(b, "OnDisable"); }
-                KillComponent(c);
-                c.go.comps.Remove(c);
-            }
-            else o.destroyed = true;
-        }
-
-        static void Kill(GameObject go)
-        {
-            go.destroyed = true;
-            foreach (Component c in go.comps.ToArray()) KillComponent(c);
-            foreach (Transform t in go.transform.children.ToArray()) Kill(t.go);
-            objects.Remove(go);
-        }
-
-        static void KillComponent(Component c)
-        {
-            if (c.awoken && c is MonoBehaviour) Call(c, "OnDestroy");
-            c.destroyed = true;
-            StopCoroutines(k => k.owner == c);
-            invokes.RemoveAll(i => i.owner == c);
-        }
-
-        // ---- reflection: lifecycle calls and messages ----
-
-        static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
-
-        internal static MethodInfo Method(Type type, string name, bool withArg, bool noArgOnly)
-        {
-            string key = type.AssemblyQualifiedName + ":" + name + ":" + withArg + noArgOnly;
-            MethodInfo found;
-            if (methods.TryGetValue(key, out found)) return found;
-            for (Type t = type; t != null && t != typeof(MonoBehaviour) && found == null; t = t.BaseType)
-            {
-                MethodInfo other = null;
-                foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                {
-                    if (m.Name != name || m.IsGenericMethodDefinition) continue;
-                    int n = m.GetParameters().Length;
-                    if (n == (withArg ? 1 : 0)) { found = m; break; }
-                    if (n == 1 - (withArg ? 1 : 0) && !noArgOnly) other = m;
-                }
-                if (found == null) found = other;
-            }
-            methods[key] = found;
-            return found;
-        }
-
-        internal static object Invoke(MonoBehaviour m, MethodInfo mi, object arg)
-        {
-            ParameterInfo[] ps = mi.GetParameters();
-            object[] args = null;
-            if (ps.Length == 1)
-            {
-                Type pt = ps[0].ParameterType;
-                args = new[] { arg ?? (pt.IsValueType ? Activator.CreateInstance(pt) : null) };
-            }
-            try { return mi.Invoke(m, args); }
-            catch (TargetInvocationException e) { Debug.LogException(e.InnerException ?? e); }
-            catch (ArgumentException e) { Debug.LogError(e.Message); }
+            Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
             return null;
         }
+        Coroutine c = new Coroutine { owner = owner, routine = routine, method = method };
+        c.stack.Push(routine);
+        coroutines.Add(c);
+        Step(c);
+        return c;
+    }
 
-        internal static void Call(Component c, string name)
+    internal static void StopCoroutines(Predicate<Coroutine> which) => coroutines.ForEach(c => c.done |= which(c));
+
+    static bool Ready(Coroutine c) => c.wait is WaitForSeconds ? time >= c.until - 1e-5 : c.wait is not Coroutine w || w.done;
+
+    static void Step(Coroutine c)
+    {
+        c.stepped = frameCount;
+        while (!c.done)
         {
-            MonoBehaviour m = c as MonoBehaviour;
-            if (m == null) return;
-            MethodInfo mi = Method(m.GetType(), name, false, true);
-            if (mi == null) return;
-            IEnumerator e = Invoke(m, mi, null) as IEnumerator;
-            if (e != null) StartCoroutine(m, e, name);
-        }
-
-        internal static void Send(GameObject go, string name, object arg, bool hasArg, SendMessageOptions options)
-        {
-            bool found = false;
-            if (go.activeInHierarchy)
-                foreach (Component c in go.comps.ToArray())
-                {
-                    MonoBehaviour m = c as MonoBehaviour;
-                    if (m == null || m.destroyed) continue;
-                    MethodInfo mi = Method(m.GetType(), name, hasArg, false);
-                    if (mi == null) continue;
-                    found = true;
-                    Invoke(m, mi, arg);
-                }
-            if (!found && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("SendMessage " + name + " has no receiver!");
-        }
-
-        // ---- coroutines ----
-
-        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string method)
-        {
-            if (routine == null) return null;
-            if (!owner.go.activeInHierarchy)
+            if (c.stack.Count == 0 || Object.Dead(c.owner))
             {
-                Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
-                return null;
-            }
-            Coroutine c = new Coroutine { owner = owner, routine = routine, method = method };
-            c.stack.Push(routine);
-            coroutines.Add(c);
-            Step(c);
-            return c;
-        }
-
-        internal static void StopCoroutines(Predicate<Coroutine> which)
-        {
-            foreach (Coroutine c in coroutines) if (which(c)) c.done = true;
-        }
-
-        static bool Ready(Coroutine c)
-        {
-            if (c.wait is WaitForSeconds) return time >= c.until - 1e-5;
-            if (c.wait is Coroutine) return ((Coroutine)c.wait).done;
-            return true;
-        }
-
-        static void Step(Coroutine c)
-        {
-            c.stepped = frameCount;
-            while (!c.done)
-            {
-                if (c.stack.Count == 0 || Object.Dead(c.owner)) { c.done = true; return; }
-                IEnumerator top = c.stack.Peek();
-                bool more;
-                try { more = top.MoveNext(); }
-                catch (Exception e) { Debug.LogException(e); c.done = true; return; }
-                if (c.done) return;
-                if (!more) { c.stack.Pop(); continue; }
-                object y = top.Current;
-                if (y is IEnumerator) { c.stack.Push((IEnumerator)y); continue; }
-                c.wait = y;
-                if (y is WaitForSeconds) c.until = time + ((WaitForSeconds)y).seconds;
+                c.done = true;
+                foreach (Coroutine w in coroutines.ToArray())
+                    if (w.wait == c && !w.done) Step(w);
                 return;
             }
+            IEnumerator top = c.stack.Peek();
+            bool more;
+            try { more = top.MoveNext(); }
+            catch (Exception e) { Debug.LogException(e); c.done = true; return; }
+            if (c.done) return;
+            if (!more) { c.stack.Pop(); continue; }
+            if (top.Current is IEnumerator inner) { c.stack.Push(inner); continue; }
+            c.wait = top.Current;
+            if (c.wait is WaitForSeconds s) c.until = time + s.seconds;
+            return;
         }
+    }
 
-        // ---- Instantiate ----
+    // ---- Instantiate ----
 
-        internal static Object Clone(Object original, Vector3? position, Quaternion? rotation)
+    internal static Object Clone(Object original, Vector3? position, Quaternion? rotation)
+    {
+        if (Object.Dead(original)) throw new ArgumentException("The Object you want to instantiate is null.");
+        GameObject g = original as GameObject ?? (original as Component)?.go;
+        if (g == null)
         {
-            if (Object.Dead(original)) throw new ArgumentException("The Object you want to instantiate is null.");
-            GameObject g = original as GameObject;
-            Component c = original as Component;
-            if (g == null && c == null)
-            {
-                Object copy = original is Material ? new Material((Material)original)
-                    : original is Mesh ? ((Mesh)original).Copy()
-                    : (Object)typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(original, null);
-                copy.name = original.name + "(Clone)";
-                return copy;
-            }
-            if (g == null) g = c.go;
-            Dictionary<Object, Object> map = new Dictionary<Object, Object>();
-            GameObject root = CopyTree(g, null, map);
-            foreach (KeyValuePair<Object, Object> kv in map)
-                if (kv.Key is Component && !(kv.Key is Transform))
-                {
-                    CopyFields(kv.Key, kv.Value, kv.Key is MonoBehaviour ? typeof(MonoBehaviour) : typeof(Component), kv.Key is MonoBehaviour, map, 0);
-                    if (kv.Key is Behaviour) ((Behaviour)kv.Value)._enabled = ((Behaviour)kv.Key)._enabled;
-                }
-            root.name = g.name + "(Clone)";
-            root.transform.localPosition = position ?? g.transform.position;
-            root.transform.localRotation = rotation ?? g.transform.rotation;
-            root.active = g.active;
-            Activate(root);
-            return c == null ? root : map[c];
+            Object copy = original is Material mat ? new Material(mat) : original is Mesh mesh ? mesh.Copy(mesh.name)
+                : (Object)typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(original, null);
+            copy.name = original.name + "(Clone)";
+            return copy;
         }
-
-        static GameObject CopyTree(GameObject src, Transform parent, Dictionary<Object, Object> map)
+        Dictionary<Object, Object> map = new Dictionary<Object, Object>();
+        GameObject root = CopyTree(g, null, map);
+        foreach (KeyValuePair<Object, Object> kv in map)
         {
-            GameObject go = new GameObject(src.name);
-            go.active = false;
-            go.tag = src.tag;
-            go.layer = src.layer;
-            map[src] = go;
-            map[src.transform] = go.transform;
-            Transform t = go.transform;
-            t.localPosition = src.transform.localPosition;
-            t.localRotation = src.transform.localRotation;
-            t.localScale = src.transform.localScale;
-            if (parent != null) { t._parent = parent; parent.children.Add(t); }
-            foreach (Component c in src.comps)
-            {
-                if (c is Transform || c.destroyed) continue;
-                Component n = (Component)Activator.CreateInstance(c.GetType(), true);
-                n.go = go;
-                go.comps.Add(n);
-                map[c] = n;
-            }
-            foreach (Transform child in src.transform.children) CopyTree(child.go, t, map);
-            go.active = src.active;
-            return go;
+            if (kv.Key is not Component || kv.Key is Transform) continue;
+            bool script = kv.Key is MonoBehaviour;
+            CopyFields(kv.Key, kv.Value, script ? typeof(MonoBehaviour) : typeof(Component), script, map, 0);
+            if (kv.Key is Behaviour b) ((Behaviour)kv.Value)._enabled = b._enabled;
         }
+        root.name = g.name + "(Clone)";
+        root.transform.localPosition = position ?? g.transform.position;
+        root.transform.localRotation = rotation ?? g.transform.rotation;
+        Activate(root);
+        return map[original];
+    }
 
-        static void CopyFields(object src, object dst, Type stopAt, bool scriptRules, Dictionary<Object, Object> map, int depth)
+    static GameObject CopyTree(GameObject src, Transform parent, Dictionary<Object, Object> map)
+    {
+        GameObject go = new GameObject(src.name) { active = false, tag = src.tag, layer = src.layer };
+        Transform t = go.transform;
+        map[src] = go;
+        map[src.transform] = t;
+        t.localPosition = src.transform.localPosition;
+        t.localRotation = src.transform.localRotation;
+        t.localScale = src.transform.localScale;
+        if (parent != null) { t._parent = parent; parent.children.Add(t); }
+        foreach (Component c in src.comps)
         {
-            for (Type t = src.GetType(); t != null && t != stopAt && t != typeof(object); t = t.BaseType)
-                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                {
-                    if ((f.Attributes & FieldAttributes.NotSerialized) != 0 || f.IsInitOnly) continue;
-                    if (scriptRules && (!(f.IsPublic || f.IsDefined(typeof(SerializeField), true)) || !Serializable(f.FieldType))) continue;
+            if (c is Transform || c.destroyed) continue;
+            Component n = (Component)Activator.CreateInstance(c.GetType(), true);
+            n.go = go;
+            go.comps.Add(n);
+            map[c] = n;
+        }
+        foreach (Transform child in src.transform.children) CopyTree(child.go, t, map);
+        go.active = src.active;
+        return go;
+    }
+
+    static void CopyFields(object src, object dst, Type stopAt, bool script, Dictionary<Object, Object> map, int depth)
+    {
+        for (Type t = src.GetType(); t != null && t != stopAt; t = t.BaseType)
+            foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                if ((f.Attributes & FieldAttributes.NotSerialized) == 0 && !f.IsInitOnly
+                    && (!script || (f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && Serializable(f.FieldType)))
                     f.SetValue(dst, Remap(f.GetValue(src), map, depth));
-                }
-        }
-
-        static bool Serializable(Type t)
-        {
-            if (t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t)) return true;
-            if (t.IsArray) return t.GetArrayRank() == 1 && !t.GetElementType().IsArray && Serializable(t.GetElementType());
-            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Serializable(t.GetGenericArguments()[0]);
-            if (t.IsValueType) return t.Namespace == "UnityEngine" || (t.Attributes & TypeAttributes.Serializable) != 0;
-            return SerializableClass(t);
-        }
-
-        static bool SerializableClass(Type t)
-        {
-            return t.IsClass && (t.Attributes & TypeAttributes.Serializable) != 0 && !t.IsAbstract && !t.IsGenericType && !typeof(Delegate).IsAssignableFrom(t)
-                && (t.Namespace == null || !t.Namespace.StartsWith("System"));
-        }
-
-        static object Remap(object v, Dictionary<Object, Object> map, int depth)
-        {
-            if (v == null) return null;
-            Object uo = v as Object;
-            if (uo != null) { Object r; return map.TryGetValue(uo, out r) ? r : uo; }
-            Type t = v.GetType();
-            if (t.IsArray)
-            {
-                Array a = (Array)v, b = Array.CreateInstance(t.GetElementType(), a.Length);
-                for (int i = 0; i < a.Length; i++) b.SetValue(Remap(a.GetValue(i), map, depth), i);
-                return b;
-            }
-            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
-            {
-                IList l = (IList)Activator.CreateInstance(t);
-                foreach (object x in (IList)v) l.Add(Remap(x, map, depth));
-                return l;
-            }
-            if (depth < 7 && SerializableClass(t))
-            {
-                object o = t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
-                    ? Activator.CreateInstance(t, true) : RuntimeHelpers.GetUninitializedObject(t);
-                CopyFields(v, o, typeof(object), true, map, depth + 1);
-                return o;
-            }
-            return v;
-        }
     }
 
-    public class YieldInstruction { }
-
-    public sealed class WaitForSeconds : YieldInstruction
+    static bool Serializable(Type t)
     {
-        internal float seconds;
-        public WaitForSeconds(float seconds) { this.seconds = seconds; }
+        if (t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t)) return true;
+        if (t.IsArray) return t.GetArrayRank() == 1 && !t.GetElementType().IsArray && Serializable(t.GetElementType());
+        if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Serializable(t.GetGenericArguments()[0]);
+        return t.IsValueType ? t.Namespace == "UnityEngine" || (t.Attributes & TypeAttributes.Serializable) != 0 : SerializableClass(t);
     }
 
-    public sealed class Coroutine : YieldInstruction
+    static bool SerializableClass(Type t) => t.IsClass && (t.Attributes & TypeAttributes.Serializable) != 0 && !t.IsAbstract && !t.IsGenericType
+        && !typeof(Delegate).IsAssignableFrom(t) && (t.Namespace == null || !t.Namespace.StartsWith("System"));
+
+    static object Remap(object v, Dictionary<Object, Object> map, int depth)
     {
-        internal MonoBehaviour owner;
-        internal IEnumerator routine;
-        internal string method;
-        internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
-        internal object wait;
-        internal double until;
-        internal int stepped;
-        internal bool done;
-    }
-
-    public static class Time
-    {
-        public static float time { get { return (float)Engine.time; } }
-        public static float unscaledTime { get { return (float)Engine.unscaledTime; } }
-        public static float deltaTime { get { return Engine.deltaTime; } }
-        public static float unscaledDeltaTime { get { return Engine.unscaledDeltaTime; } }
-        public static float timeScale { get { return Engine.timeScale; } set { Engine.timeScale = value; } }
-        public static int frameCount { get { return Engine.frameCount; } }
-        public static float realtimeSinceStartup { get { return (float)Engine.unscaledTime; } }
-    }
-
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-
-    public struct Touch
-    {
-        public int fingerId { get; internal set; }
-        public Vector2 position { get; internal set; }
-        public Vector2 deltaPosition { get; internal set; }
-        public TouchPhase phase { get; internal set; }
-    }
-
-    public static class Input
-    {
-        internal static Vector3 mouse, lastMouse, accel;
-        internal static bool down, downEdge, upEdge;
-
-        internal static void Reset()
+        if (v is Object uo) return map.TryGetValue(uo, out Object r) ? r : uo;
+        if (v is Array a)
         {
-            mouse = lastMouse = accel = Vector3.zero;
-            down = downEdge = upEdge = false;
+            Array b = Array.CreateInstance(a.GetType().GetElementType(), a.Length);
+            for (int i = 0; i < a.Length; i++) b.SetValue(Remap(a.GetValue(i), map, depth), i);
+            return b;
         }
-
-        internal static void EndFrame()
+        Type t = v?.GetType();
+        if (t != null && t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
         {
-            downEdge = upEdge = false;
-            lastMouse = mouse;
+            IList l = (IList)Activator.CreateInstance(t);
+            foreach (object x in (IList)v) l.Add(Remap(x, map, depth));
+            return l;
         }
-
-        public static Vector3 mousePosition { get { return mouse; } }
-        public static Vector3 acceleration { get { return accel; } }
-        public static bool GetMouseButton(int button) { return button == 0 && down; }
-        public static bool GetMouseButtonDown(int button) { return button == 0 && downEdge; }
-        public static bool GetMouseButtonUp(int button) { return button == 0 && upEdge; }
-        public static int touchCount { get { return down || upEdge ? 1 : 0; } }
-        public static Touch[] touches { get { return touchCount == 0 ? new Touch[0] : new[] { GetTouch(0) }; } }
-
-        public static Touch GetTouch(int index)
-        {
-            if (index < 0 || index >= touchCount) throw new ArgumentException("Index out of bounds.");
-            TouchPhase ph = downEdge ? TouchPhase.Began : upEdge ? TouchPhase.Ended : mouse != lastMouse ? TouchPhase.Moved : TouchPhase.Stationary;
-            return new Touch { fingerId = 0, position = mouse, deltaPosition = ph == TouchPhase.Began ? Vector2.zero : (Vector2)(mouse - lastMouse), phase = ph };
-        }
+        if (t == null || depth >= 7 || !SerializableClass(t)) return v;
+        object o = t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+            ? Activator.CreateInstance(t, true) : RuntimeHelpers.GetUninitializedObject(t);
+        CopyFields(v, o, typeof(object), true, map, depth + 1);
+        return o;
     }
+}
 
-    public static class Screen
+public class YieldInstruction { }
+
+public sealed class WaitForSeconds : YieldInstruction
+{
+    internal float seconds;
+    public WaitForSeconds(float seconds) { this.seconds = seconds; }
+}
+
+public sealed class Coroutine : YieldInstruction
+{
+    internal MonoBehaviour owner;
+    internal IEnumerator routine;
+    internal string method;
+    internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+    internal object wait;
+    internal double until;
+    internal int stepped;
+    internal bool done;
+}
+
+public static class Time
+{
+    public static float time => (float)Engine.time;
+    public static float unscaledTime => (float)Engine.unscaledTime;
+    public static float realtimeSinceStartup => (float)Engine.unscaledTime;
+    public static float deltaTime => Engine.deltaTime;
+    public static float unscaledDeltaTime => Engine.unscaledDeltaTime;
+    public static float timeScale { get => Engine.timeScale; set => Engine.timeScale = value; }
+    public static int frameCount => Engine.frameCount;
+}
+
+public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+
+public struct Touch
+{
+    public Vector2 position { get; internal set; }
+    public Vector2 deltaPosition { get; internal set; }
+    public TouchPhase phase { get; internal set; }
+}
+
+public static class Input
+{
+    internal static Vector3 mouse, lastMouse, accel;
+    internal static bool down, downEdge, upEdge;
+    public static Vector3 mousePosition => mouse;
+    public static Vector3 acceleration => accel;
+    public static bool GetMouseButton(int button) => button == 0 && down;
+    public static bool GetMouseButtonDown(int button) => button == 0 && downEdge;
+    public static bool GetMouseButtonUp(int button) => button == 0 && upEdge;
+    public static int touchCount => down || upEdge ? 1 : 0;
+    public static Touch[] touches => touchCount == 0 ? new Touch[0] : new[] { GetTouch(0) };
+
+    public static Touch GetTouch(int index)
     {
-        public static int width { get; internal set; } = 960;
-        public static int height { get; internal set; } = 640;
+        if (index < 0 || index >= touchCount) throw new ArgumentException("Index out of bounds.");
+        TouchPhase ph = downEdge ? TouchPhase.Began : upEdge ? TouchPhase.Ended : mouse != lastMouse ? TouchPhase.Moved : TouchPhase.Stationary;
+        return new Touch { position = mouse, deltaPosition = ph == TouchPhase.Began ? Vector2.zero : (Vector2)(mouse - lastMouse), phase = ph };
     }
+}
 
-    public enum RuntimePlatform
+public static class Screen
+{
+    public static int width { get; internal set; } = 960;
+    public static int height { get; internal set; } = 640;
+}
+
+public enum RuntimePlatform { OSXWebPlayer = 3, WindowsWebPlayer = 5, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, WebGLPlayer = 17 }
+
+public static class Application
+{
+    static string _data;
+    public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
+    public static bool isEditor => false;
+    public static string persistentDataPath => _data ??= Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "unity-standin-" + Environment.ProcessId)).FullName;
+
+    public static void OpenURL(string url)
     {
-        OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, OSXWebPlayer = 3, OSXDashboardPlayer = 4, WindowsWebPlayer = 5,
-        WindowsEditor = 7, IPhonePlayer = 8, PS3 = 9, XBOX360 = 10, Android = 11, NaCl = 12, LinuxPlayer = 13,
-        FlashPlayer = 15, WebGLPlayer = 17, MetroPlayerX86 = 18, MetroPlayerX64 = 19, MetroPlayerARM = 20,
-        WP8Player = 21, BlackBerryPlayer = 22, TizenPlayer = 23
+        Engine.OpenedUrls.Add(url);
+        Console.Out.WriteLine("open URL " + url);
     }
+}
 
-    public static class Application
+public static class Debug
+{
+    static void Write(string kind, object message)
     {
-        static string _data;
-        public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
-        public static bool isEditor { get { return false; } }
-
-        public static string persistentDataPath
-        {
-            get
-            {
-                if (_data == null) _data = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "unity-standin-" + Environment.ProcessId)).FullName;
-                return _data;
-            }
-        }
-
-        public static void OpenURL(string url)
-        {
-            Engine.OpenedUrls.Add(url);
-            Console.Out.WriteLine("open URL " + url);
-        }
+        Engine.Logs.Add(kind + ": " + message);
+        Console.Error.WriteLine(kind + ": " + message);
     }
 
-    public static class Debug
+    public static void Log(object message) => Write("Log", message);
+    public static void LogWarning(object message) => Write("Warning", message);
+    public static void LogError(object message) => Write("Error", message);
+
+    public static void LogException(Exception exception)
     {
-        static void Write(string kind, object message)
-        {
-            string line = kind + ": " + message;
-            Engine.Logs.Add(line);
-            Console.Error.WriteLine(line);
-        }
-
-        public static void Log(object message) { Write("Log", message); }
-        public static void Log(object message, Object context) { Write("Log", message); }
-        public static void LogWarning(object message) { Write("Warning", message); }
-        public static void LogWarning(object message, Object context) { Write("Warning", message); }
-        public static void LogError(object message) { Write("Error", message); }
-        public static void LogError(object message, Object context) { Write("Error", message); }
-
-        public static void LogException(Exception exception)
-        {
-            Write("Error", exception.GetType().Name + ": " + exception.Message);
-            Console.Error.WriteLine(exception.StackTrace);
-        }
+        Write("Error", exception.GetType().Name + ": " + exception.Message);
+        Console.Error.WriteLine(exception.StackTrace);
     }
+}
 
-    public static class Physics
+public static class Physics
+{
+    public static bool Raycast(Ray ray, out RaycastHit hitInfo) => Raycast(ray, out hitInfo, Mathf.Infinity, ~4);
+    public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance) => Raycast(ray, out hitInfo, distance, ~4);
+
+    public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask)
     {
-        public const int DefaultRaycastLayers = ~4;
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray, out hitInfo, Mathf.Infinity, DefaultRaycastLayers); }
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance) { return Raycast(ray, out hitInfo, distance, DefaultRaycastLayers); }
-
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask)
-        {
-            hitInfo = new RaycastHit();
-            GameObject u = Engine.under;
-            if (Object.Dead(u) || !u.activeInHierarchy || (layerMask & (1 << u.layer)) == 0) return false;
-            Collider c = u.GetComponent<Collider>();
-            if (c == null || !c.enabled) return false;
-            hitInfo.collider = c;
-            hitInfo.point = u.transform.position;
-            hitInfo.normal = -ray.direction;
-            hitInfo.distance = (hitInfo.point - ray.origin).magnitude;
-            return true;
-        }
+        hitInfo = new RaycastHit();
+        GameObject u = Engine.under;
+        Collider c = Object.Dead(u) || !u.activeInHierarchy || (layerMask & (1 << u.layer)) == 0 ? null : u.GetComponent<Collider>();
+        if (c == null || !c.enabled) return false;
+        hitInfo.collider = c;
+        hitInfo.point = u.transform.position;
+        hitInfo.normal = -ray.direction;
+        hitInfo.distance = (hitInfo.point - ray.origin).magnitude;
+        return true;
     }
+}
 
-    public static class Resources
-    {
-        public static Object Load(string path) { return null; }
-    }
+public static class Resources
+{
+    public static Object Load(string path) => null;
 }

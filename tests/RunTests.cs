@@ -1,0 +1,229 @@
+using System.Collections;
+using System.IO;
+using System.Reflection;
+using Facebook.Unity;
+using Stark.Foundation;
+using UnityEngine;
+using Xunit;
+
+// Jobs 12 to 18: the run and game over in the game scene as the example builds it.
+public class RunTests
+{
+    static GameInternalState State { get { return Object.FindObjectOfType<GameInternalState>(); } }
+
+    static VehicleEntity Ship { get { return Object.FindObjectOfType<VehicleEntity>(); } }
+
+    static void Run(params string[] lines)
+    {
+        foreach (string line in lines)
+            Game.Execute(line, TextWriter.Null);
+    }
+
+    static T Field<T>(object owner, string name)
+    {
+        return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
+    }
+
+    static string Text(string name)
+    {
+        return GameObject.Find(name).GetComponent<SpriteText>().Text;
+    }
+
+    static float Stat(string name)
+    {
+        return StatsManager.Instance.GetStat(name).value;
+    }
+
+    static bool Played(string clip, float pitch)
+    {
+        foreach (AudioSource source in Object.FindObjectsOfType<AudioSource>())
+            if (source.clip != null && source.clip.name == clip && Mathf.Approximately(source.pitch, pitch) && source.isPlaying)
+                return true;
+        return false;
+    }
+
+    static string Current()
+    {
+        return Field<InternalState>(Object.FindObjectOfType<InternalStateManager>(), "_currentState").id;
+    }
+
+    [Fact]
+    public void Job12_EventHubCallsEachHandlerUntilRemoved()
+    {
+        Run("load game", "wait 0.1");
+        int dashes = 0;
+        GameEventManager.DashHandler count = () => dashes++;
+        GameEventManager.onDash += count;
+        Run("tap left", "tap left");
+        GameEventManager.onDash -= count;
+        Run("tap right", "tap right");
+        Assert.Equal(1, dashes);
+        Assert.Equal(2, Field<int>(State, "_totalDashes"));
+    }
+
+    [Fact]
+    public void Job13_EntitiesOwnTriggersScoreByAddScoreAndTheRecordShowsOnce()
+    {
+        Run("load game", "wait 0.1");
+        Engine.Trigger(GameObject.Find("wall"), GameObject.Find("bumper"));
+        Assert.Equal(0, Stat("currentScore"));
+
+        Run("touch orb", "touch bumper", "touch cube", "touch jump", "touch orb");
+        Assert.Equal(48 + 7200 + 200, Stat("currentScore"));
+        Assert.Equal(7448, InternalState.Get<int>("score"));
+        Assert.True(Played("pickup1", 1));
+        Assert.True(Played("closeCall1", 1));
+        Assert.True(Played("jump2", 1.4f));
+        Assert.Null(GameObject.Find("cubeGfx"));
+
+        Run("wait 4.2");
+        Assert.Equal("7448", Text(StatsManager.Instance.H_ID));
+        Run("touch bumper", "wait 2");
+        Assert.Equal(14648, Stat("currentScore"));
+        Assert.Equal("7448", Text(StatsManager.Instance.H_ID));
+    }
+
+    [Fact]
+    public void Job14_DoubleTapDashesAGroundHitAfterAJumpLandsAHeadOnHitDestroys()
+    {
+        Run("load game", "wait 0.1");
+        int lands = 0;
+        GameEventManager.JumpExitHandler land = () => lands++;
+        GameEventManager.onJumpExit += land;
+        Run("hit ground", "touch jump");
+        Assert.False(Field<bool>(Ship, "_onGround"));
+        Run("hit ground");
+        GameEventManager.onJumpExit -= land;
+        Assert.Equal(1, lands);
+        Assert.True(Field<bool>(Ship, "_onGround"));
+
+        Run("tap left", "wait 0.5", "tap left", "tap right");
+        Assert.Equal(0, Field<int>(State, "_totalDashes"));
+        Run("tap right");
+        Assert.Equal(1, Field<int>(State, "_totalDashes"));
+
+        Vector3 normal = Vector3.zero, velocity = Vector3.zero;
+        GameEventManager.VehicleDestroyedHandler destroyed = (v, p, n, vel) => { normal = n; velocity = vel; };
+        GameEventManager.onVehicleDestroyed += destroyed;
+        Run("hit wall");
+        GameEventManager.onVehicleDestroyed -= destroyed;
+        Assert.True(Ship.isDead);
+        Assert.Equal(new Vector3(0, 0, -1), normal);
+        Assert.Equal(new Vector3(0, 0, 300), velocity);
+    }
+
+    [Fact]
+    public void Job15_GameOverStoresTheRunCountsTheScoreUpAndItsButtonsWork()
+    {
+        StatsManager.Instance.SetStat("highscore", 0);
+        float played = Stat("timePlayed");
+        Run("load game", "wait 0.1", "touch bumper", "touch orb", "wait 3.5", "hit wall");
+        GameInternalState state = State;
+        Assert.Equal(0, Time.timeScale);
+        Run("wait 1.3");
+        Assert.Equal("Gameover", Current());
+        Assert.Equal(1, InternalState.Get<int>("deaths"));
+        Assert.Equal(7248, Stat("score"));
+        Assert.Equal(7248, Stat("highscore"));
+        Assert.Equal(1, Stat("orbsCollected") % 1000);
+        Assert.True(Stat("timePlayed") - played > 0.4f);
+        Assert.Equal(300 * Field<int>(state, "_statSpeedNum"), Stat("speedTotal"));
+        Assert.Contains("achievement_runs", AchievementManager.Instance.unlocked);
+        Assert.Equal("7248", Text("label_total_score"));
+        Assert.True(GameObject.Find("labelA").activeSelf);
+
+        // Counts up over 7248 / 1600 = 4.5 s after a 0.1 s delay; the record blinks for 3 s.
+        Run("wait 2");
+        int counted = int.Parse(Text("label_score"));
+        Assert.InRange(counted, 1, 7247);
+        Run("wait 2.7");
+        Assert.Equal("7248", Text("label_score"));
+        Assert.Null(GameObject.Find("labelA"));
+
+        Run("click RESTART");
+        Assert.Equal("Game", GlobalGameManager.Instance.internalStateAfterTutorial);
+        Run("click QUIT");
+        Assert.Equal("Menu", GlobalGameManager.Instance.internalStateAfterTutorial);
+        Run("click SHARE");
+        Assert.Equal("Flying Sandbox | I just scored 7248 points in Flying Sandbox! | https://flyingsandbox.example/score?user=guest",
+            Assert.Single(FB.Shares));
+    }
+
+    [Fact]
+    public void GameOverComesOnceAndABelowHighscoreRunDoesNotBlink()
+    {
+        StatsManager.Instance.SetStat("highscore", 1000000);
+        Run("load game", "wait 0.1", "touch orb", "hit wall", "hit wall");
+        GameEventManager.VehicleDestroyed(Ship, Vector3.zero, Vector3.up, Vector3.zero);
+        Run("wait 1.3");
+        Assert.Equal(1, InternalState.Get<int>("deaths"));
+        Assert.Equal("Gameover", Current());
+        Assert.Null(GameObject.Find("labelA"));
+        Assert.Null(GameObject.Find("label_record"));
+        Assert.Equal(1000000, Stat("highscore"));
+    }
+
+    [Fact]
+    public void ABadShareSettingIsLogged()
+    {
+        Run("load game", "wait 0.1", "hit wall", "wait 1.3");
+        Singleton<UIBase>.Instance.settings["facebook_gameover_share_logo"] = "no address";
+        Run("click SHARE");
+        Assert.Empty(FB.Shares);
+        Assert.Contains(Engine.Logs, line => line.StartsWith("Error: Not possible to share."));
+    }
+
+    [Fact]
+    public void Job16_CameraFollowsTheShipWithTheAccessibleFovAndShakesOnDestruction()
+    {
+        Run("load game", "wait 0.1");
+        FollowCam2D cam = Object.FindObjectOfType<FollowCam2D>();
+        Assert.Equal(65, Camera.main.fieldOfView);
+        Ship.transform.position = new Vector3(10, 2, 100);
+        Run("wait 0.1");
+        Assert.Equal(10, cam.transform.position.x, 3);
+        Assert.Equal(98, cam.transform.position.z, 3);
+        Assert.True(cam.transform.position.y > 5);
+        Run("hit wall");
+        Assert.NotEqual(Vector3.zero, cam.shakeContainer.transform.localPosition);
+        cam.SetFov(50);
+        Assert.Equal(50, Camera.main.fieldOfView);
+    }
+
+    [Fact]
+    public void Job17_FeedbacksQueueAndShowOneAfterAnother()
+    {
+        Run("load game", "wait 0.1", "touch bumper", "touch orb", "touch cube");
+        DeliveryFeedback feedback = Object.FindObjectOfType<DeliveryFeedback>();
+        Assert.Equal(2, Field<ArrayList>(feedback, "_queue").Count);
+        Run("wait 0.85");
+        Assert.Single(Field<ArrayList>(feedback, "_queue"));
+        Assert.True(feedback.triangles.gameObject.activeSelf);
+        Assert.True(feedback.triangles.GetChild(1).gameObject.activeSelf);
+        Assert.False(feedback.triangles.GetChild(2).gameObject.activeSelf);
+        Run("wait 1.2");
+        Assert.False(feedback.leftLines.gameObject.activeSelf);
+        Assert.Empty(Field<ArrayList>(feedback, "_queue"));
+    }
+
+    [Fact]
+    public void Job18_TracksLoadLoopingAndMutedTheSecondPlaysWithAShip()
+    {
+        FlyingSandboxPersistentDataManager.Instance.Ship = null;
+        Run("load game", "wait 0.1");
+        foreach (GameInternalState.Music track in State.music)
+            Assert.True(track.source.loop && track.source.isPlaying && track.source.volume == 0);
+
+        FlyingSandboxPersistentDataManager.Instance.Ship = new ShipWheel.ShipEntry();
+        try
+        {
+            Run("load game", "wait 0.1");
+            Assert.Equal(0, State.music[0].source.volume);
+            Assert.Equal(1, State.music[1].source.volume);
+        }
+        finally
+        {
+            FlyingSandboxPersistentDataManager.Instance.Ship = null;
+        }
+    }
+}
