@@ -202,15 +202,6 @@ public static class GameScene
             Engine.Collide(_ship.gameObject, target, point, -Motion(), _ship.velocity);
     }
 
-    public static void Tap(bool left)
-    {
-        Vector3 p = new Vector3(Screen.width * (left ? 0.25f : 0.75f), Screen.height * 0.5f, 0);
-        Engine.SetMouse(p, true);
-        Engine.Frame(1 / 60f);
-        Engine.SetMouse(p, false);
-        Engine.Frame(1 / 60f);
-    }
-
     static object Field(object owner, string name)
     {
         return owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);

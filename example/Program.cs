@@ -47,7 +47,7 @@ public static class Game
             case "click":
                 GameObject target = Named(arg, o);
                 if (target != null) {
-                    if (!EZInput.Tap(target))
+                    if (!Tap(arg, target))
                         o.WriteLine(arg + " does not respond to a tap");
                     Engine.Frame(1 / 60f);
                 }
@@ -95,6 +95,17 @@ public static class Game
         if (go == null)
             o.WriteLine("no object named " + name + " on screen");
         return go;
+    }
+
+    // Several screens may hold a button of that name: the tap reaches the one that answers it.
+    static bool Tap(string name, GameObject first)
+    {
+        if (EZInput.Tap(first))
+            return true;
+        foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
+            if (t.name == name && t.gameObject != first && t.gameObject.activeInHierarchy && EZInput.Tap(t.gameObject))
+                return true;
+        return false;
     }
 
     // Presses on the object, moves the pointer by dx, dy pixels over five frames, and releases.
