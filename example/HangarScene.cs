@@ -14,10 +14,12 @@ public static class HangarScene
         root.transform.parent = menuRoot.transform;
 
         ShipWheel wheel = Child(root, "wheel", new Vector3(0, 0, 10)).AddComponent<ShipWheel>();
+        // The wheel first shows the store ship: in the main menu's game state only a failed purchase
+        // frees the wheel to turn (Hangar3D's rule).
         wheel.ships = new[] {
+            Ship("phantom", "Phantom", 0, "com.example.flyingsandbox.phantom", 10, 8.2f, 2),
             Ship("vector", "Vector", 0, "", 5.5f, 4, 0),
             Ship("slipstream", "Slipstream", 2500, "", 8, 7, 1),
-            Ship("phantom", "Phantom", 0, "com.example.flyingsandbox.phantom", 10, 8.2f, 2),
         };
         GameObject clicker = Engine.Prefab(new GameObject("shipClicker"));
         clicker.layer = ShipLayer;

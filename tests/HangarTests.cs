@@ -24,13 +24,10 @@ public class HangarTests
             Game.Execute(line, W);
     }
 
-    // Loads the menu (saved data survives) and enters the hangar in the given game state, as the
-    // game sets it before the menu sends the player there.
-    static void EnterHangar(PersistentDataManager.StateEnum state)
+    // Loads the menu (saved data survives) and enters the hangar by the main menu's PLAY.
+    static void EnterHangar()
     {
-        Run("load menu", "wait 2");
-        Data.State = state;
-        Run("click btnPlay", "wait 2");
+        Run("load menu", "wait 2", "click btnPlay", "wait 2");
     }
 
     static string MenuId()
@@ -40,34 +37,42 @@ public class HangarTests
     }
 
     [Fact]
-    public void Job10_TapOrSwipeFocusesAShipOnlyInCrewSelect()
+    public void Job10_TapOrSwipeFocusesAShipOnceTheWheelMayTurn()
     {
         FlyingSandboxPersistentDataManager.Instance.Reset();
-        EnterHangar(PersistentDataManager.StateEnum.MAIN_MENU);
-        Run("drag wheelDragger -100 0", "drag shipClicker_phantom 0 0", "wait 1");
+        EnterHangar();
+        Run("drag wheelDragger -100 0", "drag shipClicker_vector 0 0", "wait 1");
+        Assert.Equal("phantom", Data.DesiredShip); // MAIN_MENU: the wheel stays
+        Assert.Equal("league2_16", Hangar.leagueLogo.GetComponent<PackedSprite>().SpriteName);
+
+        Run("click btnPlayShip", "click Yes", "click OK", "drag wheelDragger -100 0", "wait 1");
         Assert.Equal("vector", Hangar.wheel.FocusedShip.entryID);
         Assert.Equal("vector", Data.DesiredShip);
         Assert.False(Hangar.leagueLogo.renderer.enabled);
         Assert.Equal(0.5f, Hangar.speedMeter.localScale.x, 2);
 
-        EnterHangar(PersistentDataManager.StateEnum.CREW_SELECT);
-        Run("drag wheelDragger -100 0", "wait 1");
+        Run("drag shipClicker_slipstream 0 0", "wait 1");
         Assert.Equal("slipstream", Data.DesiredShip);
         Assert.Equal(7 / 9f, Hangar.speedMeter.localScale.x, 2);
+        Assert.Equal(6 / 9f, Hangar.handlingMeter.localScale.x, 2);
         Assert.Equal("league1_16", Hangar.leagueLogo.GetComponent<PackedSprite>().SpriteName);
-
-        Run("drag shipClicker_phantom 0 0", "wait 1");
-        Assert.Equal("phantom", Data.DesiredShip);
-        Assert.Equal(1f, Hangar.speedMeter.localScale.x, 2);
-        Assert.Equal(7.2f / 9, Hangar.handlingMeter.localScale.x, 2);
     }
 
     [Fact]
     public void Job11_PlayingOrBuying()
     {
         FlyingSandboxPersistentDataManager.Instance.Reset();
-        EnterHangar(PersistentDataManager.StateEnum.CREW_SELECT);
-        Run("drag shipClicker_slipstream 0 0", "click btnPlayShip");
+        EnterHangar();
+        Run("click btnPlayShip");
+        Assert.Equal("Purchase: Would you like to purchase Phantom?", Popup());
+        Assert.Equal("phantom", Data.DesiredShip);
+        Run("click Yes");
+        Assert.StartsWith("ERROR: The store did not take payment", Popup());
+        Assert.Null(Data.DesiredShip);
+        Assert.Null(Data.ActiveShip);
+        Assert.True(Hangar.wheel.isEnabled);
+
+        Run("click OK", "drag shipClicker_slipstream 0 0", "click btnPlayShip");
         Assert.Equal("Not enough merits!: Play for more merits!", Popup());
 
         Run("click OK", "drag shipClicker_vector 0 0", "click btnPlayShip", "wait 2");
@@ -75,15 +80,8 @@ public class HangarTests
         Assert.Equal("vector", Data.ActiveShip);
         Assert.Equal("vector", FlyingSandboxPersistentDataManager.Instance.Ship.entryID);
 
-        EnterHangar(PersistentDataManager.StateEnum.CREW_SELECT);
-        Run("drag shipClicker_phantom 0 0", "click btnPlayShip");
-        Assert.Equal("Purchase: Would you like to purchase Phantom?", Popup());
-        Run("click Yes");
-        Assert.StartsWith("ERROR: The store did not take payment", Popup());
-        Assert.Equal("vector", Data.DesiredShip);
-        Assert.Equal("vector", Data.ActiveShip);
-
-        Run("click OK", "click btnReturnHangar", "wait 2");
+        EnterHangar();
+        Run("click btnReturnHangar", "wait 2");
         Assert.Equal("3,0,0", MenuId());
     }
 
@@ -91,8 +89,8 @@ public class HangarTests
     public void StoreShipPlaysOnlyWithAMatchingReceipt()
     {
         FlyingSandboxPersistentDataManager.Instance.Reset();
-        EnterHangar(PersistentDataManager.StateEnum.CREW_SELECT);
-        Run("drag shipClicker_phantom 0 0", "click btnPlayShip");
+        EnterHangar();
+        Run("click btnPlayShip");
         ShopManager.storeReceipt = new UIIAPTransactionReceipt { ProductIdentifier = "com.example.flyingsandbox.vector" };
         Run("click Yes", "wait 1");
         Assert.Equal("ERROR: Bad Transaction Info", Popup());

@@ -246,9 +246,7 @@ public class MenuTests
     public void PurchaseNoCancelsThroughThePopup()
     {
         Load();
-        Run("wait 1.1");
-        PersistentDataManager.Instance.Game.State = PersistentDataManager.StateEnum.CREW_SELECT;
-        Run("click btnPlay", "wait 1", "drag shipClicker_phantom 0 0", "click btnPlayShip");
+        Run("wait 1.1", "click btnPlay", "wait 1", "click btnPlayShip");
         Popup popup = Object.FindObjectOfType<Popup>();
         Assert.Equal("Purchase", popup.title.Text);
         Assert.Equal("phantom", PersistentDataManager.Instance.Game.DesiredShip);
