@@ -28,7 +28,7 @@ public static class GameScene
         GameObject ship = Child(root, "ship", Vector3.zero);
         ship.tag = "Player";
         ship.AddComponent<CharacterController>();
-        ship.AddComponent<Rigidbody>().isKinematic = true;
+        ship.AddComponent<Rigidbody>();
         _ship = ship.AddComponent<VehicleEntity>();
         _ship.model = Child(ship, "model", Vector3.zero).transform;
         _ship.startSpeed = 300;
@@ -125,8 +125,9 @@ public static class GameScene
         cube.destroyer.destruction = Prefab("cubeDestruction");
         cube.destroyer.crashSounds = Clips("cubeCrash", 2);
 
-        Child(root, "ground", new Vector3(0, -1, 0)).AddComponent<BoxCollider>().size = new Vector3(100, 1, 1000);
-        Child(root, "wall", new Vector3(0, 0, 60)).AddComponent<BoxCollider>().size = new Vector3(20, 10, 1);
+        Child(root, "ground", new Vector3(0, -1, 0)).AddComponent<BoxCollider>();
+        // The wall's face looks back along -z, at the oncoming ship.
+        Child(root, "wall", new Vector3(0, 0, 60)).AddComponent<BoxCollider>();
 
         root.SetActive(true);
     }
@@ -187,7 +188,7 @@ public static class GameScene
             Engine.Trigger(_ship.gameObject, target);
     }
 
-    // The ground is met coming down; anything else head-on.
+    // The ground is met coming down, a wall on its face; anything else head-on.
     public static void Hit(string name, TextWriter o)
     {
         GameObject target = GameObject.Find(name);
@@ -197,7 +198,7 @@ public static class GameScene
         else if (name == "ground")
             Engine.ControllerHit(_ship.gameObject, target, point, Vector3.up, (Motion() - Vector3.up * 0.3f).normalized);
         else if (name == "wall")
-            Engine.ControllerHit(_ship.gameObject, target, point, -Motion(), Motion());
+            Engine.ControllerHit(_ship.gameObject, target, point, -target.transform.forward, Motion());
         else
             Engine.Collide(_ship.gameObject, target, point, -Motion(), _ship.velocity);
     }
@@ -234,6 +235,9 @@ public static class GameScene
         int triangles = 0;
         foreach (Transform triangle in _feedback.triangles)
             if (triangle.gameObject.activeSelf) triangles++;
+        foreach (string request in UI.UIManager.Instance.Requests)
+            if (request.StartsWith("Push ") || request.StartsWith("Pop "))
+                o.WriteLine("dialog: " + request.Substring(request.IndexOf(' ') + 1));
         o.WriteLine("feedback:" + (feedback == "" ? " none" : feedback + (_feedback.triangles.gameObject.activeSelf ? " (" + triangles + ")" : ""))
             + ", " + ((System.Collections.ArrayList)Field(_feedback, "_queue")).Count + " queued");
         if (state == null)

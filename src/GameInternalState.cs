@@ -149,7 +149,6 @@ public class GameInternalState : InternalState
 			var audio = SoundManager.Load(music[i].clip);
 			audio.audio.loop = true;
 			audio.audio.volume = 0;
-			audio.audio.Play();
 
 			music[i].source = audio.audio;
 		}
@@ -202,10 +201,12 @@ public class GameInternalState : InternalState
         _init = true;
     }
 
-    // A run starts with an empty store and no score, and scores from then on.
+    // A run starts with an empty store (deaths kept) and no score, and scores from then on.
     public void StartRun()
     {
+        int deaths = Get<int>("deaths");
         _values.Clear();
+        Set("deaths", deaths);
         _score = 0;
         _canGetScore = true;
     }

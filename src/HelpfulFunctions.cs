@@ -43,7 +43,7 @@ public static class HelpfulFunctions
         public bool easeInOut;
         public Func<float, string> format = v => ((int) v).ToString();
         public Action onComplete;
-        public string label;
+        public SpriteText label;
 
         public Counter SetDelay(float delay)
         {
@@ -60,7 +60,7 @@ public static class HelpfulFunctions
                 if (t >= 0)
                 {
                     value = from + (to - from) * (easeInOut ? k * k * (3 - 2 * k) : k);
-                    if (label != null) GameObject.Find(label).GetComponent<SpriteText>().Text = format(value);
+                    if (label != null) label.Text = format(value);
                     if (show != null) show(value);
                 }
                 if (k >= 1) break;
@@ -149,10 +149,10 @@ public static class HelpfulFunctions
         return new Counter { from = value, to = value, value = value, format = format };
     }
 
-    // Counts on from counter's value to `to` onto the label named label.
+    // Counts on from counter's value to `to` onto the label named label, found once here.
     public static Counter COUNTER_TO_NUMBER_EFFECTER(Counter counter, string to, string label)
     {
-        return new Counter { from = counter.value, to = float.Parse(to), format = counter.format, label = label };
+        return new Counter { from = counter.value, to = float.Parse(to), format = counter.format, label = GameObject.Find(label).GetComponent<SpriteText>() };
     }
 
     // Counts from `from` to `to` (a number or its text) as the options give: delay, lifetime and ease.

@@ -77,8 +77,9 @@ public class IOSDragger : MonoBehaviour
 			return;
 		
 		Vector3 pointer = Input.mousePosition;
-		if (Input.GetMouseButtonDown(0)) {
-			ray = (rayCam != null ? rayCam : Camera.main).ScreenPointToRay(pointer);
+		if (Input.GetMouseButtonDown(0))
+		{
+			ray = rayCam.ScreenPointToRay(pointer);
 			_isDragging = Physics.Raycast(ray, out hit, Mathf.Infinity, layerMask) && hit.transform == transform;
 		}
 		else if (_isDragging && Input.GetMouseButton(0))

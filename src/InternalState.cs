@@ -108,12 +108,13 @@ public class InternalState : MonoBehaviour
 			TimedGoal[i] = new TimedGoal();
 	}
 
-	// A missing value reads as the type's zero; numbers convert between int, float and bool.
+	// A missing value reads as the type's zero; numbers convert between int, float and bool, to int cut as (int) does.
 	public static T Get<T>(string key)
 	{
 		object value;
 		if (!_values.TryGetValue(key, out value)) return default(T);
 		if (value is T) return (T) value;
+		if (typeof(T) == typeof(int)) return (T) (object) (int) Convert.ToSingle(value);
 		return (T) Convert.ChangeType(value, typeof(T));
 	}
 

@@ -121,11 +121,12 @@ public partial class Menu3DState : MonoBehaviour {
     }
 
     float BuildButton(string id, string text, MonoBehaviour script, string method) {
-        // A state that lays out again (Stats3D on every visit) keeps its button.
-        Transform built = transform.FindChild(id);
-        if (built != null) {
-            built.GetComponent<WindowButton>().SetText(text);
-            return ButtonHeight;
+        // A state that lays out again (Stats3D on every visit) keeps its button of that id and text.
+        foreach (Transform built in transform) {
+            if (built.name == id && built.GetComponent<BeanUIButtonHandler>().Text == text) {
+                built.GetComponent<WindowButton>().SetText(text);
+                return ButtonHeight;
+            }
         }
 
         GameObject go = new GameObject(id);

@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-
 // The saved data. It lives in memory and survives scene loads within a process.
 public class PersistentDataManager
 {
@@ -9,13 +7,9 @@ public class PersistentDataManager
 
     public static PersistentDataManager Instance { get { return FlyingSandboxPersistentDataManager.Instance; } }
 
-    // The screens the player has opened.
-    public static readonly HashSet<ButtonPressEnum> ButtonPresses = new HashSet<ButtonPressEnum>();
-
     public GamePersistentData Game = new GamePersistentData();
 
     public static void MarkButtonPress(ButtonPressEnum button)
     {
-        ButtonPresses.Add(button);
     }
 }

@@ -58,7 +58,8 @@ public class Popup : MonoBehaviour
 		
 		if (buttons.Length == 0)
 			buttons = new string[] { "OK" };
-		for (int i = 0; i < buttons.Length; ++i) {
+		for (int i = 0; i < buttons.Length; ++i)
+		{
 			GameObject button = new GameObject(buttons[i]);
 			button.transform.parent = window;
 			button.transform.localPosition = new Vector3((i - (buttons.Length - 1) * 0.5f) * 4, -2, 0);
@@ -124,7 +125,8 @@ public class Popup : MonoBehaviour
 		if (AlertButtonClicked != null)
 			AlertButtonClicked(button.Text);
 		
-		if (PurchaseDelegate != null || ErrorDelegate != null) {
+		if (PurchaseDelegate != null || ErrorDelegate != null)
+		{
 			if (button.Text == "Yes")
 				ShopManager.Purchase(this);
 			else if (button.Text == "No" && CancelDelegate != null)
@@ -135,7 +137,8 @@ public class Popup : MonoBehaviour
 	
 	private void RemoveButtons()
 	{
-		foreach (GameObject button in _buttons) {
+		foreach (GameObject button in _buttons)
+		{
 			button.SetActive(false);
 			Destroy(button);
 		}

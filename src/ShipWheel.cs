@@ -145,8 +145,7 @@ public class ShipWheel : MonoBehaviour
 		ship.localPosition = place * new Vector3(0, 0, -_wheelSize);
 		ship.localRotation = place;
 		ship.localScale = Vector3.one * shipSizeMulti;
-		if (ship.renderer != null)
-			ship.renderer.sharedMaterial = material;
+		ship.renderer.sharedMaterial = material;
 		_spawnedShips.Add(ship);
 
 		Transform clicker = (Transform)Instantiate(shipClickerPrefab, ship.position, ship.rotation);
@@ -175,11 +174,13 @@ public class ShipWheel : MonoBehaviour
 	{
 		if (!isEnabled)
 			_isDragging = false;
-		else if (Input.GetMouseButtonDown(0)) {
+		else if (Input.GetMouseButtonDown(0))
+		{
 			ray = rayCam.ScreenPointToRay(Input.mousePosition);
 			if (Physics.Raycast(ray, out hit, 1000, shipClickLayerMask))
 				Click();
-			else if (Physics.Raycast(ray, out hit, 1000, dragLayerMask) && hit.transform == wheelDragger) {
+			else if (Physics.Raycast(ray, out hit, 1000, dragLayerMask) && hit.transform == wheelDragger)
+			{
 				_isDragging = true;
 				_lastClickAngle = Input.mousePosition.x * _dragSpeed;
 				_startRotation = transform.localEulerAngles.y;
@@ -188,7 +189,8 @@ public class ShipWheel : MonoBehaviour
 		}
 
 		float rotation = -_selectedShip * _wheelStepSize;
-		if (_isDragging) {
+		if (_isDragging)
+		{
 			_deltaRotation = Input.mousePosition.x * _dragSpeed - _lastClickAngle;
 			rotation = _startRotation + _deltaRotation;
 			if (!Input.GetMouseButton(0))

@@ -214,7 +214,8 @@ public class StatsManager
 	
 	public void ResetLatest()
 	{
-		foreach (Stats stats in _stats.Values) {
+		foreach (Stats stats in _stats.Values)
+		{
 			stats.latest = 0;
 			stats.isRecord = false;
 		}
@@ -228,7 +229,8 @@ public class StatsManager
 			return;
 		
 		stats.latest = value;
-		switch (stats.savetype) {
+		switch (stats.savetype)
+		{
 			case SAVE_TYPE.ACCUMULATE:
 				stats.total += value;
 				break;
@@ -266,7 +268,8 @@ public class StatsManager
 		if (!_stats.TryGetValue(id, out stats))
 			return null;
 		
-		switch (stats.type) {
+		switch (stats.type)
+		{
 			case TYPE.TIME:
 				int seconds = (int) stats.total;
 				return (seconds / 60) + ":" + (seconds % 60).ToString("00");

@@ -91,15 +91,14 @@ public partial class Wallpapers3D : Menu3DState {
     }
 
     /// <summary>
-    /// A wallpaper button shows that wallpaper and asks whether to save it; the popup's buttons come
-    /// back here through OnClick while it shows.
+    /// A wallpaper button shows that wallpaper and asks in the SAVE popup (YES/NO) whether to save it;
+    /// the popup's buttons come back here through OnClick while it shows.
     /// </summary>
     void OnButtonChanged(IUIObject obj) {
         if (!waitPopup.IsActive) {
             ((ConfirmPopup) waitPopup).OnClick = OnButtonChanged;
             ShowWallpaper(((BeanUIButtonHandler)obj).ExtraInt);
-            ((ConfirmPopup) waitPopup).Phase = ConfirmPopup.ConfirmPhase.SAVE;
-            waitPopup.Show("WALLPAPER", "Save this wallpaper?", "OK", "CANCEL");
+            ShowConfirm();
         }
         else {
             ConfirmPopup confirm = (ConfirmPopup) waitPopup;

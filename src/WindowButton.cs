@@ -67,14 +67,10 @@ public class WindowButton : MonoBehaviour {
         StartCoroutine("ClickAnimation");
     }
 
-    // The glow shows for a fifth of a second.
+    // A click lasts a fifth of a second.
     IEnumerator ClickAnimation() {
         _isClicking = true;
-        if (clickGlow != null)
-            clickGlow.gameObject.SetActive(true);
         yield return new WaitForSeconds(0.2f);
-        if (clickGlow != null)
-            clickGlow.gameObject.SetActive(false);
         _isClicking = false;
     }
 

@@ -16,7 +16,7 @@ public interface IUIObject
 
 public class UIButton : MonoBehaviour
 {
-    public enum CONTROL_STATE { IDLE, OVER, ACTIVE, DISABLED }
+    public enum CONTROL_STATE { IDLE, ACTIVE }
 
     public bool useScreenBounds;
     public bool retainScreenPosition;
@@ -25,30 +25,19 @@ public class UIButton : MonoBehaviour
     public Vector2 screenPosition;
     public int px, py;
     public Camera renderCamera;
-    bool _controlIsEnabled = true;
-
-    public CONTROL_STATE controlState { get; private set; }
-
-    public bool controlIsEnabled {
-        get { return _controlIsEnabled; }
-        set {
-            _controlIsEnabled = value;
-            SetControlState(value ? CONTROL_STATE.IDLE : CONTROL_STATE.DISABLED);
-        }
-    }
 
     public bool isEnabled {
-        get { return enabled && _controlIsEnabled; }
+        get { return enabled; }
     }
 
     protected void Start()
     {
-        SetControlState(_controlIsEnabled ? CONTROL_STATE.IDLE : CONTROL_STATE.DISABLED);
+        SetControlState(CONTROL_STATE.IDLE);
     }
 
+    // The state only picks the button's look, which nothing draws here.
     public virtual void SetControlState(CONTROL_STATE s)
     {
-        controlState = s;
     }
 
     public void SetInfo(Camera camera, Transform anchor)
@@ -99,7 +88,7 @@ public class PackedSprite : MonoBehaviour
 public static class EZInput
 {
     // Reaches an object active in hierarchy whose collider (if any) is enabled and whose UIButton (if any) is
-    // enabled and controlIsEnabled; every enabled IUIObject on it gets OnInput with a TAP.
+    // enabled; every enabled IUIObject on it gets OnInput with a TAP.
     public static bool Tap(GameObject go)
     {
         if (go == null || !go.activeInHierarchy)

@@ -14,10 +14,12 @@ namespace UI
 
     public static class SoundManager
     {
-        // Loads the clip on an AudioSource of its own, not playing.
+        // Loads the clip on an AudioSource of its own and starts it; the caller sets looping and volume.
         public static Sound Load(AudioClip clip)
         {
-            return new Sound { audio = NewSource(clip) };
+            AudioSource source = NewSource(clip);
+            source.Play();
+            return new Sound { audio = source };
         }
 
         public static AudioSource Play(AudioClip clip, string channel, float delay, SoundProperties properties = null)
@@ -31,6 +33,9 @@ namespace UI
                 LeanTween.delayedCall(source.gameObject, delay, source.Play);
             else
                 source.Play();
+            // A played sound is not looping: its object goes once the clip has ended.
+            if (clip != null)
+                UnityEngine.Object.Destroy(source.gameObject, delay + clip.length / Mathf.Abs(source.pitch));
             return source;
         }
 
@@ -54,7 +59,6 @@ namespace UI
 
     public class UIElement
     {
-        public string template, text;
         public UIEntry uiEntry = new UIEntry();
     }
 
@@ -85,7 +89,7 @@ namespace UI
 
         public UIElement NewElement(string template)
         {
-            UIElement element = new UIElement { template = template };
+            UIElement element = new UIElement();
             Elements.Add(element);
             Requests.Add("NewElement " + template);
             return element;
@@ -93,8 +97,6 @@ namespace UI
 
         public void Replace(UIElement entry, string template, string text, float top, float left, object relative)
         {
-            entry.template = template;
-            entry.text = text;
             entry.uiEntry.style.top = top;
             entry.uiEntry.style.left = left;
             Requests.Add("Replace " + template + " " + text + " " + top + " " + left + " " + relative);

@@ -150,9 +150,27 @@ public class EffectsTests
         DashMeter dash = Child("Dash", root).AddComponent<DashMeter>();
         dash.material = new Material((Shader)null);
         Probe near = Child("Near", root).AddComponent<Probe>(), far = Child("Far", root).AddComponent<Probe>();
+        CrashSpeed crash = Child("Crash", root).AddComponent<CrashSpeed>();
+        crash.emitter = crash.gameObject.AddComponent<ParticleEmitter>();
+        MaterialChanger changer = Child("Changer", root).AddComponent<MaterialChanger>();
+        MeshRenderer changed = changer.gameObject.AddComponent<MeshRenderer>();
+        Material look = changer.material = new Material((Shader)null);
+        Texture skin = changer.texture = new Texture();
+        Shadow shadow = Child("Shadow", root).AddComponent<Shadow>();
+        shadow.target = spinner.transform;
+        spinner.transform.position = new Vector3(1, 2, 3);
         root.SetActive(true);
 
         Assert.Equal(new[] { 3100, 2000 }, new[] { queued.sharedMaterial.renderQueue, shared.renderQueue });
+        Assert.True(look.GetTexture("_MainTex") == skin && changed.material.GetTexture("_MainTex") == skin);
+        crash.SetSpeed(1);
+        Assert.Equal(6.2f, crash.emitter.localVelocity.z, 4);
+        Engine.SetAcceleration(new Vector3(1, 0, 0));
+        AccelerationHelper.OnUpdate();
+        Engine.SetAcceleration(new Vector3(2, 0, 0));
+        AccelerationHelper.OnUpdate();
+        Func<string, object> acc = name => typeof(AccelerationHelper).GetField(name, BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+        Assert.Equal(new object[] { 2f, 1f }, new[] { acc("accToleranceXAxis01"), acc("accToleranceXAxis02") });
         AudioSource played = Object.FindObjectOfType<AudioSource>();
         Assert.True(speaker.sounds.Contains(played.clip) && played.transform.position.x == 7);
 
@@ -169,6 +187,7 @@ public class EffectsTests
         Assert.Equal(2, puff.transform.localScale.z, 4);
         Assert.Equal(255, smokeRenderer.material.GetColor("_TintColor").a);
         Assert.Equal(112, spinner.transform.localEulerAngles.z, 1);
+        Near(new Vector3(1, 2, 3), shadow.transform.position);
 
         FramesTo(121);
         // .NET prints this float as 59.999996 where Unity's Mono printed 60.
@@ -196,7 +215,7 @@ public class EffectsTests
         GameObject root = Root("Noise");
         FullScreenNoise noise = root.AddComponent<FullScreenNoise>();
         noise.material = new Material((Shader)null);
-        noise.sound = Clip("static");
+        noise.sound = AudioClip.Create("static", 3 * 44100, 1, 44100, false);
         root.SetActive(true);
         noise.Activate(1, 2, 0.5f);
         Assert.Equal(0.7f, Sound(noise.sound).time);
@@ -266,14 +285,12 @@ public class EffectsTests
     [Fact]
     public void RandFuncs_ShuffleIsFisherYatesAndAliasTableForSeventyThirty()
     {
-        // Every order of three comes up, and nothing but orders of the same three.
-        var orders = new System.Collections.Generic.HashSet<string>();
-        for (int n = 0; n < 200; n++) {
-            int[] three = { 0, 1, 2 };
-            RandFuncs.Shuffle(three);
-            orders.Add(string.Join("", three));
-        }
-        Assert.Equal(new[] { "012", "021", "102", "120", "201", "210" }, orders.OrderBy(o => o));
+        // Each order of three comes up about equally often; a j drawn from the whole array would give 888 or 1111.
+        UnityEngine.Random.InitState(24);
+        var orders = Enumerable.Range(0, 6000).Select(n => { int[] three = { 0, 1, 2 }; RandFuncs.Shuffle(three); return string.Join("", three); })
+            .GroupBy(o => o).ToDictionary(o => o.Key, o => o.Count());
+        Assert.Equal(new[] { "012", "021", "102", "120", "201", "210" }, orders.Keys.OrderBy(o => o));
+        Assert.All(orders.Values, count => Assert.InRange(count, 900, 1100));
 
         FastSample sample = new FastSample(0.7f, 0.3f);
         Assert.Equal(new[] { 0.5f, 0.3f }, ((float[])Field(sample, "distro")).Select(f => (float)Math.Round(f, 5)));

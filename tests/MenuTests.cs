@@ -175,7 +175,6 @@ public class MenuTests
         Run("click btnStats", "wait 1");
         Assert.Equal("Total flights\t4", rows[0].Text);
         Assert.Single(Find("stats").GetComponentsInChildren<WindowButton>());
-        Assert.Contains(PersistentDataManager.ButtonPressEnum.STATS, PersistentDataManager.ButtonPresses);
     }
 
     [Fact]
@@ -210,12 +209,14 @@ public class MenuTests
 
         string file = Path.Combine(Application.persistentDataPath, "Orbit.png");
         File.Delete(file);
-        Run("click OK", "click YES", "wait 0.1");
+        Assert.Equal("SAVE", Text("wallpaperPopup/window/title"));
+        Assert.NotNull(Find("wallpaperPopup/window/NO"));
+        Run("click YES", "wait 0.1");
         Assert.True(File.Exists(file));
 
         Run("click wallpaper2");
         Assert.NotNull(Find("WallpaperFlat2"));
-        Run("click OK", "click NO");
+        Run("click NO");
         Assert.NotNull(Find("WallpaperFlat3"));
         Assert.Null(Find("WallpaperFlat2"));
 

@@ -84,7 +84,7 @@ public class RunTests
     }
 
     [Fact]
-    public void Job14_DoubleTapDashesAGroundHitAfterAJumpLandsAHeadOnHitDestroys()
+    public void Job14_SlowOrSplitTapsDoNotDashAGroundHitAfterAJumpLandsAHeadOnHitDestroys()
     {
         Run("load game", "wait 0.1");
         int lands = 0;
@@ -97,10 +97,9 @@ public class RunTests
         Assert.Equal(1, lands);
         Assert.True(Field<bool>(Ship, "_onGround"));
 
+        // A quick double tap dashes (job 12); slow taps and a tap on each side do not.
         Run("tap left", "wait 0.5", "tap left", "tap right");
         Assert.Equal(0, Field<int>(State, "_totalDashes"));
-        Run("tap right");
-        Assert.Equal(1, Field<int>(State, "_totalDashes"));
 
         Vector3 normal = Vector3.zero, velocity = Vector3.zero;
         GameEventManager.VehicleDestroyedHandler destroyed = (v, p, n, vel) => { normal = n; velocity = vel; };
@@ -117,12 +116,14 @@ public class RunTests
     {
         StatsManager.Instance.SetStat("highscore", 0);
         float played = Stat("timePlayed");
-        Run("load game", "wait 0.1", "touch bumper", "touch orb", "wait 3.5", "hit wall");
+        Run("load game", "wait 0.1");
+        int deaths = InternalState.Get<int>("deaths");
+        Run("touch bumper", "touch orb", "wait 3.5", "hit wall");
         GameInternalState state = State;
         Assert.Equal(0, Time.timeScale);
         Run("wait 1.3");
         Assert.Equal("Gameover", Current());
-        Assert.Equal(1, InternalState.Get<int>("deaths"));
+        Assert.Equal(deaths + 1, InternalState.Get<int>("deaths"));
         Assert.Equal(7248, Stat("score"));
         Assert.Equal(7248, Stat("highscore"));
         Assert.Equal(1, Stat("orbsCollected") % 1000);
@@ -153,10 +154,12 @@ public class RunTests
     public void GameOverComesOnceAndABelowHighscoreRunDoesNotBlink()
     {
         StatsManager.Instance.SetStat("highscore", 1000000);
-        Run("load game", "wait 0.1", "touch orb", "hit wall", "hit wall");
+        Run("load game", "wait 0.1");
+        int deaths = InternalState.Get<int>("deaths");
+        Run("touch orb", "hit wall", "hit wall");
         GameEventManager.VehicleDestroyed(Ship, Vector3.zero, Vector3.up, Vector3.zero);
         Run("wait 1.3");
-        Assert.Equal(1, InternalState.Get<int>("deaths"));
+        Assert.Equal(deaths + 1, InternalState.Get<int>("deaths"));
         Assert.Equal("Gameover", Current());
         Assert.Null(GameObject.Find("labelA"));
         Assert.Null(GameObject.Find("label_record"));

@@ -10,9 +10,7 @@ namespace UnityEngine;
 public class Mesh : Object
 {
     Vector3[] _vertices = new Vector3[0], _normals = new Vector3[0];
-    Vector2[] _uv = new Vector2[0], _uv2 = new Vector2[0];
-    Color[] _colors = new Color[0];
-    Vector4[] _tangents = new Vector4[0];
+    Vector2[] _uv = new Vector2[0];
     List<int[]> _sub = new List<int[]> { new int[0] };
 
     static T[] Copy<T>(T[] a) => a == null ? new T[0] : (T[])a.Clone();
@@ -28,54 +26,13 @@ public class Mesh : Object
     public Vector3[] vertices { get => Copy(_vertices); set => _vertices = Copy(value); }
     public Vector3[] normals { get => Copy(_normals); set => _normals = Copy(value); }
     public Vector2[] uv { get => Copy(_uv); set => _uv = Copy(value); }
-    public Vector2[] uv2 { get => Copy(_uv2); set => _uv2 = Copy(value); }
-    public Color[] colors { get => Copy(_colors); set => _colors = Copy(value); }
-    public Vector4[] tangents { get => Copy(_tangents); set => _tangents = Copy(value); }
     public int vertexCount => _vertices.Length;
-    public Bounds bounds { get; set; }
-    public int subMeshCount => _sub.Count;
     public int[] GetTriangles(int submesh) => Copy(_sub[submesh]);
 
     public int[] triangles
     {
         get { List<int> all = new List<int>(); _sub.ForEach(all.AddRange); return all.ToArray(); }
         set => _sub = new List<int[]> { Copy(value) };
-    }
-
-    public void Clear()
-    {
-        _vertices = _normals = new Vector3[0];
-        _uv = _uv2 = new Vector2[0];
-        _colors = new Color[0];
-        _tangents = new Vector4[0];
-        _sub = new List<int[]> { new int[0] };
-        bounds = new Bounds();
-    }
-
-    public void RecalculateBounds()
-    {
-        if (_vertices.Length == 0) { bounds = new Bounds(); return; }
-        Vector3 min = _vertices[0], max = min;
-        foreach (Vector3 v in _vertices)
-        {
-            min = new Vector3(Math.Min(min.x, v.x), Math.Min(min.y, v.y), Math.Min(min.z, v.z));
-            max = new Vector3(Math.Max(max.x, v.x), Math.Max(max.y, v.y), Math.Max(max.z, v.z));
-        }
-        bounds = new Bounds((min + max) * 0.5f, max - min);
-    }
-
-    public void RecalculateNormals()
-    {
-        Vector3[] n = new Vector3[_vertices.Length];
-        int[] t = triangles;
-        for (int i = 0; i + 2 < t.Length; i += 3)
-        {
-            Vector3 f = Vector3.Cross(_vertices[t[i + 1]] - _vertices[t[i]], _vertices[t[i + 2]] - _vertices[t[i]]);
-            n[t[i]] += f;
-            n[t[i + 1]] += f;
-            n[t[i + 2]] += f;
-        }
-        _normals = Array.ConvertAll(n, v => v.normalized);
     }
 }
 
@@ -116,7 +73,7 @@ public class Material : Object
     public Shader shader { get; set; }
     public int renderQueue { get => _renderQueue >= 0 ? _renderQueue : 2000; set => _renderQueue = value; }
     public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
-    public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
+    public Texture mainTexture { set => SetTexture("_MainTex", value); }
     public void SetFloat(string propertyName, float value) => _floats[propertyName] = value;
     public float GetFloat(string propertyName) => Get(_floats, propertyName);
     public void SetColor(string propertyName, Color value) => _vectors[propertyName] = value;
@@ -192,7 +149,6 @@ public class Texture2D : Texture
 
 public class TextAsset : Object
 {
-    public TextAsset() : this("") { }
     public TextAsset(string text) { this.text = text; }
     public string text { get; }
 }
@@ -206,11 +162,4 @@ public class AudioClip : Object
 
     public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream) =>
         new AudioClip { name = name, samples = lengthSamples, channels = channels, frequency = frequency, data = new float[lengthSamples * channels] };
-
-    public bool SetData(float[] data, int offsetSamples)
-    {
-        if (this.data.Length == 0) return false;
-        for (int i = 0; i < data.Length; i++) this.data[(offsetSamples * channels + i) % this.data.Length] = data[i];
-        return true;
-    }
 }

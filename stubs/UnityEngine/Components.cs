@@ -60,41 +60,21 @@ public class CharacterController : Collider { }
 
 public class ControllerColliderHit
 {
-    public CharacterController controller { get; internal set; }
-    public Collider collider { get; internal set; }
-    public GameObject gameObject { get; internal set; }
-    public Transform transform => gameObject.transform;
     public Vector3 point { get; internal set; }
     public Vector3 normal { get; internal set; }
     public Vector3 moveDirection { get; internal set; }
 }
 
-public struct ContactPoint
-{
-    public Vector3 point { get; internal set; }
-    public Vector3 normal { get; internal set; }
-}
-
 public class Collision
 {
-    internal Collision(GameObject other, Vector3 point, Vector3 normal, Vector3 relativeVelocity)
-    {
-        gameObject = other;
-        this.relativeVelocity = relativeVelocity;
-        contacts = new[] { new ContactPoint { point = point, normal = normal } };
-    }
-
+    internal Collision(GameObject other) { gameObject = other; }
     public GameObject gameObject { get; }
     public Transform transform => gameObject.transform;
-    public Collider collider => gameObject.GetComponent<Collider>();
-    public ContactPoint[] contacts { get; }
-    public Vector3 relativeVelocity { get; }
 }
 
 public class Rigidbody : Component
 {
     public Vector3 velocity { get; set; }
-    public bool isKinematic { get; set; }
 }
 
 public class Renderer : Component
@@ -122,20 +102,8 @@ public class ParticleRenderer : Renderer { }
 
 public class MeshFilter : Component
 {
-    Mesh _mesh;
-    [NonSerialized] bool _instanced;
-    public Mesh sharedMesh { get => _mesh; set { _mesh = value; _instanced = false; } }
-
-    public Mesh mesh
-    {
-        get
-        {
-            if (!_instanced) _mesh = _mesh != null ? _mesh.Copy(_mesh.name + " Instance") : new Mesh();
-            _instanced = true;
-            return _mesh;
-        }
-        set { _mesh = value; _instanced = true; }
-    }
+    public Mesh sharedMesh { get; set; }
+    public Mesh mesh { set => sharedMesh = value; }
 }
 
 public class ParticleEmitter : Component
@@ -156,11 +124,10 @@ public class GUIText : Behaviour
 
 public class AudioListener : Behaviour { }
 
-public enum FFTWindow { Rectangular, Triangle, Hamming, Hanning, Blackman, BlackmanHarris }
+public enum FFTWindow { Hamming }
 
 public class AudioSource : Behaviour
 {
-    [NonSerialized] float _oneShot;
     [NonSerialized] bool _playing;
     public AudioClip clip { get; set; }
     public float volume { get; set; } = 1;
@@ -168,7 +135,7 @@ public class AudioSource : Behaviour
     public bool loop { get; set; }
     public bool mute { get; set; }
     [field: NonSerialized] public float time { get; set; }
-    public bool isPlaying => _playing || _oneShot > 0;
+    public bool isPlaying => _playing;
 
     public void Play()
     {
@@ -180,11 +147,6 @@ public class AudioSource : Behaviour
     {
         _playing = false;
         time = 0;
-    }
-
-    public void PlayOneShot(AudioClip clip, float volumeScale = 1)
-    {
-        if (clip != null) _oneShot = Math.Max(_oneShot, clip.length / Math.Max(0.01f, Math.Abs(pitch)));
     }
 
     public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume = 1)
@@ -201,7 +163,6 @@ public class AudioSource : Behaviour
 
     internal void Advance(float dt)
     {
-        _oneShot = Math.Max(0, _oneShot - dt);
         if (!_playing) return;
         time += dt * pitch;
         if (time < clip.length) return;
@@ -224,16 +185,8 @@ public class AudioSource : Behaviour
         {
             int s = loop ? ((start + i) % clip.samples + clip.samples) % clip.samples : start + i;
             if (s < 0 || s >= clip.samples) continue;
-            double x = 2 * Math.PI * i / (n - 1), w = window switch
-            {
-                FFTWindow.Triangle => 1 - Math.Abs(2.0 * i / (n - 1) - 1),
-                FFTWindow.Hamming => 0.54 - 0.46 * Math.Cos(x),
-                FFTWindow.Hanning => 0.5 - 0.5 * Math.Cos(x),
-                FFTWindow.Blackman => 0.42 - 0.5 * Math.Cos(x) + 0.08 * Math.Cos(2 * x),
-                FFTWindow.BlackmanHarris => 0.35875 - 0.48829 * Math.Cos(x) + 0.14128 * Math.Cos(2 * x) - 0.01168 * Math.Cos(3 * x),
-                _ => 1
-            };
-            re[i] = clip.data[s * clip.channels + ch] * w;
+            // Hamming, the one window the game asks for.
+            re[i] = clip.data[s * clip.channels + ch] * (0.54 - 0.46 * Math.Cos(2 * Math.PI * i / (n - 1)));
         }
         for (int i = 1, j = 0; i < n; i++)
         {

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): the host loop (Engine), lifecycle, coroutines, Invoke, SendMessage, Instantiate, Destroy, Time, Input, Screen, Application, Debug, Physics, Resources.
+// Stand-in for the Unity engine (UnityEngine): the host loop (Engine), lifecycle, coroutines, Invoke, SendMessage, Instantiate, Destroy, Time, Input, Screen, Application, Debug, Physics.
 #pragma warning disable SYSLIB0050
 using System;
 using System.Collections;
@@ -41,8 +41,8 @@ public static class Engine
         timedDestroys.Clear();
         time = unscaledTime = deltaTime = unscaledDeltaTime = frameCount = 0;
         timeScale = 1;
-        Input.mouse = Input.lastMouse = Input.accel = Vector3.zero;
-        Input.down = Input.downEdge = Input.upEdge = false;
+        Input.mouse = Input.accel = Vector3.zero;
+        Input.down = Input.downEdge = false;
         under = null;
         Logs.Clear();
         OpenedUrls.Clear();
@@ -88,8 +88,7 @@ public static class Engine
             doomed.Clear();
             Array.ForEach(d, DestroyNow);
         }
-        Input.downEdge = Input.upEdge = false;
-        Input.lastMouse = Input.mouse;
+        Input.downEdge = false;
     }
 
     public static GameObject Prefab(GameObject go)
@@ -102,13 +101,12 @@ public static class Engine
 
     public static void SetMouse(Vector3 position, bool down, GameObject under = null)
     {
-        if (down != Input.down) { Input.downEdge |= down; Input.upEdge |= !down; }
+        Input.downEdge |= down && !Input.down;
         Input.down = down;
         Input.mouse = position;
         Engine.under = under;
     }
 
-    public static void SetScreen(int width, int height) { Screen.width = width; Screen.height = height; }
     public static void SetAcceleration(Vector3 a) { Input.accel = a; }
 
     static bool Touchable(GameObject go)
@@ -128,8 +126,8 @@ public static class Engine
     public static void Collide(GameObject a, GameObject b, Vector3 point, Vector3 normal, Vector3 relativeVelocity)
     {
         if (!Touchable(a) || !Touchable(b)) return;
-        Send(a, "OnCollisionEnter", new Collision(b, point, normal, relativeVelocity), true, SendMessageOptions.DontRequireReceiver);
-        Send(b, "OnCollisionEnter", new Collision(a, point, -normal, -relativeVelocity), true, SendMessageOptions.DontRequireReceiver);
+        Send(a, "OnCollisionEnter", new Collision(b), true, SendMessageOptions.DontRequireReceiver);
+        Send(b, "OnCollisionEnter", new Collision(a), true, SendMessageOptions.DontRequireReceiver);
     }
 
     public static void ControllerHit(GameObject controllerObject, GameObject hitObject, Vector3 point, Vector3 normal, Vector3 moveDirection)
@@ -137,8 +135,7 @@ public static class Engine
         if (!Touchable(controllerObject) || !Touchable(hitObject)) return;
         Send(controllerObject, "OnControllerColliderHit", new ControllerColliderHit
         {
-            controller = controllerObject.GetComponent<CharacterController>(), gameObject = hitObject,
-            collider = hitObject.GetComponent<Collider>(), point = point, normal = normal, moveDirection = moveDirection
+            point = point, normal = normal, moveDirection = moveDirection
         }, true, SendMessageOptions.DontRequireReceiver);
     }
 
@@ -294,7 +291,7 @@ public static class Engine
     {
         if (c is not MonoBehaviour m) return;
         MethodInfo mi = Method(m.GetType(), name, false);
-        if (mi != null && Invoke(m, mi, null) is IEnumerator e) StartCoroutine(m, e, name);
+        if (mi != null && Invoke(m, mi, null) is IEnumerator e) StartCoroutine(m, e);
     }
 
     internal static void Send(GameObject go, string name, object arg, bool hasArg, SendMessageOptions options)
@@ -313,7 +310,7 @@ public static class Engine
 
     // ---- coroutines ----
 
-    internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string method)
+    internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
     {
         if (routine == null) return null;
         if (!owner.go.activeInHierarchy)
@@ -321,7 +318,7 @@ public static class Engine
             Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
             return null;
         }
-        Coroutine c = new Coroutine { owner = owner, routine = routine, method = method };
+        Coroutine c = new Coroutine { owner = owner };
         c.stack.Push(routine);
         coroutines.Add(c);
         Step(c);
@@ -414,7 +411,7 @@ public static class Engine
         for (Type t = src.GetType(); t != null && t != stopAt; t = t.BaseType)
             foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 if ((f.Attributes & FieldAttributes.NotSerialized) == 0 && !f.IsInitOnly
-                    && (!script || (f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && Serializable(f.FieldType)))
+                    && (!script || f.IsPublic && Serializable(f.FieldType)))
                     f.SetValue(dst, Remap(f.GetValue(src), map, depth));
     }
 
@@ -464,8 +461,6 @@ public sealed class WaitForSeconds : YieldInstruction
 public sealed class Coroutine : YieldInstruction
 {
     internal MonoBehaviour owner;
-    internal IEnumerator routine;
-    internal string method;
     internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
     internal object wait;
     internal double until;
@@ -477,46 +472,26 @@ public static class Time
 {
     public static float time => (float)Engine.time;
     public static float unscaledTime => (float)Engine.unscaledTime;
-    public static float realtimeSinceStartup => (float)Engine.unscaledTime;
     public static float deltaTime => Engine.deltaTime;
     public static float unscaledDeltaTime => Engine.unscaledDeltaTime;
     public static float timeScale { get => Engine.timeScale; set => Engine.timeScale = value; }
     public static int frameCount => Engine.frameCount;
 }
 
-public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-
-public struct Touch
-{
-    public Vector2 position { get; internal set; }
-    public Vector2 deltaPosition { get; internal set; }
-    public TouchPhase phase { get; internal set; }
-}
-
 public static class Input
 {
-    internal static Vector3 mouse, lastMouse, accel;
-    internal static bool down, downEdge, upEdge;
+    internal static Vector3 mouse, accel;
+    internal static bool down, downEdge;
     public static Vector3 mousePosition => mouse;
     public static Vector3 acceleration => accel;
     public static bool GetMouseButton(int button) => button == 0 && down;
     public static bool GetMouseButtonDown(int button) => button == 0 && downEdge;
-    public static bool GetMouseButtonUp(int button) => button == 0 && upEdge;
-    public static int touchCount => down || upEdge ? 1 : 0;
-    public static Touch[] touches => touchCount == 0 ? new Touch[0] : new[] { GetTouch(0) };
-
-    public static Touch GetTouch(int index)
-    {
-        if (index < 0 || index >= touchCount) throw new ArgumentException("Index out of bounds.");
-        TouchPhase ph = downEdge ? TouchPhase.Began : upEdge ? TouchPhase.Ended : mouse != lastMouse ? TouchPhase.Moved : TouchPhase.Stationary;
-        return new Touch { position = mouse, deltaPosition = ph == TouchPhase.Began ? Vector2.zero : (Vector2)(mouse - lastMouse), phase = ph };
-    }
 }
 
 public static class Screen
 {
-    public static int width { get; internal set; } = 960;
-    public static int height { get; internal set; } = 640;
+    public static int width => 960;
+    public static int height => 640;
 }
 
 public enum RuntimePlatform { OSXWebPlayer = 3, WindowsWebPlayer = 5, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, WebGLPlayer = 17 }
@@ -525,7 +500,6 @@ public static class Application
 {
     static string _data;
     public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
-    public static bool isEditor => false;
     public static string persistentDataPath => _data ??= Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "unity-standin-" + Environment.ProcessId)).FullName;
 
     public static void OpenURL(string url)
@@ -556,9 +530,6 @@ public static class Debug
 
 public static class Physics
 {
-    public static bool Raycast(Ray ray, out RaycastHit hitInfo) => Raycast(ray, out hitInfo, Mathf.Infinity, ~4);
-    public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance) => Raycast(ray, out hitInfo, distance, ~4);
-
     public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask)
     {
         hitInfo = new RaycastHit();
@@ -566,14 +537,6 @@ public static class Physics
         Collider c = Object.Dead(u) || !u.activeInHierarchy || (layerMask & (1 << u.layer)) == 0 ? null : u.GetComponent<Collider>();
         if (c == null || !c.enabled) return false;
         hitInfo.collider = c;
-        hitInfo.point = u.transform.position;
-        hitInfo.normal = -ray.direction;
-        hitInfo.distance = (hitInfo.point - ray.origin).magnitude;
         return true;
     }
-}
-
-public static class Resources
-{
-    public static Object Load(string path) => null;
 }

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): vectors, quaternions, matrices, Mathf, Color, Rect, Ray, Bounds, LayerMask, Random.
+// Stand-in for the Unity engine (UnityEngine): vectors, quaternions, matrices, Mathf, Color, Rect, Ray, LayerMask, Random.
 using System;
 using System.Globalization;
 
@@ -115,7 +115,6 @@ public struct Quaternion
             }
             return new Vector3(Wrap(ex), Wrap(ey), Wrap(ez));
         }
-        set { this = Euler(value); }
     }
 
     static float Wrap(float rad)
@@ -174,8 +173,6 @@ public struct Matrix4x4
         m00 = c[0], m01 = c[1], m02 = c[2], m03 = c[3], m10 = c[4], m11 = c[5], m12 = c[6], m13 = c[7],
         m20 = c[8], m21 = c[9], m22 = c[10], m23 = c[11], m30 = c[12], m31 = c[13], m32 = c[14], m33 = c[15]
     };
-
-    public static Matrix4x4 identity => new Matrix4x4 { m00 = 1, m11 = 1, m22 = 1, m33 = 1 };
 
     public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s)
     {
@@ -296,13 +293,6 @@ public struct Color
 public struct Rect
 {
     public float x, y, width, height;
-    public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
-}
-
-public struct Bounds
-{
-    public Vector3 center, size;
-    public Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = size; }
 }
 
 public struct Ray
@@ -313,8 +303,6 @@ public struct Ray
 
 public struct RaycastHit
 {
-    public Vector3 point, normal;
-    public float distance;
     public Collider collider;
     public Transform transform => collider != null ? collider.transform : null;
 }

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): Object, GameObject, Component, Behaviour, MonoBehaviour, Transform and the script attributes.
+// Stand-in for the Unity engine (UnityEngine): Object, GameObject, Component, Behaviour, MonoBehaviour, Transform and the AddComponentMenu attribute.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -7,7 +7,6 @@ namespace UnityEngine;
 
 public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
-[AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
 [AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
 
 public class Object
@@ -30,7 +29,6 @@ public class Object
     public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Engine.Clone(original, position, rotation);
     public static void Destroy(Object obj) => Engine.Destroy(obj, 0);
     public static void Destroy(Object obj, float t) => Engine.Destroy(obj, t);
-    public static Object[] FindObjectsOfType(Type type) => Engine.FindAll(type).ToArray();
     public static Object FindObjectOfType(Type type) { List<Object> l = Engine.FindAll(type); return l.Count > 0 ? l[0] : null; }
     public static T[] FindObjectsOfType<T>() where T : Object => Engine.FindAll(typeof(T)).ConvertAll(o => (T)o).ToArray();
     public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
@@ -42,19 +40,12 @@ public sealed class GameObject : Object
     internal bool active = true, asset;
     readonly Transform _transform = new Transform();
 
-    public GameObject() : this("New Game Object") { }
-
     public GameObject(string name)
     {
         this.name = name;
         _transform.go = this;
         comps.Add(_transform);
         Engine.objects.Add(this);
-    }
-
-    public GameObject(string name, params Type[] components) : this(name)
-    {
-        foreach (Type t in components) AddComponent(t);
     }
 
     public Transform transform => _transform;
@@ -73,8 +64,6 @@ public sealed class GameObject : Object
         if (was && !activeInHierarchy) Engine.Deactivate(this);
         else if (!was && activeInHierarchy) Engine.Activate(this);
     }
-
-    public bool CompareTag(string t) => tag == t;
 
     public Component AddComponent(Type componentType)
     {
@@ -122,7 +111,6 @@ public sealed class GameObject : Object
 
     public T[] GetComponentsInChildren<T>(bool includeInactive = false) => Array.ConvertAll(GetComponentsInChildren(typeof(T), includeInactive), c => (T)(object)c);
     public void SendMessage(string methodName) => Engine.Send(this, methodName, null, false, SendMessageOptions.RequireReceiver);
-    public void SendMessage(string methodName, object value) => Engine.Send(this, methodName, value, true, SendMessageOptions.RequireReceiver);
     public void SendMessage(string methodName, SendMessageOptions options) => Engine.Send(this, methodName, null, false, options);
     public void SendMessage(string methodName, object value, SendMessageOptions options) => Engine.Send(this, methodName, value, true, options);
     public Renderer renderer => GetComponent<Renderer>();
@@ -131,7 +119,6 @@ public sealed class GameObject : Object
     public Camera camera => GetComponent<Camera>();
     public GUIText guiText => GetComponent<GUIText>();
     public AudioSource audio => GetComponent<AudioSource>();
-    public ParticleEmitter particleEmitter => GetComponent<ParticleEmitter>();
     public ParticleRenderer particleRenderer => GetComponent<ParticleRenderer>();
 
     public static GameObject Find(string name)
@@ -156,26 +143,20 @@ public class Component : Object
     public GameObject gameObject => go;
     public Transform transform => go.transform;
     public override string name { get => go.name; set => go.name = value; }
-    public string tag { get => go.tag; set => go.tag = value; }
-    public bool CompareTag(string t) => go.tag == t;
     public Component GetComponent(Type type) => go.GetComponent(type);
     public T GetComponent<T>() => go.GetComponent<T>();
     public Component GetComponent(string type) => go.GetComponent(type);
-    public T[] GetComponents<T>() => go.GetComponents<T>();
     public Component GetComponentInChildren(Type type) => go.GetComponentInChildren(type);
     public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
     public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
     public void SendMessage(string methodName) => go.SendMessage(methodName);
-    public void SendMessage(string methodName, object value) => go.SendMessage(methodName, value);
     public void SendMessage(string methodName, SendMessageOptions options) => go.SendMessage(methodName, options);
-    public void SendMessage(string methodName, object value, SendMessageOptions options) => go.SendMessage(methodName, value, options);
     public Renderer renderer => go.renderer;
     public Collider collider => go.collider;
     public Rigidbody rigidbody => go.rigidbody;
     public Camera camera => go.camera;
     public GUIText guiText => go.guiText;
     public AudioSource audio => go.audio;
-    public ParticleEmitter particleEmitter => go.particleEmitter;
     public ParticleRenderer particleRenderer => go.particleRenderer;
 }
 
@@ -201,25 +182,20 @@ public class Behaviour : Component
 public class MonoBehaviour : Behaviour
 {
     [NonSerialized] internal bool started;
-    public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine, null);
+    public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
     public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
 
     public Coroutine StartCoroutine(string methodName, object value)
     {
         var m = Engine.Method(GetType(), methodName, value != null);
         if (m != null && typeof(IEnumerator).IsAssignableFrom(m.ReturnType))
-            return Engine.StartCoroutine(this, (IEnumerator)Engine.Invoke(this, m, value), methodName);
+            return Engine.StartCoroutine(this, (IEnumerator)Engine.Invoke(this, m, value));
         Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
         return null;
     }
 
-    public void StopCoroutine(string methodName) => Engine.StopCoroutines(c => c.owner == this && c.method == methodName);
-    public void StopCoroutine(IEnumerator routine) => Engine.StopCoroutines(c => c.owner == this && c.routine == routine);
-    public void StopCoroutine(Coroutine routine) => Engine.StopCoroutines(c => c == routine);
     public void StopAllCoroutines() => Engine.StopCoroutines(c => c.owner == this);
     public void Invoke(string methodName, float time) => Engine.invokes.Add(new Engine.Pending { owner = this, method = methodName, at = Engine.time + time });
-    public void CancelInvoke() => Engine.invokes.RemoveAll(i => i.owner == this);
-    public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(i => i.owner == this && i.method == methodName);
 }
 
 public class Transform : Component, IEnumerable
@@ -263,10 +239,7 @@ public class Transform : Component, IEnumerable
     public Matrix4x4 localToWorldMatrix => _parent == null ? Matrix4x4.TRS(_lp, _lr, _ls) : _parent.localToWorldMatrix * Matrix4x4.TRS(_lp, _lr, _ls);
     public Matrix4x4 worldToLocalMatrix => localToWorldMatrix.inverse;
     public Vector3 forward => rotation * Vector3.forward;
-    public Vector3 up => rotation * Vector3.up;
-    public Vector3 right => rotation * Vector3.right;
     public Transform root => _parent == null ? this : _parent.root;
-    public int childCount => children.Count;
     public Transform GetChild(int index) => children[index];
     public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
     public Transform parent { get => _parent; set => SetParent(value, true); }
@@ -303,7 +276,6 @@ public class Transform : Component, IEnumerable
     }
 
     public Transform FindChild(string name) => Find(name);
-    public Vector3 TransformPoint(Vector3 p) => localToWorldMatrix.MultiplyPoint3x4(p);
     public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
     public void Rotate(Vector3 eulerAngles) => localRotation = _lr * Quaternion.Euler(eulerAngles);
     public void LookAt(Vector3 worldPosition) => rotation = Quaternion.LookRotation(worldPosition - position);
