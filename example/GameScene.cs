@@ -2,6 +2,7 @@
 using System.IO;
 using System.Reflection;
 using UnityEngine;
+using static Game;
 
 public static class GameScene
 {
@@ -130,14 +131,6 @@ public static class GameScene
         Child(root, "wall", new Vector3(0, 0, 60)).AddComponent<BoxCollider>();
 
         root.SetActive(true);
-    }
-
-    static GameObject Child(GameObject parent, string name, Vector3 localPosition)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.parent = parent.transform;
-        go.transform.localPosition = localPosition;
-        return go;
     }
 
     static SpriteText Label(GameObject parent, string name, Vector3 localPosition, string text)

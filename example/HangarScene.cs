@@ -2,6 +2,7 @@
 // scene file would hold them, and what a player sees of it.
 using System.IO;
 using UnityEngine;
+using static Game;
 
 public static class HangarScene
 {
@@ -68,14 +69,6 @@ public static class HangarScene
         ship.league = league;
         ship.speed = (int)speedMetric;
         return ship;
-    }
-
-    static GameObject Child(GameObject parent, string name, Vector3 localPosition)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.parent = parent.transform;
-        go.transform.localPosition = localPosition;
-        return go;
     }
 
     static WindowButton Button(GameObject parent, string name, string text, Vector3 localPosition)

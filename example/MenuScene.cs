@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
+using static Game;
 
 public static class MenuScene
 {
@@ -109,14 +110,6 @@ public static class MenuScene
 
         foreach (string name in mainButtons)
             mainMenu.SetupButton(mainMenu.transform.FindChild("btn" + name), "On" + name);
-    }
-
-    static GameObject Child(GameObject parent, string name, Vector3 localPosition)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.parent = parent.transform;
-        go.transform.localPosition = localPosition;
-        return go;
     }
 
     static T State<T>(GameObject root, string name, int place) where T : Menu3DState

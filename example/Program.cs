@@ -97,6 +97,15 @@ public static class Game
         return go;
     }
 
+    // The scenes' objects: a child of parent at that local position.
+    internal static GameObject Child(GameObject parent, string name, Vector3 localPosition)
+    {
+        GameObject go = new GameObject(name);
+        go.transform.parent = parent.transform;
+        go.transform.localPosition = localPosition;
+        return go;
+    }
+
     // Several screens may hold a button of that name: the tap reaches the one that answers it.
     static bool Tap(string name, GameObject first)
     {
