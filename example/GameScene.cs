@@ -175,7 +175,9 @@ public static class GameScene
     public static void Touch(string name, TextWriter o)
     {
         GameObject target = GameObject.Find(name);
-        if (target == null || target.collider == null || !target.collider.isTrigger)
+        if (_ship.isDead)
+            o.WriteLine("the ship is destroyed");
+        else if (target == null || target.collider == null || !target.collider.isTrigger)
             o.WriteLine("nothing to touch named " + name);
         else
             Engine.Trigger(_ship.gameObject, target);

@@ -30,6 +30,7 @@ public static class Game
                 MenuScene.Build();
             else
                 GameScene.Build();
+            Engine.Frame(1 / 60f); // the scene's first frame: Start runs before any input
             return;
         }
         if (a[0] != "load" && _scene == null && (a[0] == "wait" || a[0] == "click" || a[0] == "drag" || a[0] == "tap" || a[0] == "touch" || a[0] == "hit" || a[0] == "show")) {
@@ -39,13 +40,21 @@ public static class Game
         switch (a[0] + (a.Length == 2 && a[0] == "tap" ? " " + arg : "")) {
             case "wait":
                 float s;
-                if (a.Length == 2 && float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out s))
+                if (a.Length == 2 && float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out s) && s >= 0 && !float.IsInfinity(s))
                     Engine.Run(s);
                 else
                     o.WriteLine("usage: wait SECONDS");
                 return;
             case "click":
+                if (a.Length != 2) {
+                    o.WriteLine("usage: click NAME");
+                    return;
+                }
                 GameObject target = Named(arg, o);
+                if (target != null && Blocked(target)) {
+                    o.WriteLine("a popup is in the way of " + arg);
+                    return;
+                }
                 if (target != null) {
                     if (!Tap(arg, target))
                         o.WriteLine(arg + " does not respond to a tap");
@@ -104,6 +113,15 @@ public static class Game
         go.transform.parent = parent.transform;
         go.transform.localPosition = localPosition;
         return go;
+    }
+
+    // An open popup's click blocker takes the taps meant for what lies behind it.
+    static bool Blocked(GameObject target)
+    {
+        foreach (Popup p in UnityEngine.Object.FindObjectsOfType<Popup>())
+            if (p.clickBlocker != null && p.clickBlocker.activeInHierarchy && !target.transform.IsChildOf(p.transform))
+                return true;
+        return false;
     }
 
     // Several screens may hold a button of that name: the tap reaches the one that answers it.

@@ -103,7 +103,9 @@ public static class EZInput
         foreach (MonoBehaviour m in go.GetComponents<MonoBehaviour>()) {
             IUIObject o = m as IUIObject;
             if (o != null && m.enabled) {
-                o.OnInput(new POINTER_INFO { evt = POINTER_INFO.INPUT_EVENT.TAP });
+                // As in Unity, a script's exception is logged and the game goes on.
+                try { o.OnInput(new POINTER_INFO { evt = POINTER_INFO.INPUT_EVENT.TAP }); }
+                catch (System.Exception e) { Debug.LogException(e is System.Reflection.TargetInvocationException && e.InnerException != null ? e.InnerException : e); }
                 reached = true;
             }
         }

@@ -240,6 +240,7 @@ public class Transform : Component, IEnumerable
     public Matrix4x4 worldToLocalMatrix => localToWorldMatrix.inverse;
     public Vector3 forward => rotation * Vector3.forward;
     public Transform root => _parent == null ? this : _parent.root;
+    public bool IsChildOf(Transform parent) { for (Transform t = this; t != null; t = t.parent) if (t == parent) return true; return false; }
     public Transform GetChild(int index) => children[index];
     public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
     public Transform parent { get => _parent; set => SetParent(value, true); }
