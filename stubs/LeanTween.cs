@@ -73,21 +73,23 @@ public static class LeanTween
 
     public static LTDescr scale(GameObject go, Vector3 to, float time)
     {
-        LTDescr d = Add(go, time);
         Transform t = go.transform;
-        Vector3 from = Vector3.zero;
-        d.begin = () => from = t.localScale;
-        d.step = e => t.localScale = from + (to - from) * e;
-        return d;
+        return Vector(go, to, time, () => t.localScale, v => t.localScale = v);
     }
 
     public static LTDescr moveLocal(GameObject go, Vector3 to, float time)
     {
-        LTDescr d = Add(go, time);
         Transform t = go.transform;
+        return Vector(go, to, time, () => t.localPosition, v => t.localPosition = v);
+    }
+
+    // A vector tween from the value it has when its delay ends.
+    static LTDescr Vector(GameObject go, Vector3 to, float time, Func<Vector3> get, Action<Vector3> set)
+    {
+        LTDescr d = Add(go, time);
         Vector3 from = Vector3.zero;
-        d.begin = () => from = t.localPosition;
-        d.step = e => t.localPosition = from + (to - from) * e;
+        d.begin = () => from = get();
+        d.step = e => set(from + (to - from) * e);
         return d;
     }
 
