@@ -87,6 +87,7 @@ public class Menu3D : MonoBehaviour {
             return;
 
         _isTweening = true;
+        iTween.Stop(gameObject); // the last move's delayed tween ends before this one starts
 
         foreach (State state in states) {
             if (state.id == id) {
@@ -223,7 +224,7 @@ public class Menu3D : MonoBehaviour {
         if (list.Count == 0)
             return;
 
-        InternalGotoExternalState(list);
+        StartCoroutine(InternalGotoExternalState(list));
     }
 
     public void GotoExternalState(ArrayList stateList) {
@@ -232,15 +233,15 @@ public class Menu3D : MonoBehaviour {
             return;
         }
 
-        InternalGotoExternalState(stateList);
+        StartCoroutine(InternalGotoExternalState(stateList));
     }
 
-    void InternalGotoExternalState(ArrayList stateList) {
+    IEnumerator InternalGotoExternalState(ArrayList stateList) {
         State returnState = _currentState;
 
         while (_isTweening) { // a running tween can't be interrupted: the call is dropped
             Debug.LogWarning("menu3d not ready");
-            return;
+            yield break;
         }
 
         _isTweening = false;
@@ -252,10 +253,8 @@ public class Menu3D : MonoBehaviour {
 
         GotoState(((State) stateList[0]).id, false);
 
-        while (_isTweening) {
-            Debug.LogWarning("menu3d not ready");
-            return;
-        }
+        while (_isTweening) // waits until the first state's move is done
+            yield return null;
 
         _isTweening = false;
 

@@ -11,7 +11,7 @@ public class Window3D : MonoBehaviour {
     /// example, size 12 puts the line at z -24.
     /// </summary>
     public void SetSize(float size) {
-        if (transform.localScale.x == size)
+        if (middle.localScale.z == size)
             return;
 
         middle.localScale = new Vector3(middle.localScale.x, middle.localScale.y, size);

@@ -1,4 +1,4 @@
-// Stand-in for the iTween tweening plug-in: MoveTo/MoveBy/RotateTo/ScaleTo/ValueTo tweens that advance with Time.deltaTime on Engine.Ticks and call onupdate/oncomplete by name on the tween's GameObject, plus ScaleUpdate/ColorUpdate.
+// Stand-in for the iTween tweening plug-in: MoveTo/MoveBy/RotateTo/ScaleTo/ValueTo tweens that advance with Time.deltaTime on Engine.Ticks and call onupdate/oncomplete by name on the tween's GameObject, plus ScaleUpdate/ColorUpdate and Stop.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -70,6 +70,15 @@ public static class iTween
         Transform t = target.transform;
         Vector3 to = (Vector3)args["scale"], from = Vector3.zero;
         Launch(target, "scale", args, () => from = t.localScale, e => t.localScale = from + (to - from) * e);
+    }
+
+    // Stops every tween on the object, where it stands.
+    public static void Stop(GameObject target)
+    {
+        foreach (Tween t in tweens)
+            if (t.target == target)
+                t.stopped = true;
+        tweens.RemoveAll(t => t.stopped);
     }
 
     // Sends the eased value to the "onupdate" method by name each frame.

@@ -69,6 +69,10 @@ public class MenuTests
         Run("wait 1");
         Assert.Equal("7", Id());
         Assert.True(Enabled("extras/btnStats"));
+
+        // A move begun just after an arrival is not cut short by the last move's delayed tween.
+        Run("click btnOptions", "wait 0.55", "click options/btnReturn", "wait 0.2", "click btnOptions", "wait 1");
+        Assert.True(Enabled("options/btnSound"));
     }
 
     [Fact]
@@ -126,6 +130,8 @@ public class MenuTests
 
         Run("click btnReset", "click YES", "wait 1");
         Assert.Equal("0", Id());
+        Assert.False((bool)typeof(Menu3DState).GetField("_hidden", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Find("options").GetComponent<Options3D>()));
+        Assert.DoesNotContain("Warning: menu3d not ready", Engine.Logs);
         Assert.Equal(0, PersistentDataManager.Instance.Game.CurrencyCount);
         Assert.Equal(0, Stats.GetStat(StatsManager.STATS_ID.TOTAL_FLIGHTS));
         Assert.Equal(4, Stats.GetStat(StatsManager.STATS_ID.SFX_VOLUME));
@@ -241,6 +247,8 @@ public class MenuTests
         Window3D window = Find("options/window").GetComponent<Window3D>();
         Assert.Equal(16.25f, window.middle.localScale.z, 3); // six rows of 1 from 10, plus 0.25
         Assert.Equal(-32.5f, window.bottomLine.localPosition.z, 3);
+        window.SetSize(window.transform.localScale.x);
+        Assert.Equal(-2 * window.transform.localScale.x, window.bottomLine.localPosition.z, 3);
     }
 
     [Fact]
