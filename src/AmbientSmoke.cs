@@ -32,7 +32,7 @@ public class AmbientSmoke : MonoBehaviour
         LeanTween.value(transform.parent.gameObject, 0, 255, 0.8f).setOnUpdate((float val) => {
 
             for (int i = 0; i < emitters.Length; i++)
-				emitters[i].particleRenderer.material.SetColor("_TintColor", new Color(255, 255, 255, val));
+				emitters[i].particleRenderer.material.SetColor("_TintColor", new Color(1, 1, 1, val / 255f));
 
         }).setEase(LeanTweenType.easeInCubic);
         // Fires at 1.6 seconds, matching both scale tweens together.

@@ -7,8 +7,8 @@ public class BumperEntity : MonoBehaviour
 {
     private void OnTriggerEnter(Collider other)
     {
-        // Raising the event with no subscribers throws, since the dispatcher calls the delegate
-        // directly.
+        // Raising the event with no subscribers does nothing, since the dispatcher checks the
+        // delegate.
         if (other.gameObject.tag == "Player") GameEventManager.Bump(this);
     }
 }

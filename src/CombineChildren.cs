@@ -62,14 +62,14 @@ public class CombineChildren : MonoBehaviour {
 			go.GetComponent<GameReferences4>().CombineChildren = true;
 		}
 		
-		// The group sharing this object's own material goes on this object. Every other material
-		// gets a new child object.
+		// The group sharing this object's own material goes on this object. Every other material,
+		// and every one where this object has no renderer, gets a new child object.
 		foreach (DictionaryEntry de in materialToMesh) {
 			ArrayList elements = de.Value as ArrayList;
 			MeshCombineUtility.MeshInstance[] instances = elements.ToArray(typeof(MeshCombineUtility.MeshInstance)) as MeshCombineUtility.MeshInstance[];
 
 			// We have a maximum of one material, so just attach the mesh to our own game object
-			if ((Material)de.Key == renderer.sharedMaterial)
+			if (renderer != null && (Material)de.Key == renderer.sharedMaterial)
 			{
 				// Make sure we have a mesh filter & renderer
 				if (GetComponent(typeof(MeshFilter)) == null)
@@ -92,7 +92,7 @@ public class CombineChildren : MonoBehaviour {
 				// local transform.
 				combined.transform.parent = transform;
 				combined.transform.localScale = Vector3.one;
-				combined.transform.localRotation = new Quaternion();
+				combined.transform.localRotation = Quaternion.identity;
 				combined.transform.localPosition = Vector3.zero;
 				combined.AddComponent(typeof(MeshFilter));
 				combined.AddComponent(typeof(MeshRenderer));

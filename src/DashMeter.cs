@@ -14,6 +14,7 @@ public class DashMeter : MonoBehaviour
     public void Tween(float fill, float time)
     {
         // Starts from the last value set, so a new tween continues where the previous stopped.
+        LeanTween.cancel(gameObject);
         LeanTween.value(gameObject, _dashFill, fill, time).setOnUpdate((float val) =>
         {
             SetDashFill(val);

@@ -45,7 +45,7 @@ using UnityEngine;
 
                 gfx.SetActive(false);
         
-			// Raising with no subscribers throws.
+			// Raising with no subscribers does nothing.
 			GameEventManager.DynamicCubeDestroyed();
         }
     }

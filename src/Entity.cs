@@ -9,20 +9,22 @@ public class Entity : MonoBehaviour
     void Awake()
     {
         //If the entity has been reused change it's settings
-        if (_originalRotation != transform.localRotation)
+        if (_originalRotation.HasValue && _originalRotation != transform.localRotation)
         {
             // A reused entity whose rotation differs from the stored one is reset and
             // reinitialised.
             transform.localPosition = Vector3.zero;
-            transform.localRotation = _originalRotation;
+            transform.localRotation = _originalRotation.Value;
             transform.localScale = Vector3.one;
 
             Init();
         }
+        // The first Awake stores the rotation that a reused entity goes back to.
+        _originalRotation = transform.localRotation;
     }
 
 
-    private Quaternion _originalRotation;
+    private Quaternion? _originalRotation;
 
     public virtual void Init()
     {

@@ -12,6 +12,8 @@ public class ExplodeAndDestroy : MonoBehaviour
 
     public Transform explosionPrefab;
 
+    private bool _hasExploded;
+
 
     private void Awake()
     {
@@ -31,6 +33,9 @@ public class ExplodeAndDestroy : MonoBehaviour
 
     void OnCollisionEnter(Collision collision)
     {
+        // Only the first hit explodes.
+        if (_hasExploded) return;
+        _hasExploded = true;
         //create a explosion
         Transform explosion = (Transform)HelpfulFunctions.SpawnInstance(gameObject, explosionPrefab);
         explosion.GetComponent<Explosion>().SetSpeed(0.06f);

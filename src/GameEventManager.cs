@@ -2,7 +2,7 @@ using System.Runtime.CompilerServices;
 using UnityEngine;
 
 /// <summary>
-/// Static event hub; handlers stay registered until removed, and raising with none attached throws.
+/// Static event hub; handlers stay registered until removed, and raising with none attached does nothing.
 /// </summary>
 public class GameEventManager : MonoBehaviour
 {
@@ -151,42 +151,42 @@ public class GameEventManager : MonoBehaviour
 
     public static void CollectOrb(OrbEntity orb)
     {
-        // Calls the delegate directly; a null delegate throws.
-        orbCollectedFixedUpdate(orb);
+        // With no handler attached the delegate is null, and nothing is called.
+        orbCollectedFixedUpdate?.Invoke(orb);
     }
 
     public static void Bump(BumperEntity bump)
     {
-        bumpFixedUpdate(bump);
+        bumpFixedUpdate?.Invoke(bump);
     }
 
     public static void Dash()
     {
-        dashFixedUpdate();
+        dashFixedUpdate?.Invoke();
     }
 
     public static void EnterJump(JumpEntity jump)
     {
-        jumpEnteredFixedUpdate(jump);
+        jumpEnteredFixedUpdate?.Invoke(jump);
     }
 
     public static void ExitJump()
     {
-        jumpExitFixedUpdate();
+        jumpExitFixedUpdate?.Invoke();
     }
 
     public static void VehicleDestroyed(VehicleEntity vehicle, Vector3 point, Vector3 normal, Vector3 velocity)
     {
-        onVehicleDestroyed(vehicle, point, normal, velocity);
+        onVehicleDestroyed?.Invoke(vehicle, point, normal, velocity);
     }
 
     public static void DynamicCubeDestroyed()
     {
-        dCubeDestroyedFixedUpdate();
+        dCubeDestroyedFixedUpdate?.Invoke();
     }
 
     public static void Beat()
     {
-        beatFixedUpdate();
+        beatFixedUpdate?.Invoke();
     }
 }

@@ -208,6 +208,7 @@ public class GameInternalState : InternalState
         _values.Clear();
         Set("deaths", deaths);
         _score = 0;
+        _record = StatsManager.Instance.GetStat(StatsManager.Instance.H_ID).value;
         _canGetScore = true;
     }
 
@@ -259,6 +260,14 @@ public class GameInternalState : InternalState
 
     //Vehicle specific stats
     _gameTimer += Time.deltaTime;
+    _diffSizeTimer -= Time.deltaTime;
+
+    // The chain ends when the timer that a bump set runs out.
+    if (_bumpTimer > 0)
+    {
+        _bumpTimer -= Time.deltaTime;
+        if (_bumpTimer <= 0) _bumpChain = 0;
+    }
 
     if (Get<bool>("Easy"))
     {
@@ -720,7 +729,6 @@ public class GameInternalState : InternalState
                     return val;
                 });
             }
-            _orbs = 0;
         }
 
         if (!_isInJump && GetVal<bool>("IsJumpEater"))
@@ -735,6 +743,7 @@ public class GameInternalState : InternalState
             _vehicle.TextFX("STARK_TEXT\n" + HelpfulFunctions.GetString("game_stage_orb_minus"));
             _hasGottenOrbHorder = false;
         }
+        _orbs = 0;
 
         // Needs a nonzero speedTotal; zero gives NaN or infinity.
         float sp = Get<int>("speedNum")/(float) Get<int>("speedTotal");
@@ -747,13 +756,14 @@ public class GameInternalState : InternalState
 
         scoreAdds["StageOrb"] *= 12+(int) (_orbs * spp);
 
-	    // Applies every positive stored multiplier for each key.
+	    // Applies every positive stored multiplier for each key, and every positive multiplier
+	    // computed above.
 	    foreach (var key1 in scoreAdds.Keys)
 		    if (Get<float>(key1 + "Multi") > 0.0f)
 			   score *= Get<float>(key1 + "Multi");
 	    foreach (var key1 in scoreMultipliers.Keys)
-		    if (Get<float>(key1 + "Multi") > 0.0f)
-			   score *= Get<float>(key1 + "Multi");
+		    if (scoreMultipliers[key1] > 0)
+			   score *= scoreMultipliers[key1];
 
 	    if (score <= 0) return;
         _score += score;

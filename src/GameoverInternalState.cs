@@ -76,9 +76,10 @@ public class GameoverInternalState : InternalState
         Set("highscoreSound", HelpfulFunctions.PLAY_SOUND(highscoreSounds[0], 1, 1));
         StarkCoroutine.Init(HelpfulFunctions.COUNTER_TO_NUMBER_EFFECTER(0, (int)currentScore, TweenOptions.Get()
             .EaseInOut().SetDelay(0.1f).ForLifetime(time).OnComplete(() => { Get<AudioSource>("highscoreSound").Stop(); }))
-            .ToCoroutine(value => GUI.Find("label_score").SetText(_lastValue = (int) value)));
+            .ToCoroutine(value => GUI.Find("label_score").SetText((int) value)));
 
         GUI.Find("label_total_score").SetText((int) _lastValue+(int)hScore);
+        _lastValue = currentScore;
 
 
         GUI.Find("label_score2").SetActive(false);

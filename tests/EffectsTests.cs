@@ -180,12 +180,14 @@ public class EffectsTests
         dash.Tween(0, 1);
         Engine.Frame(1 / 60f);
         Assert.InRange(dash.material.GetFloat("_Scale"), 0.9f, 0.99f);
+        dash.Tween(0.5f, 0.1f); // replaces the running tween
         FramesTo(95);
+        Assert.Equal(0.5f, dash.material.GetFloat("_Scale"), 4);
         Assert.True(puff.activeSelf);
         Engine.Frame(1 / 60f);
         Assert.False(puff.activeSelf || smokeRenderer.enabled);
         Assert.Equal(2, puff.transform.localScale.z, 4);
-        Assert.Equal(255, smokeRenderer.material.GetColor("_TintColor").a);
+        Assert.Equal(1, smokeRenderer.material.GetColor("_TintColor").a);
         Assert.Equal(112, spinner.transform.localEulerAngles.z, 1);
         Near(new Vector3(1, 2, 3), shadow.transform.position);
 
@@ -280,6 +282,19 @@ public class EffectsTests
         Assert.Equal("Combined Level mesh child (Glass)", glassChild.name);
         Assert.Equal(new Vector3(0, 4, 0), glassChild.GetComponent<MeshFilter>().sharedMesh.vertices[0]);
         Assert.True(Object.FindObjectOfType<GameReferences4>().CombineChildren);
+
+        // With no renderer of its own, every material gets a child.
+        root = Root("Bare");
+        root.AddComponent<CombineChildren>();
+        foreach (Material material in new[] { stone, glass }) {
+            GameObject part = Child("Part", root);
+            part.AddComponent<MeshFilter>().sharedMesh = quad;
+            part.AddComponent<MeshRenderer>().sharedMaterial = material;
+        }
+        root.SetActive(true);
+        Engine.Frame(1 / 60f);
+        Assert.Equal(new[] { "Combined Bare mesh child ()", "Combined Bare mesh child (Glass)" },
+            root.transform.Cast<Transform>().Select(t => t.name).OrderBy(n => n));
     }
 
     [Fact]

@@ -59,28 +59,66 @@ public class RunTests
         Run("tap right", "tap right");
         Assert.Equal(1, dashes);
         Assert.Equal(2, Field<int>(State, "_totalDashes"));
+
+        // With no handler attached, raising does nothing.
+        Run("load menu");
+        Assert.Null(Record.Exception(() => {
+            GameEventManager.CollectOrb(null); GameEventManager.Bump(null); GameEventManager.Dash();
+            GameEventManager.EnterJump(null); GameEventManager.ExitJump(); GameEventManager.DynamicCubeDestroyed();
+            GameEventManager.VehicleDestroyed(null, Vector3.zero, Vector3.up, Vector3.zero); GameEventManager.Beat();
+        }));
     }
 
     [Fact]
     public void Job13_EntitiesOwnTriggersScoreByAddScoreAndTheRecordShowsOnce()
     {
+        StatsManager.Instance.SetStat("highscore", 0);
         Run("load game", "wait 0.1");
+        // A spawned entity keeps the place it is spawned at.
+        Transform spawned = HelpfulFunctions.SpawnInstance(GameObject.Find("bumper"), GameObject.Find("orb").transform);
+        Assert.Equal(new Vector3(3, 0, 30), spawned.position);
         Engine.Trigger(GameObject.Find("wall"), GameObject.Find("bumper"));
         Assert.Equal(0, Stat("currentScore"));
 
+        // The IsCloseCall multiplier of 2 doubles every score.
         Run("touch orb", "touch bumper", "touch cube", "touch jump", "touch orb");
-        Assert.Equal(48 + 7200 + 200, Stat("currentScore"));
-        Assert.Equal(7448, InternalState.Get<int>("score"));
+        Assert.Equal(2 * (48 + 7200 + 200), Stat("currentScore"));
+        Assert.Equal(14896, InternalState.Get<int>("score"));
         Assert.True(Played("pickup1", 1));
         Assert.True(Played("closeCall1", 1));
         Assert.True(Played("jump2", 1.4f));
         Assert.Null(GameObject.Find("cubeGfx"));
 
         Run("wait 4.2");
-        Assert.Equal("7448", Text(StatsManager.Instance.H_ID));
+        Assert.Equal("14896", Text(StatsManager.Instance.H_ID));
         Run("touch bumper", "wait 2");
-        Assert.Equal(14648, Stat("currentScore"));
-        Assert.Equal("7448", Text(StatsManager.Instance.H_ID));
+        Assert.Equal(29296, Stat("currentScore"));
+        Assert.Equal("14896", Text(StatsManager.Instance.H_ID));
+    }
+
+    [Fact]
+    public void ABumpChainMultipliesByHalfItsLengthAndEndsFourSecondsAfterItsBump()
+    {
+        Run("load game", "wait 0.1", "touch bumper", "touch bumper", "touch bumper", "touch bumper", "touch bumper");
+        // Chains 0 to 4 multiply by none, none, 1, 1 and 2, on top of IsCloseCall's 2.
+        Assert.Equal(4 * 14400 + 28800, Stat("currentScore"));
+        Run("wait 4.1", "touch bumper");
+        Assert.Equal(1, Field<int>(State, "_bumpChain"));
+    }
+
+    [Fact]
+    public void TheTenthOrbInARowMakesAnOrbHoarder()
+    {
+        Run("load game", "wait 0.1");
+        GameObject orb = GameObject.Find("orb");
+        // Far along, the no-bump streak that the cube's score sets is above 10; the row starts after it.
+        Ship.transform.position = new Vector3(0, 0, 100);
+        Run("touch orb", "touch cube");
+        for (int i = 0; i < 10; i++) {
+            orb.SetActive(true); // back from the pool
+            Run("touch orb");
+        }
+        Assert.True(Field<bool>(State, "_hasGottenOrbHorder"));
     }
 
     [Fact]
@@ -124,39 +162,43 @@ public class RunTests
         Run("wait 1.3");
         Assert.Equal("Gameover", Current());
         Assert.Equal(deaths + 1, InternalState.Get<int>("deaths"));
-        Assert.Equal(7248, Stat("score"));
-        Assert.Equal(7248, Stat("highscore"));
+        Assert.Equal(14496, Stat("score"));
+        Assert.Equal(14496, Stat("highscore"));
         Assert.Equal(1, Stat("orbsCollected") % 1000);
         Assert.True(Stat("timePlayed") - played > 0.4f);
         Assert.Equal(300 * Field<int>(state, "_statSpeedNum"), Stat("speedTotal"));
         Assert.Contains("achievement_runs", AchievementManager.Instance.unlocked);
-        Assert.Equal("7248", Text("label_total_score"));
+        Assert.Equal("14496", Text("label_total_score"));
         Assert.True(GameObject.Find("labelA").activeSelf);
 
-        // Counts up over 7248 / 1600 = 4.5 s after a 0.1 s delay; the record blinks for 3 s.
-        Run("wait 2");
+        // A share while the score counts up gives the whole score.
+        Run("click SHARE");
+        Assert.Equal("Flying Sandbox | I just scored 14496 points in Flying Sandbox! | https://flyingsandbox.example/score?user=guest",
+            Assert.Single(FB.Shares));
+
+        // Counts up over 14496 / 1600 = 9.06 s after a 0.1 s delay; the record blinks for 3 s.
+        Run("wait 4");
         int counted = int.Parse(Text("label_score"));
-        Assert.InRange(counted, 1, 7247);
-        Run("wait 2.7");
-        Assert.Equal("7248", Text("label_score"));
+        Assert.InRange(counted, 1, 14495);
         Assert.Null(GameObject.Find("labelA"));
+        Run("wait 5.2");
+        Assert.Equal("14496", Text("label_score"));
 
         Run("click RESTART");
         Assert.Equal("Game", GlobalGameManager.Instance.internalStateAfterTutorial);
         Run("click QUIT");
         Assert.Equal("Menu", GlobalGameManager.Instance.internalStateAfterTutorial);
-        Run("click SHARE");
-        Assert.Equal("Flying Sandbox | I just scored 7248 points in Flying Sandbox! | https://flyingsandbox.example/score?user=guest",
-            Assert.Single(FB.Shares));
     }
 
     [Fact]
-    public void GameOverComesOnceAndABelowHighscoreRunDoesNotBlink()
+    public void GameOverComesOnceAndABelowHighscoreRunShowsNoRecord()
     {
         StatsManager.Instance.SetStat("highscore", 1000000);
         Run("load game", "wait 0.1");
         int deaths = InternalState.Get<int>("deaths");
-        Run("touch orb", "hit wall", "hit wall");
+        Run("touch orb", "wait 4.5");
+        Assert.Equal("", Text(StatsManager.Instance.H_ID));
+        Run("hit wall", "hit wall");
         GameEventManager.VehicleDestroyed(Ship, Vector3.zero, Vector3.up, Vector3.zero);
         Run("wait 1.3");
         Assert.Equal(deaths + 1, InternalState.Get<int>("deaths"));
