@@ -37,7 +37,7 @@ public class ExplodeAndDestroy : MonoBehaviour
         if (_hasExploded) return;
         _hasExploded = true;
         //create a explosion
-        Transform explosion = (Transform)HelpfulFunctions.SpawnInstance(gameObject, explosionPrefab);
+        Transform explosion = HelpfulFunctions.SpawnInstance(gameObject, explosionPrefab);
         explosion.GetComponent<Explosion>().SetSpeed(0.06f);
         // Needs at least one sound set; an empty array makes the index out of range.
         HelpfulFunctions.PLAY_SOUND(_sounds[Random.Range(0, _sounds.Length)], 0.9f, Random.Range(3, 4.0f));

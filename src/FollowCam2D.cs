@@ -51,7 +51,7 @@ public partial class FollowCam2D : MonoBehaviour
 
         // Offset grows with how far the screen departs from that ratio. Example: 1920x1080 gives
         // |1920-7646|/1920*3.5, about 10.4.
-        _baseYOffset = (Mathf.Abs(Screen.width - Screen.height * _widthConst)/ (float)Screen.width) * 3.5f;
+        _baseYOffset = (Mathf.Abs(Screen.width - Screen.height * _widthConst)/ Screen.width) * 3.5f;
     }
 
 
@@ -124,11 +124,10 @@ public partial class FollowCam2D : MonoBehaviour
         // Maps the angle gap to 0..1, where 1 means almost aligned and 0 means a gap of
         // MAX_DEGREES or more.
         var angleDiff = Mathf.InverseLerp(Mathf.Abs(HelpfulFunctions.MAX_DEGREES), Mathf.Epsilon, Mathf.Abs(eulerDiff));
-        var rotationSize = angleDiff;
 
         // Skips the turn when the mapped value is 0.05 or below, that is, the gap is near
         // MAX_DEGREES or larger.
-        if (rotationSize > 0.05f)
+        if (angleDiff > 0.05f)
         {
             // The step shrinks as alignment improves and scales with frame time.
             var step = (speed * Time.deltaTime) * (1.0f - angleDiff);

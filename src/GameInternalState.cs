@@ -495,7 +495,7 @@ public class GameInternalState : InternalState
 			});
         
         StarkCoroutine.Init(tween.ToCoroutine());
-        UIManager.Instance.Replace(entry, "LargeScoreLabel" + (int) UnityEngine.Random.Range(1, 4),
+        UIManager.Instance.Replace(entry, "LargeScoreLabel" + UnityEngine.Random.Range(1, 4),
             "+" + (int) score, entry.uiEntry.style.top, entry.uiEntry.style.left - 60, HelpfulFunctions.RELATIVE.PERCENTAGE);
 
         UITween.Instance.StartTweenSequence(entry, TweenOptions.Get().EaseInOut().WaitForClick().ForLifetime(0.7f)

@@ -78,7 +78,7 @@ public class GameoverInternalState : InternalState
             .EaseInOut().SetDelay(0.1f).ForLifetime(time).OnComplete(() => { Get<AudioSource>("highscoreSound").Stop(); }))
             .ToCoroutine(value => GUI.Find("label_score").SetText((int) value)));
 
-        GUI.Find("label_total_score").SetText((int) _lastValue+(int)hScore);
+        GUI.Find("label_total_score").SetText((int) _lastValue+hScore);
         _lastValue = currentScore;
 
 

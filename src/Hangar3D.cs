@@ -217,7 +217,7 @@ public partial class Hangar3D : Menu3DState {
     void OnPurchaseFinished(string id){
         UIIAPTransactionReceipt trans = FlyingSandboxPersistentDataManager.Instance.GetReceiptForID(wheel.FocusedShip.entryID, true);
         if (trans == null || wheel.FocusedShip.productID != trans.ProductIdentifier) {
-            Popup p = popup as Popup;
+            Popup p = popup;
             string error = (trans != null ? (" Purchased product doesn't match for Transaction.BaseReceipt.Store" + trans.BaseReceipt.Store) : "Invalid UIIAPTransactionReceipt object");
             Debugger.Log("OnPurchaseFinished" + error);
             p.GenericError("Bad Transaction Info");
@@ -229,8 +229,8 @@ public partial class Hangar3D : Menu3DState {
             return;
         }
 
-        if (!Popup.IS_SILENT && ((Popup) popup).purchaseSound != null)
-            AudioSource.PlayClipAtPoint(((Popup) popup).purchaseSound, Camera.main.transform.position);
+        if (!Popup.IS_SILENT && popup.purchaseSound != null)
+            AudioSource.PlayClipAtPoint(popup.purchaseSound, Camera.main.transform.position);
 
         OnActualPlay();
     }
@@ -251,7 +251,7 @@ public partial class Hangar3D : Menu3DState {
 
     void OnPurchaseFailed(string error){
         Debugger.Log("OnPurchaseFailed " + error);
-        ((Popup) popup).GenericError(error);
+        popup.GenericError(error);
         ShopManager.LookFor(wheel.FocusedShip.productID);
 
         PersistentDataManager.Instance.Game.DesiredShip = PersistentDataManager.Instance.Game.ActiveShip;
