@@ -26,13 +26,13 @@ public class GameEventManager : MonoBehaviour
 
     public delegate void OrbCollectedHandler(OrbEntity orb);
 
-    private static OrbCollectedHandler orbCollectedFixedUpdate;
-    private static BumpHandler bumpFixedUpdate;
-    private static DashHandler dashFixedUpdate;
-    private static JumpEnteredHandler jumpEnteredFixedUpdate;
-    private static JumpExitHandler jumpExitFixedUpdate;
-    private static DynamicCubeDestroyedHandler dCubeDestroyedFixedUpdate;
-    private static BeatHandler beatFixedUpdate;
+    private static OrbCollectedHandler orbCollectedHandlers;
+    private static BumpHandler bumpHandlers;
+    private static DashHandler dashHandlers;
+    private static JumpEnteredHandler jumpEnteredHandlers;
+    private static JumpExitHandler jumpExitHandlers;
+    private static DynamicCubeDestroyedHandler dCubeDestroyedHandlers;
+    private static BeatHandler beatHandlers;
 
 
     public static event OrbCollectedHandler onOrbCollected
@@ -41,12 +41,12 @@ public class GameEventManager : MonoBehaviour
         [MethodImpl(MethodImplOptions.Synchronized)]
         add
         {
-            orbCollectedFixedUpdate += value;
+            orbCollectedHandlers += value;
         }
         [MethodImpl(MethodImplOptions.Synchronized)]
         remove
         {
-            orbCollectedFixedUpdate -= value;
+            orbCollectedHandlers -= value;
         }
     }
 
@@ -56,12 +56,12 @@ public class GameEventManager : MonoBehaviour
         [MethodImpl(MethodImplOptions.Synchronized)]
         add
         {
-            bumpFixedUpdate += value;
+            bumpHandlers += value;
         }
         [MethodImpl(MethodImplOptions.Synchronized)]
         remove
         {
-            bumpFixedUpdate -= value;
+            bumpHandlers -= value;
         }
     }
 
@@ -71,12 +71,12 @@ public class GameEventManager : MonoBehaviour
         [MethodImpl(MethodImplOptions.Synchronized)]
         add
         {
-            dashFixedUpdate += value;
+            dashHandlers += value;
         }
         [MethodImpl(MethodImplOptions.Synchronized)]
         remove
         {
-            dashFixedUpdate -= value;
+            dashHandlers -= value;
         }
     }
 
@@ -86,12 +86,12 @@ public class GameEventManager : MonoBehaviour
         [MethodImpl(MethodImplOptions.Synchronized)]
         add
         {
-            jumpEnteredFixedUpdate += value;
+            jumpEnteredHandlers += value;
         }
         [MethodImpl(MethodImplOptions.Synchronized)]
         remove
         {
-            jumpEnteredFixedUpdate -= value;
+            jumpEnteredHandlers -= value;
         }
     }
 
@@ -101,12 +101,12 @@ public class GameEventManager : MonoBehaviour
         [MethodImpl(MethodImplOptions.Synchronized)]
         add
         {
-            jumpExitFixedUpdate += value;
+            jumpExitHandlers += value;
         }
         [MethodImpl(MethodImplOptions.Synchronized)]
         remove
         {
-            jumpExitFixedUpdate -= value;
+            jumpExitHandlers -= value;
         }
     }
 
@@ -125,12 +125,12 @@ public class GameEventManager : MonoBehaviour
         [MethodImpl(MethodImplOptions.Synchronized)]
         add
         {
-            dCubeDestroyedFixedUpdate += value;
+            dCubeDestroyedHandlers += value;
         }
         [MethodImpl(MethodImplOptions.Synchronized)]
         remove
         {
-            dCubeDestroyedFixedUpdate -= value;
+            dCubeDestroyedHandlers -= value;
         }
     }
 
@@ -140,39 +140,39 @@ public class GameEventManager : MonoBehaviour
         [MethodImpl(MethodImplOptions.Synchronized)]
         add
         {
-            beatFixedUpdate += value;
+            beatHandlers += value;
         }
         [MethodImpl(MethodImplOptions.Synchronized)]
         remove
         {
-            beatFixedUpdate -= value;
+            beatHandlers -= value;
         }
     }
 
     public static void CollectOrb(OrbEntity orb)
     {
         // With no handler attached the delegate is null, and nothing is called.
-        orbCollectedFixedUpdate?.Invoke(orb);
+        orbCollectedHandlers?.Invoke(orb);
     }
 
     public static void Bump(BumperEntity bump)
     {
-        bumpFixedUpdate?.Invoke(bump);
+        bumpHandlers?.Invoke(bump);
     }
 
     public static void Dash()
     {
-        dashFixedUpdate?.Invoke();
+        dashHandlers?.Invoke();
     }
 
     public static void EnterJump(JumpEntity jump)
     {
-        jumpEnteredFixedUpdate?.Invoke(jump);
+        jumpEnteredHandlers?.Invoke(jump);
     }
 
     public static void ExitJump()
     {
-        jumpExitFixedUpdate?.Invoke();
+        jumpExitHandlers?.Invoke();
     }
 
     public static void VehicleDestroyed(VehicleEntity vehicle, Vector3 point, Vector3 normal, Vector3 velocity)
@@ -182,11 +182,11 @@ public class GameEventManager : MonoBehaviour
 
     public static void DynamicCubeDestroyed()
     {
-        dCubeDestroyedFixedUpdate?.Invoke();
+        dCubeDestroyedHandlers?.Invoke();
     }
 
     public static void Beat()
     {
-        beatFixedUpdate?.Invoke();
+        beatHandlers?.Invoke();
     }
 }
