@@ -112,9 +112,9 @@ public class Afterburner : MonoBehaviour
         startEmitter.localVelocity = new Vector3(0, 0, 2.02f + speed * 0.35f);
     }
 
-    public void SetSpeedFadeValue(float speed)
+    public void SetSpeedFadeValue(float value)
     {
-        _speedFadeValue = speed;
+        _speedFadeValue = value;
         material.SetFloat("_SpeedFadeValue", _speedFadeValue);
     }
 

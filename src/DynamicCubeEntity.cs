@@ -64,7 +64,7 @@ public class DynamicCubeEntity : MonoBehaviour
     /// Places the cube at the first child's height, lowered by the current height times size; later
     /// children are ignored.
     /// </summary>
-    void GetPosition()
+    void PlaceCube()
     {
 			foreach(Transform child in transform)
 			{
@@ -83,7 +83,7 @@ public class DynamicCubeEntity : MonoBehaviour
     {
         _currentHeight = height;
 
-        GetPosition();
+        PlaceCube();
         // Lifts half a cube while the pivot rotates.
         cube.localPosition += new Vector3(0, _size * 0.5f, 0);
         _rotate = true;
@@ -98,7 +98,7 @@ public class DynamicCubeEntity : MonoBehaviour
             cube.localPosition -= new Vector3(0, _size * 0.5f, 0);
 
 
-            GetPosition();
+            PlaceCube();
 
             cube.localPosition += new Vector3(0, _size * 0.5f, 0);
             // A random tilt between -4 and 5 degrees makes each landing look different.

@@ -31,7 +31,7 @@ public partial class FollowCam2D : MonoBehaviour
     public UnityEngine.LayerMask nonVehicleLayerMask;
     public UnityEngine.GameObject shakeContainer;
     private static FollowCam2D _instance = null;
-    private Vector3 _targetPosition;
+    private Vector3 _lastPosition;
     public RaycastHit hit;
 
     private float xMargin;
@@ -98,8 +98,8 @@ public partial class FollowCam2D : MonoBehaviour
 
             // Slows rotation to 0.25 when the main camera stayed within 10 units (squared 100) of
             // last frame's position.
-            if ((Camera.main.transform.position - _targetPosition).sqrMagnitude < 100) _lookRotation = 0.25f;
-            _targetPosition = transform.position;
+            if ((Camera.main.transform.position - _lastPosition).sqrMagnitude < 100) _lookRotation = 0.25f;
+            _lastPosition = transform.position;
 
             // Position update runs before FilmTarget so rotation uses this frame's camera
             // placement.

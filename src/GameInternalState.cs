@@ -635,12 +635,12 @@ public class GameInternalState : InternalState
                 var bumpDif = _totalBumps - Get<int>("BumpDecreaseAmount");
                 _orbs += bumpDif;
                 SetZero("WithoutBumpsTotalCurrent");
-                float[] s;
-                var allTexts = HelpfulFunctions.AllFullWord(_localization.fields["game_bumps_close"], out s);
+                float[] times;
+                var allTexts = HelpfulFunctions.AllFullWord(_localization.fields["game_bumps_close"], out times);
 
                 if (GetVal<float>("BumpDecreaseOrbsChance") >= HelpfulFunctions.Rnd.NextDouble() && allTexts.Length > 0)
                 {
-                    _vehicle.TextFX("STARK_TEXT\n"+allTexts[HelpfulFunctions.Rnd.Next(0, allTexts.Length)], s[0]);
+                    _vehicle.TextFX("STARK_TEXT\n"+allTexts[HelpfulFunctions.Rnd.Next(0, allTexts.Length)], times[0]);
                 }
                 else
                 {
@@ -659,12 +659,12 @@ public class GameInternalState : InternalState
             }
             else
             {
-				float[] s;
-				var allTexts = HelpfulFunctions.AllFullWord(_localization.fields["game_bumps_close"], out s);
+				float[] times;
+				var allTexts = HelpfulFunctions.AllFullWord(_localization.fields["game_bumps_close"], out times);
 
 				if (GetVal<float>("BumpDecreaseOrbsChance") >= HelpfulFunctions.Rnd.NextDouble() && allTexts.Length > 0)
 				{
-					_vehicle.TextFX("STARK_TEXT\n"+allTexts[HelpfulFunctions.Rnd.Next(0, allTexts.Length)], s[0]);
+					_vehicle.TextFX("STARK_TEXT\n"+allTexts[HelpfulFunctions.Rnd.Next(0, allTexts.Length)], times[0]);
 				}
 				else
 				{
@@ -758,12 +758,12 @@ public class GameInternalState : InternalState
 
 	    // Applies every positive stored multiplier for each key, and every positive multiplier
 	    // computed above.
-	    foreach (var key1 in scoreAdds.Keys)
-		    if (Get<float>(key1 + "Multi") > 0.0f)
-			   score *= Get<float>(key1 + "Multi");
-	    foreach (var key1 in scoreMultipliers.Keys)
-		    if (scoreMultipliers[key1] > 0)
-			   score *= scoreMultipliers[key1];
+	    foreach (var key in scoreAdds.Keys)
+		    if (Get<float>(key + "Multi") > 0.0f)
+			   score *= Get<float>(key + "Multi");
+	    foreach (var key in scoreMultipliers.Keys)
+		    if (scoreMultipliers[key] > 0)
+			   score *= scoreMultipliers[key];
 
 	    if (score <= 0) return;
         _score += score;

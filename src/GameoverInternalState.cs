@@ -58,8 +58,8 @@ public class GameoverInternalState : InternalState
     public override void Init()
     {
         //Display the score
-	    int hScore = Get<int>("score");
-        float currentScore = hScore;
+	    int runScore = Get<int>("score");
+        float currentScore = runScore;
         // Count-up time is score / 1600 seconds, at least 1; 8000 gives 5.
         float time = Mathf.Max(1, currentScore/1600f);
 		Debug.Log("score "+currentScore+" "+time);
@@ -78,7 +78,7 @@ public class GameoverInternalState : InternalState
             .EaseInOut().SetDelay(0.1f).ForLifetime(time).OnComplete(() => { Get<AudioSource>("highscoreSound").Stop(); }))
             .ToCoroutine(value => GUI.Find("label_score").SetText((int) value)));
 
-        GUI.Find("label_total_score").SetText((int) _lastValue+hScore);
+        GUI.Find("label_total_score").SetText((int) _lastValue+runScore);
         _lastValue = currentScore;
 
 

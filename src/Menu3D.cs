@@ -28,7 +28,7 @@ public class Menu3D : MonoBehaviour {
     State _oldState;
 
     bool _isTweening;
-    float _speed;
+    float _travelTime;
 
     bool _isReturning;
 
@@ -93,44 +93,44 @@ public class Menu3D : MonoBehaviour {
             if (state.id == id) {
                 // move camera
 
-                _speed = state.traveltime * (direct ? 0.2f : 1.0f);
+                _travelTime = state.traveltime * (direct ? 0.2f : 1.0f);
 
                 // The first state ever entered snaps the camera into place instead of travelling.
                 if (_currentState == null) {
                     cameraContainer.transform.localPosition = state.camPoint.localPosition;
                     cameraPoint.transform.localPosition = state.camPoint.localPosition + state.camPoint.position;
                     cameraContainer.transform.localRotation = state.camPoint.localRotation;
-                    _speed = 0.01f;
+                    _travelTime = 0.01f;
                 }
                 else {
-                    // A non-direct move to "3" starts from a fixed camera pose. A _speed of 0.01
+                    // A non-direct move to "3" starts from a fixed camera pose. A _travelTime of 0.01
                     // makes both the move and the progress tween almost instant.
                     if (!direct && state.id == "3") {
                         cameraContainer.transform.localPosition = new Vector3(0, -2.5611f, 0.350099f);
                         cameraPoint.transform.localPosition = new Vector3(0, -2.32f, 0.2f);
                         cameraContainer.transform.localRotation = Quaternion.Euler(-90, -180, -180);
-                        _speed = 0.01f;
+                        _travelTime = 0.01f;
                     }
-                    iTween.MoveTo(cameraContainer, state.camPoint.localPosition, _speed);
-                    iTween.MoveTo(cameraPoint, state.camPoint.localPosition + state.camPoint.position, _speed);
-                    iTween.RotateTo(cameraContainer, state.camPoint.localRotation.eulerAngles, _speed);
+                    iTween.MoveTo(cameraContainer, state.camPoint.localPosition, _travelTime);
+                    iTween.MoveTo(cameraPoint, state.camPoint.localPosition + state.camPoint.position, _travelTime);
+                    iTween.RotateTo(cameraContainer, state.camPoint.localRotation.eulerAngles, _travelTime);
                 }
 
                 // disable the old state if we're coming from one, and trigger, once finished, a flag to enable the new one
                 if (_currentState != null) {
                     _oldState = _currentState;
-                    Menu3DState s2 = (Menu3DState) _currentState.state.GetComponent("Menu3DState");
-                    s2.Hide();
+                    Menu3DState oldState = (Menu3DState) _currentState.state.GetComponent("Menu3DState");
+                    oldState.Hide();
                     
                     // A direct move drops the old state at once. Otherwise its progress runs from
                     // 1 to 0.01 after a 0.4 s delay.
                     if (direct) {
-                        s2.SetPathPercent(0, true);
-                        s2.Disabled();
+                        oldState.SetPathPercent(0, true);
+                        oldState.Disabled();
                     }
                     else {
                         _isReturning = true;
-                        iTween.ValueTo(gameObject, iTween.Hash("from", 1f, "to", 0.01f, "time", _speed, "delay", 0.40f, "onupdate", "OnTweenUpdate", "oncomplete", "OnTweenComplete", "easetype", easeTypeLine));
+                        iTween.ValueTo(gameObject, iTween.Hash("from", 1f, "to", 0.01f, "time", _travelTime, "delay", 0.40f, "onupdate", "OnTweenUpdate", "oncomplete", "OnTweenComplete", "easetype", easeTypeLine));
                     }
                 }
 
@@ -144,7 +144,7 @@ public class Menu3D : MonoBehaviour {
                 else {
                     // The new state sees progress from 0.01 up to 1. States enable buttons only at
                     // 1.
-                    iTween.ValueTo(gameObject, iTween.Hash("from", 0.01f, "to", 1f, "time", _speed, "onupdate", "OnTweenUpdate", "oncomplete", "OnTweenComplete", "easetype", easeType));
+                    iTween.ValueTo(gameObject, iTween.Hash("from", 0.01f, "to", 1f, "time", _travelTime, "onupdate", "OnTweenUpdate", "oncomplete", "OnTweenComplete", "easetype", easeType));
                 }
 
                 // Only direct moves clear the flag here. Animated moves clear it in
